@@ -1,0 +1,27 @@
+namespace SimulatorModel.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class sim_149 : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(sim_149));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201809040800473_sim_149"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace SimulatorModel.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class sim_151 : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(sim_151));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201811071318439_sim_151"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

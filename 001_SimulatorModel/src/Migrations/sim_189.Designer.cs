@@ -1,0 +1,34 @@
+namespace SimulatorModel.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Infrastructure.Annotations;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Builders;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Data.Entity.Migrations.Model;
+    using System.Data.Entity.Migrations.History;
+    using System.Data.Entity;
+    using System.Linq.Expressions;
+    using System.Resources;
+
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class sim_189 : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(sim_189));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202110030746271_sim_189"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace SimulatorModel.Migrations
+{
+    using System.Data.Entity.Migrations;
+    
+    public partial class sim_73 : DbMigration
+    {
+        public override void Up()
+        {
+            AddColumn("dbo.Rigs", "ProjectId", c => c.Long(nullable: false));
+            // Copies the old key into ProjectId, so each rig keeps pointing at the project it
+            // shared its key with.
+            Sql("Update dbo.Rigs set ProjectId = Id");
+            // The key, its index and the foreign key on Id must be dropped before Id can become an
+            // identity column.
+            DropForeignKey("dbo.Rigs", "Id", "dbo.Projects");
+            DropIndex("dbo.Rigs", new[] { "Id" });
+            DropPrimaryKey("dbo.Rigs");
+            AlterColumn("dbo.Rigs", "Id", c => c.Long(nullable: false, identity: true));
+            AddPrimaryKey("dbo.Rigs", "Id");
+            CreateIndex("dbo.Rigs", "ProjectId");
+            // Deleting a project now deletes its rigs.
+            AddForeignKey("dbo.Rigs", "ProjectId", "dbo.Projects", "Id", cascadeDelete: true);
+        }
+        
+        public override void Down()
+        {
+            DropForeignKey("dbo.Rigs", "ProjectId", "dbo.Projects");
+            DropIndex("dbo.Rigs", new[] { "ProjectId" });
+            DropPrimaryKey("dbo.Rigs");
+            AlterColumn("dbo.Rigs", "Id", c => c.Long(nullable: false));
+            // Down loses the ProjectId link and relies on Id still matching project keys.
+            DropColumn("dbo.Rigs", "ProjectId");
+            AddPrimaryKey("dbo.Rigs", "Id");
+            CreateIndex("dbo.Rigs", "Id");
+            AddForeignKey("dbo.Rigs", "Id", "dbo.Projects", "Id", cascadeDelete: true);
+        }
+    }
+}

@@ -1,0 +1,46 @@
+/*
+ * Lookup record for a well profile: a name kept unique by a database index, plus a free-text
+ * comment.
+ */
+using System;
+
+using EFCore;
+using EFCore.ValidationExt;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace SimulatorModel
+{
+    public class WellProfile : CustomEFObject
+    {
+        /// <summary>
+        /// The stored name is limited to 450 characters and must be unique across profiles; Name
+        /// below reads it and routes edits through SetValue.
+        /// </summary>
+        [Browsable(false)]
+        [System.ComponentModel.DataAnnotations.MaxLength(450)]
+        [Index("IX_WellProfile_Name", 1, IsUnique = true)]
+        public string _Name { get; set; }
+        [DisplayNameRes(typeof(Properties.Resources), "Name")]
+        public string Name
+        {
+            get { return _Name; }
+            set
+            {
+                SetValue(_Name, value, v => _Name = v);
+            }
+        }
+        [Browsable(false)]
+        public string _Comment { get; set; }
+        [NotMapped]
+        [DisplayNameRes(typeof(Properties.Resources), "Comment")]
+        public string Comment
+        {
+            get { return _Comment; }
+            set
+            {
+                SetValue(_Comment, value, v => _Comment = v);
+            }
+        }
+    }
+}
