@@ -1,0 +1,92 @@
+using System;
+using System.Linq.Expressions;
+
+namespace EFCore
+{
+	/// <summary>
+	/// A reference of an entity to another (catalogue) entity: keeps the id and finds the entity in
+	/// the context of the referring entity when only the id is known.
+	/// </summary>
+	/// <typeparam name="T">Referring entity type.</typeparam>
+	/// <typeparam name="U">Referenced entity type.</typeparam>
+	public class EFLink<T, U> : IEFLink
+		where T : CustomEFObject
+		where U : CustomEFObject
+	{
+		readonly T source;
+		readonly string propertyName;
+		U entity;
+		long? id;
+
+		/// <param name="aSource">The referring entity.</param>
+		/// <param name="aProperty">Its mapped navigation property.</param>
+		public EFLink(T aSource, Expression<Func<T, U>> aProperty)
+		{
+			source = aSource;
+			propertyName = (aProperty?.Body as MemberExpression)?.Member.Name;
+		}
+
+		/// <summary>The id of the referenced entity (the foreign key).</summary>
+		public long? Id
+		{
+			get { return entity != null && entity.Id != 0 ? entity.Id : id; }
+			set
+			{
+				if (entity != null && entity.Id != (value ?? 0))
+					entity = null;
+				id = value;
+			}
+		}
+
+		/// <summary>The referenced entity; found by <see cref="Id"/> in the referring entity's context when not set.</summary>
+		public U Entity
+		{
+			get
+			{
+				if (entity == null && id.HasValue && source.Context != null)
+					entity = source.Context.Set<U>().Find(id.Value);
+				return entity;
+			}
+			set
+			{
+				if (ReferenceEquals(entity, value))
+					return;
+				OnContextLoad(value);
+				if (propertyName != null)
+					source._PropertyChanged(propertyName);
+			}
+		}
+
+		/// <summary>Takes the entity the context sets on the navigation property, without reporting a change.</summary>
+		public void OnContextLoad(U aEntity)
+		{
+			entity = aEntity;
+			id = aEntity != null && aEntity.Id != 0 ? aEntity.Id : (aEntity == null ? (long?)null : id);
+		}
+
+		/// <summary>Takes the reference of <paramref name="aSource"/>, mapped to its copy when <paramref name="aLinksSource"/> holds one.</summary>
+		public void ReadFromLink(IEFLink aSource, ReadContext aLinksSource)
+		{
+			var link = aSource as EFLink<T, U>;
+			if (link == null)
+				return;
+			var value = link.entity;
+			if (value != null)
+			{
+				OnContextLoad(value);
+				// The linked entity may be copied later in the same read: then link the copy.
+				aLinksSource?.AfterRead(() =>
+				{
+					var copy = aLinksSource.GetMatch<CustomEFObject>(value) as U;
+					if (copy != null)
+						OnContextLoad(copy);
+				});
+			}
+			else
+			{
+				entity = null;
+				id = link.id;
+			}
+		}
+	}
+}

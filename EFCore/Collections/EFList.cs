@@ -1,0 +1,183 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Data.Entity;
+using System.Linq;
+using System.Linq.Expressions;
+
+namespace EFCore
+{
+	/// <summary>
+	/// The children of an entity: a navigation collection that sets the owner of each item it takes,
+	/// loads its items from the owner's context on <see cref="LoadData"/>, and reports changes to the owner.
+	/// </summary>
+	/// <typeparam name="T">Owner type.</typeparam>
+	/// <typeparam name="U">Child type.</typeparam>
+	public class EFList<T, U> : IList<U>, IList, IEFList, INotifyCollectionChanged
+		where T : CustomEFObject
+		where U : CustomEFObject
+	{
+		readonly List<U> items = new List<U>();
+		readonly Expression<Func<T, ICollection<U>>> property;
+		readonly Action<U, T> setOwner;
+		readonly string propertyName;
+		bool loaded;
+
+		/// <param name="aOwner">The entity that owns the list.</param>
+		/// <param name="aProperty">The mapped navigation property of the owner that holds the list.</param>
+		/// <param name="aSetOwner">Sets the owner (second argument) of a child (first argument).</param>
+		public EFList(T aOwner, Expression<Func<T, ICollection<U>>> aProperty, Action<U, T> aSetOwner)
+		{
+			Owner = aOwner;
+			property = aProperty;
+			setOwner = aSetOwner;
+			propertyName = (aProperty?.Body as MemberExpression)?.Member.Name;
+		}
+
+		/// <summary>The entity that owns the list.</summary>
+		public T Owner { get; }
+
+		public event NotifyCollectionChangedEventHandler CollectionChanged;
+
+		/// <summary>Loads the children from the owner's context once, when the owner is stored there.</summary>
+		public void LoadData()
+		{
+			if (loaded)
+				return;
+			var context = Owner.Context;
+			if (context == null || property == null)
+				return;
+			var entry = context.Entry(Owner);
+			if (entry.State == EntityState.Detached || entry.State == EntityState.Added)
+				return;
+			loaded = true;
+			var collection = entry.Collection(property);
+			if (!collection.IsLoaded)
+				collection.Load();
+		}
+
+		void Changed(NotifyCollectionChangedEventArgs aArgs)
+		{
+			CollectionChanged?.Invoke(this, aArgs);
+			if (propertyName != null)
+				Owner._PropertyChanged(propertyName);
+		}
+
+		public U this[int index]
+		{
+			get { return items[index]; }
+			set
+			{
+				var old = items[index];
+				if (ReferenceEquals(old, value))
+					return;
+				items[index] = value;
+				if (value != null)
+					setOwner?.Invoke(value, Owner);
+				Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, value, old, index));
+			}
+		}
+
+		public int Count => items.Count;
+
+		public bool IsReadOnly => false;
+
+		public void Add(U item)
+		{
+			Insert(items.Count, item);
+		}
+
+		public void Insert(int index, U item)
+		{
+			if (item == null || items.Contains(item))
+				return;
+			items.Insert(index, item);
+			setOwner?.Invoke(item, Owner);
+			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index));
+		}
+
+		/// <summary>Adds the items in their order.</summary>
+		public void AddRange(IEnumerable<U> aItems)
+		{
+			foreach (var item in aItems.ToList())
+				Add(item);
+		}
+
+		public bool Remove(U item)
+		{
+			var index = items.IndexOf(item);
+			if (index < 0)
+				return false;
+			RemoveAt(index);
+			return true;
+		}
+
+		public void RemoveAt(int index)
+		{
+			var item = items[index];
+			items.RemoveAt(index);
+			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, item, index));
+		}
+
+		public void Clear()
+		{
+			if (items.Count == 0)
+				return;
+			items.Clear();
+			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		}
+
+		public bool Contains(U item) => items.Contains(item);
+
+		public int IndexOf(U item) => items.IndexOf(item);
+
+		public void CopyTo(U[] array, int arrayIndex) => items.CopyTo(array, arrayIndex);
+
+		public IEnumerator<U> GetEnumerator() => items.GetEnumerator();
+
+		IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+
+		/// <summary>Moves <paramref name="aItem"/> to the place its position asks for (the items stay in the order of their "Position" value, when they have one).</summary>
+		public void UpdatePosition(CustomEFObject aItem, bool aNotify)
+		{
+			var item = aItem as U;
+			var positionProperty = typeof(U).GetProperty("Position") ?? typeof(U).GetProperty("_Position");
+			if (item == null || positionProperty == null || !items.Contains(item))
+				return;
+			var sorted = items.OrderBy(t => positionProperty.GetValue(t, null)).ToList();
+			if (sorted.SequenceEqual(items))
+				return;
+			items.Clear();
+			items.AddRange(sorted);
+			if (aNotify)
+				Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		}
+
+		/// <summary>Replaces the children with copies of the children of <paramref name="aSource"/>.</summary>
+		public void ReadFromList(IEnumerable aSource, ReadContext aLinksSource, Func<CustomEFObject, string, bool> aSkip)
+		{
+			var source = aSource.OfType<U>().ToList();
+			Clear();
+			foreach (var sourceItem in source)
+			{
+				var copy = (U)Activator.CreateInstance(sourceItem.GetType());
+				copy.ReadFrom(sourceItem, aLinksSource, aSkip);
+				Add(copy);
+			}
+		}
+
+		#region IList
+		object IList.this[int index] { get { return this[index]; } set { this[index] = (U)value; } }
+		bool IList.IsFixedSize => false;
+		bool ICollection.IsSynchronized => false;
+		object ICollection.SyncRoot => items;
+		int IList.Add(object value) { Add((U)value); return IndexOf((U)value); }
+		bool IList.Contains(object value) => value is U && Contains((U)value);
+		int IList.IndexOf(object value) => value is U ? IndexOf((U)value) : -1;
+		void IList.Insert(int index, object value) => Insert(index, (U)value);
+		void IList.Remove(object value) { if (value is U) Remove((U)value); }
+		void ICollection.CopyTo(Array array, int index) => ((ICollection)items).CopyTo(array, index);
+		#endregion
+	}
+}
