@@ -35,8 +35,16 @@ namespace EFCore
 				return ValidationResult.Success;
 			var objects = value is IEnumerable && !(value is string) ? ((IEnumerable)value).Cast<object>() : new[] { value };
 			var results = new List<ValidationResult>();
+			// The owner checks each child: its own attributes, and the checks that need the owner.
+			var owner = validationContext.ObjectInstance as CustomEFObject;
 			foreach (var item in objects.Where(t => t != null))
-				Validator.TryValidateObject(item, new ValidationContext(item, validationContext, null), results, true);
+			{
+				var itemContext = new ValidationContext(item, validationContext, null);
+				if (owner != null)
+					owner.ValidateChild(itemContext, results);
+				else
+					Validator.TryValidateObject(item, itemContext, results, true);
+			}
 			if (results.Count == 0)
 				return ValidationResult.Success;
 			var memberNames = validationContext.MemberName != null ? new[] { validationContext.MemberName } : null;

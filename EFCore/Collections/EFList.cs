@@ -41,7 +41,7 @@ namespace EFCore
 		public event NotifyCollectionChangedEventHandler CollectionChanged;
 
 		/// <summary>Loads the children from the owner's context once, when the owner is stored there.</summary>
-		public void LoadData()
+		public virtual void LoadData()
 		{
 			if (loaded)
 				return;
