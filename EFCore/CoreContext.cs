@@ -10,7 +10,7 @@ namespace EFCore
 	/// <summary>
 	/// Base of the application's database context: gives every loaded or added entity its
 	/// <see cref="CustomEFObject.Context"/>, wraps the raw sets into <see cref="EFSet{T}"/>, and keeps
-	/// the members that only hold entities in memory (lists, links, ownerships) out of the model.
+	/// the link and ownership wrappers out of the model.
 	/// </summary>
 	public partial class CoreContext : DbContext
 	{
@@ -46,8 +46,8 @@ namespace EFCore
 		protected override void OnModelCreating(DbModelBuilder modelBuilder)
 		{
 			base.OnModelCreating(modelBuilder);
-			// The wrappers of child lists, links and ownerships are not columns: the plain
-			// navigation properties they wrap are mapped instead.
+			// Links and ownerships are not columns: the plain navigation properties they wrap are
+			// mapped instead. Child lists are the navigation collections themselves, and stay mapped.
 			modelBuilder.Types().Configure(c =>
 			{
 				foreach (var lProperty in c.ClrType.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
@@ -58,7 +58,7 @@ namespace EFCore
 
 		static bool IsWrapper(Type aType)
 		{
-			return typeof(IEFList).IsAssignableFrom(aType) || typeof(IEFLink).IsAssignableFrom(aType) || typeof(IEFOwnership).IsAssignableFrom(aType);
+			return typeof(IEFLink).IsAssignableFrom(aType) || typeof(IEFOwnership).IsAssignableFrom(aType);
 		}
 	}
 

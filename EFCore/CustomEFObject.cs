@@ -134,6 +134,7 @@ namespace EFCore
 			var lLinks = aLinksSource ?? new ReadContext(aDataSource, Context);
 			lLinks.Match(aDataSource, this);
 			lLinks.Enter();
+			var lReadLists = new HashSet<object>();
 			try
 			{
 				foreach (var property in GetCopiedProperties(GetType()))
@@ -144,7 +145,11 @@ namespace EFCore
 						continue;
 					var value = property.GetValue(aDataSource, null);
 					if (value is IEFList)
-						(property.GetValue(this, null) as IEFList)?.ReadFromList((IEnumerable)value, lLinks, aSkip);
+					{
+						// A list shown under two properties (stored and loading) is copied once.
+						if (lReadLists.Add(value))
+							(property.GetValue(this, null) as IEFList)?.ReadFromList((IEnumerable)value, lLinks, aSkip);
+					}
 					else if (value is IEFLink)
 						(property.GetValue(this, null) as IEFLink)?.ReadFromLink((IEFLink)value, lLinks);
 					else if (value is CustomEFObject && value.GetType().GetCustomAttributes(typeof(ComplexTypeAttribute), true).Length > 0)
