@@ -16,7 +16,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using EFCore;
 using EFCore.ValidationExt;
-using LocalizationExt;
 using SimulatorModel.Properties;
 using CalcLibrary;
 using TimeProcess;

@@ -8,7 +8,6 @@ using System.Data.Entity;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using SimulatorModel.Properties;
-using EFCore.StructureExt;
 using TimeProcess;
 using EFCore.ValidationExt;
 using CalcLibrary;

@@ -1,5 +1,4 @@
 using EFCore;
-using EFCore.SerializationRules;
 using TimeProcess;
 using System;
 using System.Collections.Generic;

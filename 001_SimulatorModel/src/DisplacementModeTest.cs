@@ -9,7 +9,6 @@
  */
 using EFCore;
 using EFCore.ValidationExt;
-using LocalizationExt;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

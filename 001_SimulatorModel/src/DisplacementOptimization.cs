@@ -17,13 +17,11 @@ using System.Linq.Expressions;
 using System.Timers;
 using EFCore;
 using CalcLibrary.Hydraulic;
-using CalcLibrary.MathTypes;
 using System.ComponentModel.DataAnnotations.Schema;
 using SimulatorModel.Properties;
 using CalcLibrary;
 using System.Runtime.Remoting.Contexts;
 using MathNet.Numerics;
-using CalcLibrary.Equipment;
 using CalcLibrary.WellDesign;
 
 namespace SimulatorModel

@@ -1,6 +1,5 @@
 using CalcLibrary;
 using EFCore;
-using Tools;
 using System;
 using System.Data.Entity;
 using System.Collections.Generic;

@@ -12,7 +12,8 @@ namespace SimulatorModel
     using System.Linq.Expressions;
     using System.ComponentModel;
     using System.Collections.Generic;
-    using global::InverseP;
+    using CalcLibrary;
+    using EFCore.ValidationExt;
     using System.ComponentModel.DataAnnotations.Schema;
     using System.ComponentModel.DataAnnotations;
     using SimulatorModel.Validators;

@@ -1,5 +1,5 @@
 using System;
-using CalcLibrary.Converter;
+using static CalcLibrary.Converter;
 
 namespace SimulatorModel
 {

@@ -1,3 +1,4 @@
+using CalcLibrary;
 using CalcLibrary.Hydraulic;
 using EFCore;
 using SimulatorModel.Properties;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data.Entity;
 using System.Linq.Expressions;
 using EFCore;
-using LocalizationExt;
 using SimulatorModel.Properties;
 
 namespace SimulatorModel

@@ -7,9 +7,9 @@ using CalcLibrary.Hydraulic;
 using System.ComponentModel;
 using System.Reflection;
 using System.ComponentModel.DataAnnotations;
-using OpenCloseElements;
 using CalcLibrary;
 using CalcLibrary.Interpolation;
+using EFCore.ValidationExt;
 
 namespace SimulatorModel
 {

@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using PropertyDisplayName = System.ComponentModel.DisplayNameAttribute;
-using CommonResources;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using EFCore;

@@ -1,6 +1,5 @@
 using CalcLibrary;
 using EFCore;
-using EFCore.Data;
 using MathNet.Numerics.LinearAlgebra.Double;
 using SimulatorModel.Properties;
 using System;

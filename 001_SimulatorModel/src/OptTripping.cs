@@ -1,3 +1,4 @@
+using CalcLibrary;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using CommonResources;
 using PropertyDisplayName = System.ComponentModel.DisplayNameAttribute;
 using EFCore;
 #endregion

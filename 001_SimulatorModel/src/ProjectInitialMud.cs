@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
 using PropertyDisplayName = System.ComponentModel.DisplayNameAttribute;
-using CommonResources;
 using System.Collections;
 using System.Linq.Expressions;
 using EFCore;

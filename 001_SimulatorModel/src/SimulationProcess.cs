@@ -6,7 +6,6 @@ using EFCore;
 using EFCore.ValidationExt;
 using MathNet.Numerics;
 using SimulatorModel.Properties;
-using SimulatorModel.Report;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

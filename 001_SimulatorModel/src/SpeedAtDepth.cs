@@ -1,3 +1,4 @@
+using CalcLibrary;
 using EFCore;
 using MathNet.Numerics;
 using SimulatorModel.Properties;

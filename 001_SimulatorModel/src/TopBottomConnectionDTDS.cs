@@ -11,8 +11,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq.Expressions;
 using CalcLibrary;
-using CalcLibrary.Hydraulic.Segments;
-using CalcLibrary.MWD;
 using EFCore;
 
 namespace SimulatorModel

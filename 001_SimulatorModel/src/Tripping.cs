@@ -15,9 +15,8 @@ namespace SimulatorModel
     using System.Linq.Expressions;
     using System.ComponentModel;
     using System.Collections.Generic;
-    using global::InverseP;
     using SimulatorModel.Properties;
-    using ConnectionServices;
+    using EFCore.ValidationExt;
     using System.ComponentModel.DataAnnotations.Schema;
     using System.ComponentModel.DataAnnotations;
 	using CalcLibrary;

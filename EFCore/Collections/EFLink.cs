@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 
 namespace EFCore
@@ -51,10 +53,23 @@ namespace EFCore
 			{
 				if (ReferenceEquals(entity, value))
 					return;
+				var old = entity;
 				OnContextLoad(value);
-				if (propertyName != null)
-					source._PropertyChanged(propertyName);
+				OnEntityChanged(old);
 			}
+		}
+
+		/// <summary>The referring entity.</summary>
+		public T Owner => source;
+
+		/// <summary>The entities the link may take: all of their kind in the referring entity's context.</summary>
+		public virtual List<U> AvailableEntities => source.Context?.Set<U>().ToList() ?? new List<U>();
+
+		/// <summary>Reports the change of the referenced entity (<paramref name="aOldValue"/> is the one before).</summary>
+		protected virtual void OnEntityChanged(U aOldValue)
+		{
+			if (propertyName != null)
+				source._PropertyChanged(propertyName);
 		}
 
 		/// <summary>Takes the entity the context sets on the navigation property, without reporting a change.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
@@ -23,6 +24,8 @@ namespace EFCore
 		readonly Action<U, T> setOwner;
 		readonly string propertyName;
 		bool loaded;
+		int updating;
+		bool changedWhileUpdating;
 
 		/// <param name="aOwner">The entity that owns the list.</param>
 		/// <param name="aProperty">The mapped navigation property of the owner that holds the list.</param>
@@ -39,6 +42,15 @@ namespace EFCore
 		public T Owner { get; }
 
 		public event NotifyCollectionChangedEventHandler CollectionChanged;
+
+		/// <summary>Raised by <see cref="OnListChanged"/> after each change (once for a whole update).</summary>
+		public event ListChangedEventHandler ListChanged;
+
+		/// <summary>Whether <see cref="AddNew"/> may create items.</summary>
+		public virtual bool AllowNew => true;
+
+		/// <summary>Whether the items may be edited in place.</summary>
+		public virtual bool AllowEdit => true;
 
 		/// <summary>Loads the children from the owner's context once, when the owner is stored there.</summary>
 		public virtual void LoadData()
@@ -59,9 +71,87 @@ namespace EFCore
 
 		void Changed(NotifyCollectionChangedEventArgs aArgs)
 		{
+			if (updating > 0)
+			{
+				changedWhileUpdating = true;
+				return;
+			}
 			CollectionChanged?.Invoke(this, aArgs);
+			switch (aArgs.Action)
+			{
+				case NotifyCollectionChangedAction.Add:
+					OnListChanged(ListChangedType.ItemAdded, aArgs.NewStartingIndex);
+					break;
+				case NotifyCollectionChangedAction.Remove:
+					OnListChanged(ListChangedType.ItemDeleted, aArgs.OldStartingIndex);
+					break;
+				case NotifyCollectionChangedAction.Replace:
+					OnListChanged(ListChangedType.ItemChanged, aArgs.NewStartingIndex);
+					break;
+				default:
+					OnListChanged(ListChangedType.Reset, -1);
+					break;
+			}
+		}
+
+		/// <summary>Reports a change of the list: raises <see cref="ListChanged"/> and the owner's property change.</summary>
+		public virtual void OnListChanged(ListChangedType aChangedType, int aIndex)
+		{
+			ListChanged?.Invoke(this, new ListChangedEventArgs(aChangedType, aIndex));
 			if (propertyName != null)
 				Owner._PropertyChanged(propertyName);
+		}
+
+		/// <summary>Holds the change notifications back until the matching <see cref="EndUpdate"/>.</summary>
+		public void BeginUpdate()
+		{
+			updating++;
+		}
+
+		/// <summary>Ends an update; the outermost one reports the changes made meanwhile as one reset.</summary>
+		public void EndUpdate()
+		{
+			if (updating > 0 && --updating == 0 && changedWhileUpdating)
+			{
+				changedWhileUpdating = false;
+				Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+			}
+		}
+
+		/// <summary>Fills a new item that <see cref="AddNew"/> created, after its own FillNew and before it is added.</summary>
+		protected virtual void FillNew(U aChild)
+		{
+		}
+
+		/// <summary>Creates an item with its defaults and adds it, when <see cref="AllowNew"/>.</summary>
+		public U AddNew()
+		{
+			if (!AllowNew)
+				return null;
+			var child = Activator.CreateInstance<U>();
+			setOwner?.Invoke(child, Owner);
+			child.FillNew();
+			FillNew(child);
+			Add(child);
+			return child;
+		}
+
+		/// <summary>Adds an item that is already filled.</summary>
+		public void Attach(U aItem)
+		{
+			Add(aItem);
+		}
+
+		/// <summary>Removes the item and deletes it from the owner's context.</summary>
+		public void Delete(U aItem)
+		{
+			if (aItem == null || !items.Contains(aItem))
+				return;
+			aItem.RaiseDeleting();
+			Remove(aItem);
+			var context = Owner.Context ?? aItem.Context;
+			if (context != null && context.Entry(aItem).State != EntityState.Detached)
+				context.Set<U>().Remove(aItem);
 		}
 
 		public U this[int index]
@@ -157,7 +247,13 @@ namespace EFCore
 		/// <summary>Replaces the children with copies of the children of <paramref name="aSource"/>.</summary>
 		public void ReadFromList(IEnumerable aSource, ReadContext aLinksSource, Func<CustomEFObject, string, bool> aSkip)
 		{
-			var source = aSource.OfType<U>().ToList();
+			ReadFrom(aSource.OfType<U>().ToList(), aLinksSource, aSkip);
+		}
+
+		/// <summary>Replaces the children with copies of the items of <paramref name="aDataSource"/>.</summary>
+		public virtual void ReadFrom(IList<U> aDataSource, ReadContext aLinksSource, Func<CustomEFObject, string, bool> aSkip = null)
+		{
+			var source = aDataSource.ToList();
 			Clear();
 			foreach (var sourceItem in source)
 			{

@@ -36,3 +36,19 @@ namespace EFCore
 		public const long Diameter = 2000;
 	}
 }
+
+namespace EFCore
+{
+	/// <summary>Measured quantities, valued as the identifiers of their unit domains (the values of SimulatorContext.DomainIds).</summary>
+	public enum UnitMeasured : long
+	{
+		MD = 1000,
+		D = 2000,
+		DifferentialPressure = 9000,
+		Temperature = 10000,
+		TemperatureGradient = 11000,
+		ROP = 16000,
+		FlowRate = 17000,
+		Percentage = 25000,
+	}
+}

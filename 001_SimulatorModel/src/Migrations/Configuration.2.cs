@@ -7,7 +7,6 @@ namespace SimulatorModel.Migrations
     using System.Linq;
     using System.Threading;
     using EFCore;
-    using Tools;
     using Resources = SimulatorModel.Properties.Resources;
 
     // https://ef.readthedocs.io/en/latest/miscellaneous/enabling-data-migrations.html

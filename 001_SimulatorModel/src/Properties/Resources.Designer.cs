@@ -814,6 +814,12 @@ namespace SimulatorModel.Properties {
             }
         }
         
+        public static string ConnectionCalculationMode {
+            get {
+                return ResourceManager.GetString("ConnectionCalculationMode", resourceCulture);
+            }
+        }
+        
         public static string ConnectionTime {
             get {
                 return ResourceManager.GetString("ConnectionTime", resourceCulture);
