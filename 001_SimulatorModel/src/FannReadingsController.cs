@@ -1,5 +1,5 @@
 using CalcLibrary.Hydraulic;
-using CalcLibrary.Hydraulic.Calculator;
+using static CalcLibrary.Hydraulic.Calculator;
 
 namespace SimulatorModel
 {
