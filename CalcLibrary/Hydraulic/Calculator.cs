@@ -13,8 +13,6 @@ namespace CalcLibrary.Hydraulic
 		const double G = 9.80665;
 		/// <summary>Shear stress (Pa) per viscometer dial degree.</summary>
 		const double PaPerDegree = 0.5110;
-		/// <summary>Shear rate (1/s) per viscometer rpm.</summary>
-		const double ShearRatePerRPM = 1.703;
 
 		/// <summary>Mean velocity (m/min) of a flow rate (m³/min) through an area (m²).</summary>
 		public static double GetVelocity(double aArea, double aFlowRate)
@@ -227,9 +225,9 @@ namespace CalcLibrary.Hydraulic
 			if (lMethod != null)
 			{
 				var lFactors = lMethod.GetRHFactors(aReadings);
-				return aRate => PaPerDegree * lMethod.GetCalcRheology(lFactors, aRate / ShearRatePerRPM);
+				return aRate => PaPerDegree * lMethod.GetCalcRheology(lFactors, aRate / CustomMethod.GetShearRate(1));
 			}
-			var lPoints = RPMData.RPMs.OrderBy(t => t).Select(t => new { Rate = t * ShearRatePerRPM, Stress = PaPerDegree * aReadings.Get(t) })
+			var lPoints = RPMData.RPMs.OrderBy(t => t).Select(t => new { Rate = CustomMethod.GetShearRate(t), Stress = PaPerDegree * aReadings.Get(t) })
 				.Where(t => t.Stress > 0).ToArray();
 			return aRate =>
 			{

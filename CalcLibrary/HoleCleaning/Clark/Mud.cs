@@ -12,9 +12,6 @@ namespace CalcLibrary.HoleCleaning.Clark
 		/// <summary>Shear stress of one Fann dial unit, Pa (1.0678 lbf/100 ft²).</summary>
 		const double PaPerDial = 0.511;
 
-		/// <summary>Shear rate per rpm of a standard viscometer, 1/s.</summary>
-		const double RatePerRpm = 1.703;
-
 		/// <summary>
 		/// Creates the mud. The yield stress is the low-shear value 2·R3 − R6 (API RP 13D); n and K come
 		/// from a least-squares line of log(τ − τy) over log(γ) through the readings above the yield stress.
@@ -31,7 +28,7 @@ namespace CalcLibrary.HoleCleaning.Clark
 				lYield = 0;
 				lPoints = new[] { new[] { 600, aR600 }, new[] { 300, aR300 } };
 			}
-			var lLine = MathNet.Numerics.Fit.Line(lPoints.Select(t => Math.Log(t[0] * RatePerRpm)).ToArray(),
+			var lLine = MathNet.Numerics.Fit.Line(lPoints.Select(t => Math.Log(Hydraulic.CustomMethod.GetShearRate(t[0]))).ToArray(),
 				lPoints.Select(t => Math.Log((t[1] - lYield) * PaPerDial)).ToArray());
 			YieldStress = lYield * PaPerDial;
 			N = lLine.Item2;
