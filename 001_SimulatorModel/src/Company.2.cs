@@ -2,7 +2,6 @@ using EFCore;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using SimulatorModel.Properties;
-using CalcLibrary.WellDesign.DrillPipes;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using SimulatorModel.Properties;
-using CalcLibrary.WellDesign.DrillPipes;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq.Expressions;
