@@ -16,10 +16,18 @@ namespace EFCore
 	{
 		public CoreContext(string nameOrConnectionString) : base(nameOrConnectionString)
 		{
-			((IObjectContextAdapter)this).ObjectContext.ObjectMaterialized += (s, e) =>
+			var lObjectContext = ((IObjectContextAdapter)this).ObjectContext;
+			lObjectContext.ObjectMaterialized += (s, e) =>
 			{
 				var lEntity = e.Entity as CustomEFObject;
 				if (lEntity != null)
+					lEntity.Context = this;
+			};
+			// Entities added or attached get their context at once, before they are saved.
+			lObjectContext.ObjectStateManager.ObjectStateManagerChanged += (s, e) =>
+			{
+				var lEntity = e.Element as CustomEFObject;
+				if (lEntity != null && e.Action == System.ComponentModel.CollectionChangeAction.Add)
 					lEntity.Context = this;
 			};
 		}

@@ -128,10 +128,19 @@ namespace EFCore
 		{
 			if (!AllowNew)
 				return null;
+			return Add(true);
+		}
+
+		/// <summary>Creates an item, fills it with its defaults when <paramref name="aFillNew"/>, and adds it.</summary>
+		public U Add(bool aFillNew)
+		{
 			var child = Activator.CreateInstance<U>();
 			setOwner?.Invoke(child, Owner);
-			child.FillNew();
-			FillNew(child);
+			if (aFillNew)
+			{
+				child.FillNew();
+				FillNew(child);
+			}
 			Add(child);
 			return child;
 		}

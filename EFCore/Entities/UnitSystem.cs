@@ -2,57 +2,66 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
+using System.Linq.Expressions;
 
 namespace EFCore
 {
 	/// <summary>A set of units, one per domain, that values are shown and entered in.</summary>
 	public class UnitSystem : CustomEFObject
 	{
+		public UnitSystem()
+		{
+			Domains = new EFList<UnitSystem, DomainInUS>(this, domainsProperty, (t, v) => t._UnitSystem = v);
+		}
+
 		[Required]
 		[MaxLength(450)]
 		[Index("IX_UnitSystem_Name", IsUnique = true)]
 		public string _Name { get; set; }
 
-		public string _Details { get; set; }
-
 		[NotMapped]
 		public string Name { get { return _Name; } set { SetValue(_Name, value, v => _Name = v); } }
 
-		public virtual ICollection<DomainInUS> DomainInUSs { get; set; } = new List<DomainInUS>();
+		/// <summary>The unit of each domain.</summary>
+		public EFList<UnitSystem, DomainInUS> Domains { get; private set; }
+
+		private static Expression<System.Func<UnitSystem, ICollection<DomainInUS>>> domainsProperty = t => t.Domains;
 
 		/// <summary>The unit system values are shown in; none: values are shown as stored.</summary>
 		public static UnitSystem Current { get; set; }
 
-		/// <summary>The unit the current unit system gives the domain, or null.</summary>
-		public static DomainInUS GetCurrentLink(long aDomainId)
+		/// <summary>The unit a unit system (the current one by default) gives the domain, or null.</summary>
+		public static DomainInUS GetCurrentLink(long aDomainId, UnitSystem aUnitSystem = null)
 		{
-			return Current?.DomainInUSs?.FirstOrDefault(d => d.DomainId == aDomainId);
+			return (aUnitSystem ?? Current)?.Domains.FirstOrDefault(d => d._Domain != null && d._Domain._SystemId == aDomainId);
 		}
 
-		/// <summary>A stored value of the domain, converted from its source unit to the current unit.</summary>
-		public static double FromSource(double aValue, long aDomainId)
+		/// <summary>A stored value of the domain, converted from its source unit to the unit of the unit system (the current one by default).</summary>
+		public static double FromSource(double aValue, long aDomainId, UnitSystem aUnitSystem = null)
 		{
-			var link = GetCurrentLink(aDomainId);
-			if (link == null || link.UOM == null || link.Domain?.SourceUOM == null)
+			var link = GetCurrentLink(aDomainId, aUnitSystem);
+			if (link?._UOM == null || link._Domain.SourceUOM == null)
 				return aValue;
-			return link.UOM.FromBase(link.Domain.SourceUOM.ToBase(aValue), link.BaseMultiplier);
+			return link._UOM.FromBase(link._Domain.SourceUOM.ToBase(aValue));
 		}
 
-		/// <summary>A value entered in the current unit of the domain, converted to its source unit.</summary>
-		public static double ToSource(double aValue, long aDomainId)
+		/// <summary>A value entered in the unit of the unit system (the current one by default), converted to the source unit of the domain.</summary>
+		public static double ToSource(double aValue, long aDomainId, UnitSystem aUnitSystem = null)
 		{
-			var link = GetCurrentLink(aDomainId);
-			if (link == null || link.UOM == null || link.Domain?.SourceUOM == null)
+			var link = GetCurrentLink(aDomainId, aUnitSystem);
+			if (link?._UOM == null || link._Domain.SourceUOM == null)
 				return aValue;
-			return link.Domain.SourceUOM.FromBase(link.UOM.ToBase(aValue, link.BaseMultiplier));
+			return link._Domain.SourceUOM.FromBase(link._UOM.ToBase(aValue));
 		}
 	}
 
-	/// <summary>Data the program itself ships, named and described.</summary>
+	/// <summary>A value the program keeps in the store under a key, such as the culture the catalogues are written in.</summary>
 	public class SystemData : CustomEFObject
 	{
-		public string Name { get; set; }
+		[MaxLength(450)]
+		[Index("IX_SystemData_Key", IsUnique = true)]
+		public string _Key { get; set; }
 
-		public string Description { get; set; }
+		public string _Value { get; set; }
 	}
 }

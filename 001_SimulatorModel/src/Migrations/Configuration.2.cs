@@ -7,7 +7,6 @@ namespace SimulatorModel.Migrations
     using System.Linq;
     using System.Threading;
     using EFCore;
-    using Resources = SimulatorModel.Properties.Resources;
 
     // https://ef.readthedocs.io/en/latest/miscellaneous/enabling-data-migrations.html
 
@@ -78,7 +77,7 @@ namespace SimulatorModel.Migrations
                      new Measure { _Name = Resources.PressureGradient, _SystemId = 20 },
                      new Measure { _Name = Resources.Power, _SystemId = 21 },
                      new Measure { _Name = Resources.PowerPerArea, _SystemId = 22 },
-                     new Measure { _Name = Resources.DynamicViscosity, _SystemId = 23 }
+                     new Measure { _Name = Properties.Resources.DynamicViscosity, _SystemId = 23 }
                      );
 
                 // Local holds the entities the context tracks, including the measures just passed
@@ -1350,7 +1349,7 @@ namespace SimulatorModel.Migrations
                    }
                );
 
-                var DynamicViscosityMeasure = context._Measures.Local.FirstOrDefault(t => t._Name.Equals(Resources.DynamicViscosity));
+                var DynamicViscosityMeasure = context._Measures.Local.FirstOrDefault(t => t._Name.Equals(Properties.Resources.DynamicViscosity));
                 context._UnitOfMeasures.AddOrUpdate(t => t._Name,
                    new UnitOfMeasure
                    {
@@ -1576,7 +1575,7 @@ namespace SimulatorModel.Migrations
                        },
                        new Domain
                        {
-                           _Name = Resources.ConsistencyIndex,
+                           _Name = Properties.Resources.ConsistencyIndex,
                            SourceUOM = context._UnitOfMeasures.Local.FirstOrDefault(t => t._Name.Equals(Resources.LbfSecPowN_Div_100ftPow2)),
                            _SystemId = 32000L
                        },

@@ -18,79 +18,79 @@ namespace SimulatorModel.Migrations
             //Domain id, unit of measure, precision
             var lOilFieldUMInfo = new[]
             {
-                                            new {DomainId = 1000L , MU = Simulator.Resources.Resources.Foot                         , Precision = 2},//Meter
-                                            new {DomainId = 2000L , MU = Simulator.Resources.Resources.Inch                         , Precision = 3},//Millimeter
-                                            new {DomainId = 3000L , MU = Simulator.Resources.Resources.Inch                         , Precision = 2},//Centimeter
-                                            new {DomainId = 4000L , MU = Simulator.Resources.Resources.Inch                         , Precision = 2},//Millimeter
-                                            new {DomainId = 5000L , MU = Simulator.Resources.Resources.Barrel                       , Precision = 2},//Cubic meter
-                                            new {DomainId = 34000L, MU = Simulator.Resources.Resources.Barrel                       , Precision = 4},//Cubic meter (Accumulative)
-                                            new {DomainId = 6000L , MU = Simulator.Resources.Resources.PoundPerFoot                 , Precision = 2},//Kilogram on m
-                                            new {DomainId = 7000L , MU = Simulator.Resources.Resources.Inch                         , Precision = 3},//Millimeter
-                                            new {DomainId = 8000L , MU = Simulator.Resources.Resources.Barrel                       , Precision = 3},//Liter
-                                            new {DomainId = 9000L , MU = Simulator.Resources.Resources.PoundPerSquareInch           , Precision = 1},//MegaPascal
-                                            new {DomainId = 10000L, MU = Simulator.Resources.Resources.FahrenheitDegree             , Precision = 1},//Celsius degree
-                                            new {DomainId = 11000L, MU = Simulator.Resources.Resources.DegFperFoot                  , Precision = 4},//deg C per m
-                                            new {DomainId = 12000L, MU = Simulator.Resources.Resources.PoundPerGallon               , Precision = 2},//kg per m3
-                                            new {DomainId = 13000L, MU = Simulator.Resources.Resources.Degree                       , Precision = 1},//Degree without changes
-                                            new {DomainId = 14000L, MU = Simulator.Resources.Resources.OneOf32Inch                  , Precision = 2},//Millimeter
-                                            new {DomainId = 15000L, MU = Simulator.Resources.Resources.SquareInch                   , Precision = 3},//Square centimetre
-                                            new {DomainId = 16000L, MU = Simulator.Resources.Resources.FootPerHour                  , Precision = 1},//Meter per hour
-                                            new {DomainId = 17000L, MU = Simulator.Resources.Resources.GallonPerMinute              , Precision = 1},//Liters per second
-                                            new {DomainId = 18000L, MU = Simulator.Resources.Resources.PoundForce                   , Precision = 0},//KiloNewton
-                                            new {DomainId = 19000L, MU = Simulator.Resources.Resources.FootPerMinute                , Precision = 2},//Meter per minute
-                                            new {DomainId = 21000L, MU = Simulator.Resources.Resources.BtusHourFootdegFahrenheit    , Precision = 3},//Watt/m*C
-                                            new {DomainId = 20000L, MU = Simulator.Resources.Resources.BritishThermalUnitsPerPoundMassDegF, Precision = 4},//kJ/(kg*C)
-                                            new {DomainId = 22000L, MU = Simulator.Resources.Resources.CentiPoise                   , Precision = 0},//Mili Pascal sekond
-                                            new {DomainId = 23000L, MU = Simulator.Resources.Resources.PoundForcesPer100SquareFoot  , Precision = 0},//Pascal
-                                            new {DomainId = 24000L, MU = Simulator.Resources.Resources.VolumePercents               , Precision = 2},//% by volume
-                                            new {DomainId = 25000L, MU = Simulator.Resources.Resources.Percentage                   , Precision = 0},//Unchanged (Percents)
-                                            new {DomainId = 26000L, MU = Simulator.Resources.Resources.PercentageByWeight           , Precision = 2},//% by weight
-                                            new {DomainId = 27000L, MU = Simulator.Resources.Resources.PsiPerFoot                   , Precision = 2},//KiloPascal on meter
-                                            new {DomainId = 28000L, MU = Simulator.Resources.Resources.Horsepower                   , Precision = 1},//KiloWatt
-                                            new {DomainId = 29000L, MU = Simulator.Resources.Resources.FootPerSecond                , Precision = 1},//Meter per second
-                                            new {DomainId = 30000L, MU = Simulator.Resources.Resources.HorsepowerPerSquareInch      , Precision = 4},//W/cm2
-                                            new {DomainId = 31000L, MU = Simulator.Resources.Resources.Percentage                   , Precision = 0},//Unchanged (Percents)
-                                            new {DomainId = 32000L, MU = Simulator.Resources.Resources.LbfSecPowN_Div_100ftPow2     , Precision = 2},//Pas*s^n
-                                            new {DomainId = 33000L, MU = Simulator.Resources.Resources.Pound                        , Precision = 1},//kg (Accumulative)
+                                            new {DomainId = 1000L , MU = Resources.Foot                         , Precision = 2},//Meter
+                                            new {DomainId = 2000L , MU = Resources.Inch                         , Precision = 3},//Millimeter
+                                            new {DomainId = 3000L , MU = Resources.Inch                         , Precision = 2},//Centimeter
+                                            new {DomainId = 4000L , MU = Resources.Inch                         , Precision = 2},//Millimeter
+                                            new {DomainId = 5000L , MU = Resources.Barrel                       , Precision = 2},//Cubic meter
+                                            new {DomainId = 34000L, MU = Resources.Barrel                       , Precision = 4},//Cubic meter (Accumulative)
+                                            new {DomainId = 6000L , MU = Resources.PoundPerFoot                 , Precision = 2},//Kilogram on m
+                                            new {DomainId = 7000L , MU = Resources.Inch                         , Precision = 3},//Millimeter
+                                            new {DomainId = 8000L , MU = Resources.Barrel                       , Precision = 3},//Liter
+                                            new {DomainId = 9000L , MU = Resources.PoundPerSquareInch           , Precision = 1},//MegaPascal
+                                            new {DomainId = 10000L, MU = Resources.FahrenheitDegree             , Precision = 1},//Celsius degree
+                                            new {DomainId = 11000L, MU = Resources.DegFperFoot                  , Precision = 4},//deg C per m
+                                            new {DomainId = 12000L, MU = Resources.PoundPerGallon               , Precision = 2},//kg per m3
+                                            new {DomainId = 13000L, MU = Resources.Degree                       , Precision = 1},//Degree without changes
+                                            new {DomainId = 14000L, MU = Resources.OneOf32Inch                  , Precision = 2},//Millimeter
+                                            new {DomainId = 15000L, MU = Resources.SquareInch                   , Precision = 3},//Square centimetre
+                                            new {DomainId = 16000L, MU = Resources.FootPerHour                  , Precision = 1},//Meter per hour
+                                            new {DomainId = 17000L, MU = Resources.GallonPerMinute              , Precision = 1},//Liters per second
+                                            new {DomainId = 18000L, MU = Resources.PoundForce                   , Precision = 0},//KiloNewton
+                                            new {DomainId = 19000L, MU = Resources.FootPerMinute                , Precision = 2},//Meter per minute
+                                            new {DomainId = 21000L, MU = Resources.BtusHourFootdegFahrenheit    , Precision = 3},//Watt/m*C
+                                            new {DomainId = 20000L, MU = Resources.BritishThermalUnitsPerPoundMassDegF, Precision = 4},//kJ/(kg*C)
+                                            new {DomainId = 22000L, MU = Resources.CentiPoise                   , Precision = 0},//Mili Pascal sekond
+                                            new {DomainId = 23000L, MU = Resources.PoundForcesPer100SquareFoot  , Precision = 0},//Pascal
+                                            new {DomainId = 24000L, MU = Resources.VolumePercents               , Precision = 2},//% by volume
+                                            new {DomainId = 25000L, MU = Resources.Percentage                   , Precision = 0},//Unchanged (Percents)
+                                            new {DomainId = 26000L, MU = Resources.PercentageByWeight           , Precision = 2},//% by weight
+                                            new {DomainId = 27000L, MU = Resources.PsiPerFoot                   , Precision = 2},//KiloPascal on meter
+                                            new {DomainId = 28000L, MU = Resources.Horsepower                   , Precision = 1},//KiloWatt
+                                            new {DomainId = 29000L, MU = Resources.FootPerSecond                , Precision = 1},//Meter per second
+                                            new {DomainId = 30000L, MU = Resources.HorsepowerPerSquareInch      , Precision = 4},//W/cm2
+                                            new {DomainId = 31000L, MU = Resources.Percentage                   , Precision = 0},//Unchanged (Percents)
+                                            new {DomainId = 32000L, MU = Resources.LbfSecPowN_Div_100ftPow2     , Precision = 2},//Pas*s^n
+                                            new {DomainId = 33000L, MU = Resources.Pound                        , Precision = 1},//kg (Accumulative)
                                         };
             // Must carry the same domain ids as the oilfield table; precision differs per system,
             // e.g. domain 2000 shows inches with 3 decimals but millimeters with 0.
             var lMetricUMInfo = new[]
             {
-                                            new {DomainId = 1000L , MU = Simulator.Resources.Resources.Meter                         , Precision = 2},//Meter
-                                            new {DomainId = 2000L , MU = Simulator.Resources.Resources.Millimeter                    , Precision = 0},//Millimeter
-                                            new {DomainId = 3000L , MU = Simulator.Resources.Resources.Centimeter                    , Precision = 2},//Centimeter
-                                            new {DomainId = 4000L , MU = Simulator.Resources.Resources.Millimeter                    , Precision = 2},//Millimeter
-                                            new {DomainId = 5000L , MU = Simulator.Resources.Resources.CubicMeter                    , Precision = 3},//Cubic meter
-                                            new {DomainId = 34000L, MU = Simulator.Resources.Resources.CubicMeter                    , Precision = 6},//Cubic meter (Accumulative)
-                                            new {DomainId = 6000L , MU = Simulator.Resources.Resources.KilogramPerMeter              , Precision = 2},//Kilogram on m
-                                            new {DomainId = 7000L , MU = Simulator.Resources.Resources.Millimeter                    , Precision = 2},//Millimeter
-                                            new {DomainId = 8000L , MU = Simulator.Resources.Resources.Liter                         , Precision = 2},//Liter
-                                            new {DomainId = 9000L , MU = Simulator.Resources.Resources.MegaPascal                    , Precision = 2},//MegaPascal
-                                            new {DomainId = 10000L, MU = Simulator.Resources.Resources.CelsiusDegree                 , Precision = 1},//Celsius degree
-                                            new {DomainId = 11000L, MU = Simulator.Resources.Resources.DegCperMeter                  , Precision = 3},//deg C per m
-                                            new {DomainId = 12000L, MU = Simulator.Resources.Resources.KilogramPerCubicMeter         , Precision = 2},//kg per m3
-                                            new {DomainId = 13000L, MU = Simulator.Resources.Resources.Degree                        , Precision = 2},//Degree without changes
-                                            new {DomainId = 14000L, MU = Simulator.Resources.Resources.Millimeter                    , Precision = 2},//Millimeter
-                                            new {DomainId = 15000L, MU = Simulator.Resources.Resources.SquareCentimeter              , Precision = 3},//Square centimetre
-                                            new {DomainId = 16000L, MU = Simulator.Resources.Resources.MeterPerHour                  , Precision = 2},//Meter per hour
-                                            new {DomainId = 17000L, MU = Simulator.Resources.Resources.LitersPerSecond               , Precision = 1},//Liters per second
-                                            new {DomainId = 18000L, MU = Simulator.Resources.Resources.KiloNewton                    , Precision = 2},//KiloNewton
-                                            new {DomainId = 19000L, MU = Simulator.Resources.Resources.MeterPerMinute                , Precision = 2},//Meter per minute
-                                            new {DomainId = 21000L, MU = Simulator.Resources.Resources.WattMeterCelsius              , Precision = 2},//Watt/m*C
-                                            new {DomainId = 20000L, MU = Simulator.Resources.Resources.KilojoulesPerKilogramDegreeCelsius, Precision = 3},//kJ/(kg*C)
-                                            new {DomainId = 22000L, MU = Simulator.Resources.Resources.MilliPascalSecond             , Precision = 0},//Mili Pascal sekond
-                                            new {DomainId = 23000L, MU = Simulator.Resources.Resources.Pascal                        , Precision = 2},//Pascal
-                                            new {DomainId = 24000L, MU = Simulator.Resources.Resources.VolumePercents                , Precision = 2},//% by volume
-                                            new {DomainId = 25000L, MU = Simulator.Resources.Resources.Percentage                    , Precision = 0},//Unchanged (Percents)
-                                            new {DomainId = 26000L, MU = Simulator.Resources.Resources.PercentageByWeight            , Precision = 2},//% by weight
-                                            new {DomainId = 27000L, MU = Simulator.Resources.Resources.KiloPascalPerMeter            , Precision = 3},//KiloPascal on meter
-                                            new {DomainId = 28000L, MU = Simulator.Resources.Resources.KiloWatt                      , Precision = 1},//KiloWatt
-                                            new {DomainId = 29000L, MU = Simulator.Resources.Resources.MeterPerSecond                , Precision = 1},//Meter per second
-                                            new {DomainId = 30000L, MU = Simulator.Resources.Resources.WattPerSquareCentimeter       , Precision = 2},//W/cm2
-                                            new {DomainId = 31000L, MU = Simulator.Resources.Resources.IncreasingFactor              , Precision = 2},//Unchanged (Factor)
-                                            new {DomainId = 32000L, MU = Simulator.Resources.Resources.PaSecPowN                     , Precision = 2},//Pas*s^n
-                                            new {DomainId = 33000L, MU = Simulator.Resources.Resources.Kilogram                      , Precision = 1},//kg (Accumulative)
+                                            new {DomainId = 1000L , MU = Resources.Meter                         , Precision = 2},//Meter
+                                            new {DomainId = 2000L , MU = Resources.Millimeter                    , Precision = 0},//Millimeter
+                                            new {DomainId = 3000L , MU = Resources.Centimeter                    , Precision = 2},//Centimeter
+                                            new {DomainId = 4000L , MU = Resources.Millimeter                    , Precision = 2},//Millimeter
+                                            new {DomainId = 5000L , MU = Resources.CubicMeter                    , Precision = 3},//Cubic meter
+                                            new {DomainId = 34000L, MU = Resources.CubicMeter                    , Precision = 6},//Cubic meter (Accumulative)
+                                            new {DomainId = 6000L , MU = Resources.KilogramPerMeter              , Precision = 2},//Kilogram on m
+                                            new {DomainId = 7000L , MU = Resources.Millimeter                    , Precision = 2},//Millimeter
+                                            new {DomainId = 8000L , MU = Resources.Liter                         , Precision = 2},//Liter
+                                            new {DomainId = 9000L , MU = Resources.MegaPascal                    , Precision = 2},//MegaPascal
+                                            new {DomainId = 10000L, MU = Resources.CelsiusDegree                 , Precision = 1},//Celsius degree
+                                            new {DomainId = 11000L, MU = Resources.DegCperMeter                  , Precision = 3},//deg C per m
+                                            new {DomainId = 12000L, MU = Resources.KilogramPerCubicMeter         , Precision = 2},//kg per m3
+                                            new {DomainId = 13000L, MU = Resources.Degree                        , Precision = 2},//Degree without changes
+                                            new {DomainId = 14000L, MU = Resources.Millimeter                    , Precision = 2},//Millimeter
+                                            new {DomainId = 15000L, MU = Resources.SquareCentimeter              , Precision = 3},//Square centimetre
+                                            new {DomainId = 16000L, MU = Resources.MeterPerHour                  , Precision = 2},//Meter per hour
+                                            new {DomainId = 17000L, MU = Resources.LitersPerSecond               , Precision = 1},//Liters per second
+                                            new {DomainId = 18000L, MU = Resources.KiloNewton                    , Precision = 2},//KiloNewton
+                                            new {DomainId = 19000L, MU = Resources.MeterPerMinute                , Precision = 2},//Meter per minute
+                                            new {DomainId = 21000L, MU = Resources.WattMeterCelsius              , Precision = 2},//Watt/m*C
+                                            new {DomainId = 20000L, MU = Resources.KilojoulesPerKilogramDegreeCelsius, Precision = 3},//kJ/(kg*C)
+                                            new {DomainId = 22000L, MU = Resources.MilliPascalSecond             , Precision = 0},//Mili Pascal sekond
+                                            new {DomainId = 23000L, MU = Resources.Pascal                        , Precision = 2},//Pascal
+                                            new {DomainId = 24000L, MU = Resources.VolumePercents                , Precision = 2},//% by volume
+                                            new {DomainId = 25000L, MU = Resources.Percentage                    , Precision = 0},//Unchanged (Percents)
+                                            new {DomainId = 26000L, MU = Resources.PercentageByWeight            , Precision = 2},//% by weight
+                                            new {DomainId = 27000L, MU = Resources.KiloPascalPerMeter            , Precision = 3},//KiloPascal on meter
+                                            new {DomainId = 28000L, MU = Resources.KiloWatt                      , Precision = 1},//KiloWatt
+                                            new {DomainId = 29000L, MU = Resources.MeterPerSecond                , Precision = 1},//Meter per second
+                                            new {DomainId = 30000L, MU = Resources.WattPerSquareCentimeter       , Precision = 2},//W/cm2
+                                            new {DomainId = 31000L, MU = Resources.IncreasingFactor              , Precision = 2},//Unchanged (Factor)
+                                            new {DomainId = 32000L, MU = Resources.PaSecPowN                     , Precision = 2},//Pas*s^n
+                                            new {DomainId = 33000L, MU = Resources.Kilogram                      , Precision = 1},//kg (Accumulative)
                                         };
             var lDomData = new { DomainId = 0L, MU = string.Empty, Precision = 0 };
             // The placeholder on the line above fixes the anonymous type, so both tables and this
@@ -100,10 +100,10 @@ namespace SimulatorModel.Migrations
             // Unit systems are matched by their localized resource name, so a system stored under
             // a different culture's name matches neither branch and keeps the placeholder built
             // from the domain itself instead of throwing.
-            if (aUnitSystem._Name == Simulator.Resources.Resources.OilField)
+            if (aUnitSystem._Name == Resources.OilField)
                 lDomData = lOilFieldUMInfo.FirstOrDefault(i => i.DomainId == lDomData.DomainId);
             else
-            if (aUnitSystem._Name == Simulator.Resources.Resources.Metric)
+            if (aUnitSystem._Name == Resources.Metric)
                 lDomData = lMetricUMInfo.FirstOrDefault(i => i.DomainId == lDomData.DomainId);
             // Null here means the domain's _SystemId has no row in the chosen table; adding a new
             // domain id requires a row in both the oilfield and metric tables or seeding stops
@@ -135,8 +135,8 @@ namespace SimulatorModel.Migrations
             // Keyed on _Name, so renaming a resource string inserts a second unit system instead
             // of updating the old one.
             context._UnitSystems.AddOrUpdate(t => t._Name, new UnitSystem[] {
-                                                                    new UnitSystem(){_Name = Simulator.Resources.Resources.OilField},
-                                                                    new UnitSystem(){_Name = Simulator.Resources.Resources.Metric}
+                                                                    new UnitSystem(){_Name = Resources.OilField},
+                                                                    new UnitSystem(){_Name = Resources.Metric}
             });
             // Load brings stored unit systems into Local so the loop below also covers rows that
             // already existed.
@@ -166,14 +166,14 @@ namespace SimulatorModel.Migrations
             // upsert key, so changing one creates a new row rather than altering the old type.
             var lDTTypes = new PipeType[]
             {
-                new PipeType(){ _Name = Simulator.Resources.Resources.Casing               , _SystemId=1000L            },
-                new PipeType(){ _Name = Simulator.Resources.Resources.DrillCollar          , _SystemId=2000L            },
-                new PipeType(){ _Name = Simulator.Resources.Resources.DrillPipe            , _SystemId=3000L            },
-                new PipeType(){ _Name = Simulator.Resources.Resources.HWDP                 , _SystemId=4000L            },
-                new PipeType(){ _Name = Simulator.Resources.Resources.MudMotor             , _SystemId=5000L            },
-                new PipeType(){ _Name = Simulator.Resources.Resources.MWD                  , _SystemId=6000L            },
-                new PipeType(){ _Name = Simulator.Resources.Resources.Riser                , _SystemId=7000L            },
-                new PipeType(){ _Name = Simulator.Resources.Resources.Tubing               , _SystemId=8000L            },
+                new PipeType(){ _Name = Resources.Casing               , _SystemId=1000L            },
+                new PipeType(){ _Name = Resources.DrillCollar          , _SystemId=2000L            },
+                new PipeType(){ _Name = Resources.DrillPipe            , _SystemId=3000L            },
+                new PipeType(){ _Name = Resources.HWDP                 , _SystemId=4000L            },
+                new PipeType(){ _Name = Resources.MudMotor             , _SystemId=5000L            },
+                new PipeType(){ _Name = Resources.MWD                  , _SystemId=6000L            },
+                new PipeType(){ _Name = Resources.Riser                , _SystemId=7000L            },
+                new PipeType(){ _Name = Resources.Tubing               , _SystemId=8000L            },
                 new PipeType(){ _Name = SimulatorModel.Properties.Resources.Bit            , _SystemId=9000L            , _ClosesColumn = true},
                 new PipeType(){ _Name = SimulatorModel.Properties.Resources.Crossover      , _SystemId=10000L           },
                 new PipeType(){ _Name = SimulatorModel.Properties.Resources.Jar            , _SystemId=11000L           },
