@@ -32,6 +32,14 @@ namespace EFCore
 			};
 		}
 
+		/// <summary>Checks <paramref name="aEntity"/> against its validation attributes, adding what fails to <paramref name="aErrors"/>; true when nothing fails.</summary>
+		public static bool Validate(object aEntity, ICollection<System.ComponentModel.DataAnnotations.ValidationResult> aErrors, bool aValidateAllProperties)
+		{
+			if (aEntity == null)
+				return true;
+			return System.ComponentModel.DataAnnotations.Validator.TryValidateObject(aEntity, new System.ComponentModel.DataAnnotations.ValidationContext(aEntity), aErrors, aValidateAllProperties);
+		}
+
 		/// <summary>The groups of changes made by one user action, opened and closed in pairs.</summary>
 		public Modifications Modifications { get; } = new Modifications();
 

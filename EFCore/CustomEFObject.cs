@@ -32,6 +32,9 @@ namespace EFCore
 		[ThreadStatic]
 		public static bool ValidatingByContext;
 
+		/// <summary>Set while <see cref="ReadFrom"/> copies values in, so that entities skip what they do on a user's change.</summary>
+		protected bool notificationsLocked;
+
 		/// <summary>Primary key.</summary>
 		[Key]
 		[Browsable(false)]
@@ -135,6 +138,8 @@ namespace EFCore
 			lLinks.Match(aDataSource, this);
 			lLinks.Enter();
 			var lReadLists = new HashSet<object>();
+			bool lLocked = notificationsLocked;
+			notificationsLocked = true;
 			try
 			{
 				foreach (var property in GetCopiedProperties(GetType()))
@@ -171,6 +176,7 @@ namespace EFCore
 			}
 			finally
 			{
+				notificationsLocked = lLocked;
 				lLinks.Leave();
 			}
 			_PropertyChanged(string.Empty);

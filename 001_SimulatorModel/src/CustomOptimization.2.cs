@@ -66,7 +66,7 @@ namespace SimulatorModel
             Settings.PropertyChanged += Settings_PropertyChanged;
             drillingSolids.PropertyChanged += DrillingSolids_PropertyChanged;
             // The default depth step is 50 in display length units, stored in source units.
-            _StepByDepth = UnitSystem.ToSource(50, Measurement.Length);
+            _StepByDepth = UnitSystem.ToSource(50, SimulatorContext.DomainIds.DepthAndLength);
 
             #region Свойства котрые приводят к сбросу результатов гидравлических расчетов
             // These names must match the property names raised through _PropertyChanged, because a
@@ -140,7 +140,7 @@ namespace SimulatorModel
                 aCalculator.BeginUpdate();
 
                 aCalculator.Project = this.Owner;
-                aCalculator._StepByDepth = UnitSystem.ToSource(IterationRange.GetStepSize(0, aCalculator.InitialDepth + aCalculator.Progress, 100), Measurement.Length);
+                aCalculator._StepByDepth = UnitSystem.ToSource(IterationRange.GetStepSize(0, aCalculator.InitialDepth + aCalculator.Progress, 100), SimulatorContext.DomainIds.DepthAndLength);
                 aCalculator._CreationDate = DateTime.Now;
                 aCalculator._InternalStandLenght = Owner.Rig._StandLength;
                 aCalculator._InitialInletTemperature = 48.9;
@@ -328,13 +328,13 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_StepByDepth, Measurement.Length);
+                return GetMeasured(_StepByDepth, SimulatorContext.DomainIds.DepthAndLength);
             }
             set
             {
                 // The step is kept at no less than 5 in the displayed units before conversion to
                 // storage units.
-                SetMeasured(StepByDepth, Math.Max(5, value), v => _StepByDepth = v, Measurement.Length);
+                SetMeasured(StepByDepth, Math.Max(5, value), v => _StepByDepth = v, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
         #endregion
@@ -758,14 +758,14 @@ namespace SimulatorModel
             {
                 get
                 {
-                    string lTestDescription = string.Format(Resources.ValueOfFIeldInsideRange_F4, Resources.HoleDepth, inspectedObject.Interval.TopMD, inspectedObject.Interval.BottomMD, EFCore.Domain.GetCurrentOUMSymbol(null, Measurement.Length));
+                    string lTestDescription = string.Format(Resources.ValueOfFIeldInsideRange_F4, Resources.HoleDepth, inspectedObject.Interval.TopMD, inspectedObject.Interval.BottomMD, EFCore.Domain.GetCurrentOUMSymbol(null, SimulatorContext.DomainIds.DepthAndLength));
                     if (inspectedObject.calculator != null)
                     {
                         // Reports the depth clamped into the interval. Example: top 1000, bottom
                         // 2000 and hole depth 2500 give 2000.
                         double lValue = Math.Min(Math.Max(inspectedObject.BottomHoleMD, inspectedObject.Interval.TopMD), inspectedObject.Interval.BottomMD);
                         lTestDescription += ". ";
-                        lTestDescription += String.Format(Resources.InsteadWillBeUsed_F2, lValue, EFCore.Domain.GetCurrentOUMSymbol(null, Measurement.Length));
+                        lTestDescription += String.Format(Resources.InsteadWillBeUsed_F2, lValue, EFCore.Domain.GetCurrentOUMSymbol(null, SimulatorContext.DomainIds.DepthAndLength));
                     }
                     return lTestDescription;
                 }
@@ -943,11 +943,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_BottomHoleMD, Measurement.Length);
+                return GetMeasured(_BottomHoleMD, SimulatorContext.DomainIds.DepthAndLength);
             }
             set
             {
-                SetMeasured(BottomHoleMD, value, v => _BottomHoleMD = v, Measurement.Length);
+                SetMeasured(BottomHoleMD, value, v => _BottomHoleMD = v, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
         #endregion

@@ -32,11 +32,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _MD, (ushort)(UM.LENGTH));
+                return GetMeasured(() => _MD, (ushort)(SimulatorContext.DomainIds.DepthAndLength));
             }
             set
             {
-                SetMeasured(MD, value, (v) => _MD = v, (ushort)(UM.LENGTH));
+                SetMeasured(MD, value, (v) => _MD = v, (ushort)(SimulatorContext.DomainIds.DepthAndLength));
             }
         }
 
@@ -54,11 +54,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Angle, (ushort)(UM.ANGLE));
+                return GetMeasured(() => _Angle, (ushort)(SimulatorContext.DomainIds.AzimuthInclination));
             }
             set
             {
-                SetMeasured(Angle, value, (v) => _Angle = v, (ushort)(UM.ANGLE));
+                SetMeasured(Angle, value, (v) => _Angle = v, (ushort)(SimulatorContext.DomainIds.AzimuthInclination));
             }
         }
 
@@ -76,11 +76,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Azimuth, (ushort)(UM.ANGLE));
+                return GetMeasured(() => _Azimuth, (ushort)(SimulatorContext.DomainIds.AzimuthInclination));
             }
             set
             {
-                SetMeasured(Azimuth, value, (v) => _Azimuth = v, (ushort)(UM.ANGLE));
+                SetMeasured(Azimuth, value, (v) => _Azimuth = v, (ushort)(SimulatorContext.DomainIds.AzimuthInclination));
             }
         }
 
@@ -107,7 +107,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _TVD, (ushort)(UM.LENGTH));
+                return GetMeasured(() => _TVD, (ushort)(SimulatorContext.DomainIds.DepthAndLength));
             }
         }
 
@@ -131,7 +131,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _HorizontalDisplacement, (ushort)(UM.LENGTH));
+                return GetMeasured(() => _HorizontalDisplacement, (ushort)(SimulatorContext.DomainIds.DepthAndLength));
             }
         }
 
@@ -226,7 +226,7 @@ namespace SimulatorModel
                 aChild._MD = _InitialDepth;
             }
             else
-                aChild._MD = this[Count - 2]._MD + UnitSystem.ToSource(50, (ushort)UM.LENGTH);
+                aChild._MD = this[Count - 2]._MD + UnitSystem.ToSource(50, (ushort)SimulatorContext.DomainIds.DepthAndLength);
         }
 
         public double Top

@@ -20,6 +20,15 @@ namespace EFCore
 		U entity;
 		long? id;
 
+		/// <summary>Raised by <see cref="OnPropertyChanged"/>, such as when the entities a link may take change.</summary>
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		/// <summary>Tells the link's listeners that its <paramref name="aPropertyName"/> changed.</summary>
+		public void OnPropertyChanged(string aPropertyName)
+		{
+			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(aPropertyName));
+		}
+
 		/// <param name="aSource">The referring entity.</param>
 		/// <param name="aProperty">Its mapped navigation property.</param>
 		public EFLink(T aSource, Expression<Func<T, U>> aProperty)

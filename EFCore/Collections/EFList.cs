@@ -132,9 +132,21 @@ namespace EFCore
 		}
 
 		/// <summary>Creates an item, fills it with its defaults when <paramref name="aFillNew"/>, and adds it.</summary>
-		public U Add(bool aFillNew)
+		public U Add(bool aFillNew = true)
 		{
-			var child = Activator.CreateInstance<U>();
+			return AddChild(typeof(U), aFillNew, false);
+		}
+
+		/// <summary>
+		/// Creates an item of <paramref name="aType"/> (a kind of the item type; none: nothing is made),
+		/// fills it with its defaults when <paramref name="aFillNew"/>, adds it, and stores the
+		/// owner's context when <paramref name="saveChanges"/>.
+		/// </summary>
+		public virtual U AddChild(Type aType, bool aFillNew, bool saveChanges = false)
+		{
+			if (aType == null)
+				return null;
+			var child = (U)Activator.CreateInstance(aType);
 			setOwner?.Invoke(child, Owner);
 			if (aFillNew)
 			{
@@ -142,7 +154,74 @@ namespace EFCore
 				FillNew(child);
 			}
 			Add(child);
+			if (saveChanges)
+				Owner.Context?.SaveChanges();
 			return child;
+		}
+
+		/// <summary>Deletes every item.</summary>
+		public void DeleteAll()
+		{
+			foreach (var item in items.ToList())
+				Delete(item);
+		}
+
+		/// <summary>Runs <paramref name="aAction"/> on each item, in order.</summary>
+		public void ForEach(Action<U> aAction)
+		{
+			items.ToList().ForEach(aAction);
+		}
+
+		/// <summary>The item before <paramref name="aItem"/>, or null.</summary>
+		public U Previous(U aItem)
+		{
+			int index = items.IndexOf(aItem);
+			return index > 0 ? items[index - 1] : null;
+		}
+
+		/// <summary>The item after <paramref name="aItem"/>, or null.</summary>
+		public U Next(U aItem)
+		{
+			int index = items.IndexOf(aItem);
+			return index >= 0 && index + 1 < items.Count ? items[index + 1] : null;
+		}
+
+		/// <summary>Puts the items in their natural order.</summary>
+		public void Sort()
+		{
+			var sorted = items.OrderBy(t => t, Comparer<U>.Default).ToList();
+			items.Clear();
+			items.AddRange(sorted);
+			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		}
+
+		/// <summary>
+		/// Moves <paramref name="aItem"/> to the 1-based <paramref name="aPosition"/> (kept within the
+		/// list) and numbers the positional items again in list order.
+		/// </summary>
+		public void ChangePosition(U aItem, int aPosition)
+		{
+			if (!items.Remove(aItem))
+				return;
+			items.Insert(Math.Max(0, Math.Min(items.Count, aPosition - 1)), aItem);
+			for (int i = 0; i < items.Count; i++)
+				if (items[i] is IPositional positional)
+					positional.Position = i + 1;
+			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		}
+
+		/// <summary>Replaces the children with items of this list's type copied from the items of <paramref name="aSource"/>, which may be of another type.</summary>
+		public void ReadFromT<V>(IEnumerable<V> aSource, ReadContext aLinksSource, Func<CustomEFObject, string, bool> aSkip = null) where V : CustomEFObject
+		{
+			var source = aSource.ToList();
+			Clear();
+			foreach (var sourceItem in source)
+			{
+				var copy = Activator.CreateInstance<U>();
+				setOwner?.Invoke(copy, Owner);
+				copy.ReadFrom(sourceItem, aLinksSource, aSkip);
+				Add(copy);
+			}
 		}
 
 		/// <summary>Adds an item that is already filled.</summary>
@@ -238,7 +317,7 @@ namespace EFCore
 		IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
 
 		/// <summary>Moves <paramref name="aItem"/> to the place its position asks for (the items stay in the order of their "Position" value, when they have one).</summary>
-		public void UpdatePosition(CustomEFObject aItem, bool aNotify)
+		public void UpdatePosition(CustomEFObject aItem, bool aNotify = true)
 		{
 			var item = aItem as U;
 			var positionProperty = typeof(U).GetProperty("Position") ?? typeof(U).GetProperty("_Position");
@@ -260,7 +339,7 @@ namespace EFCore
 		}
 
 		/// <summary>Replaces the children with copies of the items of <paramref name="aDataSource"/>.</summary>
-		public virtual void ReadFrom(IList<U> aDataSource, ReadContext aLinksSource, Func<CustomEFObject, string, bool> aSkip = null)
+		public virtual void ReadFrom(IList<U> aDataSource, ReadContext aLinksSource = null, Func<CustomEFObject, string, bool> aSkip = null)
 		{
 			var source = aDataSource.ToList();
 			Clear();

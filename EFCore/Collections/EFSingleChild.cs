@@ -48,6 +48,14 @@ namespace EFCore
 			}
 		}
 
+		/// <summary>Replaces the child with a new one of <paramref name="aType"/>.</summary>
+		public override U AddChild(Type aType, bool aFillNew, bool saveChanges = false)
+		{
+			LoadData();
+			Clear();
+			return base.AddChild(aType, aFillNew, saveChanges);
+		}
+
 		/// <summary>Whether there is a child; setting true makes a new child (filled with its defaults), false drops it.</summary>
 		public bool ChildExist
 		{
