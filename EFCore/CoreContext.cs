@@ -32,6 +32,12 @@ namespace EFCore
 			};
 		}
 
+		/// <summary>The symbol of the unit the current unit system shows the domain in.</summary>
+		public string GetCurrentOUMSymbol(long aDomainId)
+		{
+			return Domain.GetCurrentOUMSymbol(this, aDomainId);
+		}
+
 		/// <summary>Checks <paramref name="aEntity"/> against its validation attributes, adding what fails to <paramref name="aErrors"/>; true when nothing fails.</summary>
 		public static bool Validate(object aEntity, ICollection<System.ComponentModel.DataAnnotations.ValidationResult> aErrors, bool aValidateAllProperties)
 		{

@@ -32,6 +32,9 @@ namespace EFCore
 		[ThreadStatic]
 		public static bool ValidatingByContext;
 
+		/// <summary>The domain of depths and lengths, which a measured value is in when its caller names none.</summary>
+		public const long DepthDomainId = 1000;
+
 		/// <summary>Set while <see cref="ReadFrom"/> copies values in, so that entities skip what they do on a user's change.</summary>
 		protected bool notificationsLocked;
 
@@ -66,12 +69,13 @@ namespace EFCore
 		/// Stores <paramref name="aNewValue"/> through <paramref name="aSetter"/> when it differs from
 		/// <paramref name="aCurrentValue"/>, and reports the change of the calling property.
 		/// </summary>
-		protected void SetValue<T>(T aCurrentValue, T aNewValue, Action<T> aSetter, [CallerMemberName] string aPropertyName = null)
+		protected bool SetValue<T>(T aCurrentValue, T aNewValue, Action<T> aSetter, [CallerMemberName] string aPropertyName = null)
 		{
 			if (EqualityComparer<T>.Default.Equals(aCurrentValue, aNewValue))
-				return;
+				return false;
 			aSetter(aNewValue);
 			_PropertyChanged(aPropertyName);
+			return true;
 		}
 
 		/// <summary>A value stored in SI, converted to the unit the current unit system uses for the domain.</summary>
@@ -87,13 +91,13 @@ namespace EFCore
 		}
 
 		/// <summary>The stored SI value read by <paramref name="aGetter"/>, converted to the current unit of the domain.</summary>
-		public double GetMeasured(Func<double> aGetter, long aDomainId)
+		public double GetMeasured(Func<double> aGetter, long aDomainId = DepthDomainId)
 		{
 			return GetMeasured(aGetter(), aDomainId);
 		}
 
 		/// <summary>The stored SI value read by <paramref name="aGetter"/> (null stays null), in the current unit of the domain.</summary>
-		public double? GetMeasured(Func<double?> aGetter, long aDomainId)
+		public double? GetMeasured(Func<double?> aGetter, long aDomainId = DepthDomainId)
 		{
 			return GetMeasured(aGetter(), aDomainId);
 		}
@@ -102,20 +106,46 @@ namespace EFCore
 		/// Takes a value entered in the current unit of the domain: when it differs from the shown
 		/// <paramref name="aCurrentValue"/>, stores it in SI through <paramref name="aSetter"/> and reports the change.
 		/// </summary>
-		protected void SetMeasured(double aCurrentValue, double aNewValue, Action<double> aSetter, long aDomainId, [CallerMemberName] string aPropertyName = null)
+		protected bool SetMeasured(double aCurrentValue, double aNewValue, Action<double> aSetter, long aDomainId = DepthDomainId, [CallerMemberName] string aPropertyName = null)
 		{
 			if (aCurrentValue.Equals(aNewValue))
-				return;
+				return false;
 			aSetter(UnitSystem.ToSource(aNewValue, aDomainId));
 			_PropertyChanged(aPropertyName);
+			return true;
 		}
 
 		/// <summary>As <see cref="SetMeasured(double, double, Action{double}, long, string)"/>, for an optional value.</summary>
-		protected void SetMeasured(double? aCurrentValue, double? aNewValue, Action<double?> aSetter, long aDomainId, [CallerMemberName] string aPropertyName = null)
+		protected bool SetMeasured(double? aCurrentValue, double? aNewValue, Action<double?> aSetter, long aDomainId = DepthDomainId, [CallerMemberName] string aPropertyName = null)
 		{
 			if (Nullable.Equals(aCurrentValue, aNewValue))
-				return;
+				return false;
 			aSetter(aNewValue.HasValue ? UnitSystem.ToSource(aNewValue.Value, aDomainId) : (double?)null);
+			_PropertyChanged(aPropertyName);
+			return true;
+		}
+
+		/// <summary>
+		/// Takes <paramref name="aComplex"/> as a part of this entity that is never replaced: its
+		/// property changes are reported as changes of this entity.
+		/// </summary>
+		protected T InitializeComplex<T>(T aComplex) where T : INotifyPropertyChanged
+		{
+			aComplex.PropertyChanged += (s, e) => _PropertyChanged(e);
+			return aComplex;
+		}
+
+		/// <summary>Puts the stored property back to the value it was read with from the store (a new entity: its type's default), and reports the change.</summary>
+		protected void Reset(string aPropertyName)
+		{
+			var lProperty = GetType().GetProperty(aPropertyName);
+			if (lProperty == null)
+				return;
+			var lEntry = Context?.ChangeTracker.Entries().FirstOrDefault(t => ReferenceEquals(t.Entity, this));
+			object lValue = lEntry != null && lEntry.State != System.Data.Entity.EntityState.Added
+				? lEntry.Property(aPropertyName).OriginalValue
+				: (lProperty.PropertyType.IsValueType ? Activator.CreateInstance(lProperty.PropertyType) : null);
+			lProperty.SetValue(this, lValue, null);
 			_PropertyChanged(aPropertyName);
 		}
 

@@ -81,20 +81,20 @@ namespace SimulatorModel
         public IRPMData DataSource { get; private set; }
 
         [Browsable(false)]
-        public double _PV => Calculator.Rheology.GetPV(DataSource.R600, DataSource.R300);
+        public double _PV => CalcLibrary.Hydraulic.Calculator.Rheology.GetPV(DataSource.R600, DataSource.R300);
 
         [DisplayNameRes(typeof(Properties.Resources), "PV"), DescriptionRes(typeof(Properties.Resources), "PlasticViscosity")]
         public double PV => GetMeasured(_PV, CustomRheologyModel_PV);
 
         [Browsable(false)]
-        public double _YP => Calculator.Rheology.GetYP(DataSource.R600, DataSource.R300);
+        public double _YP => CalcLibrary.Hydraulic.Calculator.Rheology.GetYP(DataSource.R600, DataSource.R300);
 
         [DisplayNameRes(typeof(Properties.Resources), "YP"), DescriptionRes(typeof(Properties.Resources), "YeildPoint")]
         [GreaterThan(0.0, ErrorMessageResourceName = "RheologyRule2", ErrorMessageResourceType = typeof(CalcLibrary.Properties.Resources))]
         public double YP => GetMeasured(_YP, CustomRheologyModel_YP);
 
         [Browsable(false)]
-        public double _LSYP => Calculator.Rheology.GetLSYP(DataSource);
+        public double _LSYP => CalcLibrary.Hydraulic.Calculator.Rheology.GetLSYP(DataSource);
         [DisplayNameRes(typeof(Properties.Resources), "LSYP"), DescriptionRes(typeof(Properties.Resources), "LowShearYieldPoint")]
         [GreaterThanOrEqual(0.0, ErrorMessageResourceName = "RheologyRule3", ErrorMessageResourceType = typeof(CalcLibrary.Properties.Resources))]
         public double LSYP => GetMeasured(_LSYP, CustomRheologyModel_LSYP);
@@ -141,7 +141,7 @@ namespace SimulatorModel
                 // The model is fitted to the measured readings; every row's reading and viscosity
                 // is then recomputed from those factors.
                 var factors = Owner.Method.GetRHFactors(Owner.DataSource);
-                var modelData = new RPMData
+                var modelData = new CalcLibrary.Hydraulic.RPMData
                 {
                     R3 = Owner.Method.GetCalcRheology(factors, 3),
                     R6 = Owner.Method.GetCalcRheology(factors, 6),

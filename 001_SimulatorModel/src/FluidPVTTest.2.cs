@@ -216,19 +216,19 @@ namespace SimulatorModel
 			if (usedpoints.Count == 0)
 				throw new ApplicationException(Resources.InternalErrorInRheologyPrediction + ": " + Resources.NoDataToAnalyze);
 			if (usedpoints.Count == 1)
-				RPMData.Write(usedpoints[0].Readings, aMudData);
+				CalcLibrary.Hydraulic.RPMData.Write(usedpoints[0].Readings, aMudData);
 			else if (usedpoints.Count == 2)
 			{
-				List<RPMData> readings = new List<RPMData>();
+				List<CalcLibrary.Hydraulic.RPMData> readings = new List<CalcLibrary.Hydraulic.RPMData>();
 				// Two points give a straight-line fit along each axis where they differ and the
 				// target lies between them; both axis results are averaged.
 				if (usedpoints[0]._Temperature != usedpoints[1]._Temperature)
 				{
 					if (aTemperature >= usedpoints.Min(t => t._Temperature) && aTemperature <= usedpoints.Max(t => t._Temperature))
 					{
-						RPMData rd = new RPMData();
+						CalcLibrary.Hydraulic.RPMData rd = new CalcLibrary.Hydraulic.RPMData();
 						double[] temperature = new double[] { usedpoints[0]._Temperature, usedpoints[1]._Temperature };
-						foreach (var t in RPMData.RPMs)
+						foreach (var t in CalcLibrary.Hydraulic.RPMData.RPMs)
 						{
 							double[] actual = usedpoints.Select(p => p.Readings.Get(t)).ToArray();
 							var line = MathNet.Numerics.Fit.Line(temperature, actual);
@@ -241,9 +241,9 @@ namespace SimulatorModel
 				{
 					if (aPressure >= usedpoints.Min(t => t._Pressure) && aPressure <= usedpoints.Max(t => t._Pressure))
 					{
-						RPMData rd = new RPMData();
+						CalcLibrary.Hydraulic.RPMData rd = new CalcLibrary.Hydraulic.RPMData();
 						double[] pressures = new double[] { usedpoints[0]._Pressure, usedpoints[1]._Pressure };
-						foreach (var t in RPMData.RPMs)
+						foreach (var t in CalcLibrary.Hydraulic.RPMData.RPMs)
 						{
 							double[] actual = usedpoints.Select(p => p.Readings.Get(t)).ToArray();
 							var line = MathNet.Numerics.Fit.Line(pressures, actual);
@@ -257,7 +257,7 @@ namespace SimulatorModel
 				// an error.
 				if (readings.Count > 0)
 				{
-					foreach (var t in RPMData.RPMs)
+					foreach (var t in CalcLibrary.Hydraulic.RPMData.RPMs)
 						aMudData.Set(t, readings.Average(t1 => t1.Get(t)));
 				}
 				else
@@ -274,7 +274,7 @@ namespace SimulatorModel
 				}
 				try
 				{
-					foreach (var t in RPMData.RPMs)
+					foreach (var t in CalcLibrary.Hydraulic.RPMData.RPMs)
 					{
 						double[] yData = usedpoints.Select(p => p.Readings.Get(t)).ToArray();
 						var coefs = MathNet.Numerics.Fit.MultiDim(xData, yData, true); //RPM(Press, Temp) = coefs[0] + coefs[1] * Press + coefs[2] * Temp

@@ -93,7 +93,7 @@ namespace SimulatorModel
                 // This assumes the list is non-empty once HandleError reports DataIsCorrect;
                 // otherwise the first entry is null.
                 if (PressureLoss.FirstOrDefault()._FlowRate > 0.0 && aSP.DrillingParameters._FlowRate < v._FlowRate)
-                    aTo._PressureLoss = Calculator.Linear(0, 0, v._FlowRate, v._NoLoadPL, flowRate);
+                    aTo._PressureLoss = CalcLibrary.Interpolation.Calculator.Linear(0, 0, v._FlowRate, v._NoLoadPL, flowRate);
                 else
                     aTo._PressureLoss = PressureLoss.GetIntermediate(t => t._FlowRate, t => t._NoLoadPL, aSP.DrillingParameters._FlowRate);
 

@@ -45,7 +45,7 @@ namespace SimulatorModel
                 // mode.
                 BitSizeMultiplier = 1 + stratum._WashoutFactor/100;
 
-                if (aSP.Project.WayToUseWashout == WayToUseWashout.Square)
+                if (aSP.Project.WayToUseWashout == WashoutFactorCalculationWay.ExcessVolume)
                     BitSizeMultiplier = Math.Sqrt(BitSizeMultiplier);
             }
         }

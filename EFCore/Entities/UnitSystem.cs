@@ -55,6 +55,16 @@ namespace EFCore
 		}
 	}
 
+	/// <summary>Unit conversion of plain values.</summary>
+	public static class MeasuredExt
+	{
+		/// <summary>A value entered in the current unit of the domain, in the domain's source unit.</summary>
+		public static double ToSource(this double aValue, long aDomainId)
+		{
+			return UnitSystem.ToSource(aValue, aDomainId);
+		}
+	}
+
 	/// <summary>A value the program keeps in the store under a key, such as the culture the catalogues are written in.</summary>
 	public class SystemData : CustomEFObject
 	{

@@ -820,6 +820,102 @@ namespace SimulatorModel.Properties {
             }
         }
         
+        public static string ConnectionCalculationModeExplicit {
+            get {
+                return ResourceManager.GetString("ConnectionCalculationModeExplicit", resourceCulture);
+            }
+        }
+        
+        public static string ConnectionCalculationModeLegacyDerived {
+            get {
+                return ResourceManager.GetString("ConnectionCalculationModeLegacyDerived", resourceCulture);
+            }
+        }
+        
+        public static string ConnectionCalculationModeMixed {
+            get {
+                return ResourceManager.GetString("ConnectionCalculationModeMixed", resourceCulture);
+            }
+        }
+        
+        public static string ConnectionCalculationModeUnavailable {
+            get {
+                return ResourceManager.GetString("ConnectionCalculationModeUnavailable", resourceCulture);
+            }
+        }
+        
+        public static string ConnectionParametersIncompleteOrInvalid {
+            get {
+                return ResourceManager.GetString("ConnectionParametersIncompleteOrInvalid", resourceCulture);
+            }
+        }
+        
+        public static string ConnectionParametersLegacyDerived {
+            get {
+                return ResourceManager.GetString("ConnectionParametersLegacyDerived", resourceCulture);
+            }
+        }
+        
+        public static string ConnectionParametersNeedRigStandLength {
+            get {
+                return ResourceManager.GetString("ConnectionParametersNeedRigStandLength", resourceCulture);
+            }
+        }
+        
+        public static string ConnectionParametersUnavailable {
+            get {
+                return ResourceManager.GetString("ConnectionParametersUnavailable", resourceCulture);
+            }
+        }
+        
+        public static string JointLengthMustBeGreaterThanZero {
+            get {
+                return ResourceManager.GetString("JointLengthMustBeGreaterThanZero", resourceCulture);
+            }
+        }
+        
+        public static string JointsPerStandMustBePositiveWholeNumber {
+            get {
+                return ResourceManager.GetString("JointsPerStandMustBePositiveWholeNumber", resourceCulture);
+            }
+        }
+        
+        public static string LMWCouplingNotConverged_F2 {
+            get {
+                return ResourceManager.GetString("LMWCouplingNotConverged_F2", resourceCulture);
+            }
+        }
+        
+        public static string LMWCouplingStateFellBack {
+            get {
+                return ResourceManager.GetString("LMWCouplingStateFellBack", resourceCulture);
+            }
+        }
+        
+        public static string LMWCouplingStateNoFlow {
+            get {
+                return ResourceManager.GetString("LMWCouplingStateNoFlow", resourceCulture);
+            }
+        }
+        
+        public static string LMWCouplingStateOff {
+            get {
+                return ResourceManager.GetString("LMWCouplingStateOff", resourceCulture);
+            }
+        }
+        
+        public static string LMWCouplingStateOn {
+            get {
+                return ResourceManager.GetString("LMWCouplingStateOn", resourceCulture);
+            }
+        }
+        
+        public static string LMWFromCirculatingPressure {
+            get {
+                return ResourceManager.GetString("LMWFromCirculatingPressure", resourceCulture);
+            }
+        }
+        
         public static string ConnectionTime {
             get {
                 return ResourceManager.GetString("ConnectionTime", resourceCulture);
