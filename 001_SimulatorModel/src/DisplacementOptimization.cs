@@ -446,7 +446,7 @@ namespace SimulatorModel
 							// 5 minutes, stored as 300 seconds in ticks. The first record at
 							// volume 0 adds nothing.
 							double lDurationInMinutes = (aVolume - lPrevVolume) / aFlowRate;
-							lRes = Convert.ToInt64(Math.Round(lDurationInMinutes * 60) * IDs.TicksInSecond);
+							lRes = Convert.ToInt64(Math.Round(lDurationInMinutes * 60) * TimeSpan.TicksPerSecond);
 						}
 						// The volume marker moves on even when the rate is zero, so that interval
 						// adds no time.

@@ -400,7 +400,7 @@ namespace SimulatorModel
         /// <param name="aWC">Target well construction</param>
         /// <param name="lCS">Casing string source</param>
         /// <param name="aBottom">Well construction lower depth</param>        
-        private static void AddCasing(WellConstruction aWC, CasingString lCS, double aBottom)
+        private static void AddCasing(CalcLibrary.WellDesign.WellConstruction aWC, CasingString lCS, double aBottom)
         {
             // Nothing is added for a missing casing, a casing whose top equals its shoe, or one
             // that starts at or below the construction bottom.
@@ -444,16 +444,16 @@ namespace SimulatorModel
         /// <param name="aInterval">Target drilling interval</param>
         /// <param name="aHoleDepth">Hole depth within the target interval</param>
         /// <returns>Returns the well construction</returns>
-        public static WellConstruction BuildWellConstruction(Project aProject, DrillingInterval aInterval, double aHoleDepth)
+        public static CalcLibrary.WellDesign.WellConstruction BuildWellConstruction(Project aProject, DrillingInterval aInterval, double aHoleDepth)
         {
             // Clamp the requested depth into the target interval. For example, with an interval of
             // 1000..1500, 1700 becomes 1500 and 800 becomes 1000.
             aHoleDepth = Math.Max(aInterval._TopMD, Math.Min(aInterval._BottomMD, aHoleDepth));
-            WellConstruction lWellConstruction = new WellConstruction();
+            var lWellConstruction = new CalcLibrary.WellDesign.WellConstruction();
             double lLastPosition = 0;
             // Riser case: a riser from 0 down to the first-section depth, with no open-hole run
             // under it.
-            if (aProject.Rig._RigType != null && aProject.Rig._RigType.FirstSection == FirstSectionType.Casing && aProject.Rig._FSPipe != null)
+            if (aProject.Rig._RigType != null && aProject.Rig._RigType.FirstSection == FirstSectionType.Riser && aProject.Rig._FSPipe != null)
             {
                 lLastPosition = aProject.Rig._FstSectionDepth;
                 lWellConstruction.AddRiser(0, lLastPosition, aProject.Rig._FSPipe._OD, aProject.Rig._FSPipe._ID, Properties.Resources.Riser);
@@ -520,11 +520,11 @@ namespace SimulatorModel
         /// <param name="aProject">Project, containing all the data</param>
         /// <param name="aInterval">Target drilling interval</param>
         /// <returns>Returns the well construction</returns>
-        public static WellConstruction BuildWellConstruction(Project aProject, DrillingInterval aInterval)
+        public static CalcLibrary.WellDesign.WellConstruction BuildWellConstruction(Project aProject, DrillingInterval aInterval)
         {
             // Builds the hole to the interval bottom and then adds that interval's own casing,
             // which the hole-depth overload omits.
-            WellConstruction lWellConstruction = BuildWellConstruction(aProject, aInterval, aInterval._BottomMD);
+            var lWellConstruction = BuildWellConstruction(aProject, aInterval, aInterval._BottomMD);
             if (aInterval.CasingString != null)
                 AddCasing(lWellConstruction, aInterval.CasingString, aInterval._BottomMD);
             return lWellConstruction;

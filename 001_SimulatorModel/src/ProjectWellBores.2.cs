@@ -100,6 +100,18 @@ namespace SimulatorModel
         }
         #endregion
 
+        /// <summary>
+        /// <paramref name="aName"/> when no wellbore of the project has it, else the first of
+        /// "aName 2", "aName 3", ... that is free, since names are unique within a project.
+        /// </summary>
+        public string GetUniqueName(string aName)
+        {
+            string lName = aName;
+            for (int i = 2; this.Any(t => t._Name == lName); i++)
+                lName = aName + " " + i;
+            return lName;
+        }
+
         //------------------------------------------------------------------------------
         #region Attributes
 

@@ -148,9 +148,9 @@ namespace SimulatorModel
                 // With no rig type or no first-section pipe the depth reads as 0, whatever is
                 // stored.
                 if (_RigType == null || FSPipe == null) return 0.0;
-                // For NoRisers rigs the first section always ends at the RKB depth; the stored
+                // For rigs with a conductor, not a riser, the first section always ends at the RKB depth; the stored
                 // value is used only for other section types.
-                return _RigType.FirstSection == FirstSectionType.NoRisers ? _RKBDepth : _fstSectionDepth;
+                return _RigType.FirstSection == FirstSectionType.Conductor ? _RKBDepth : _fstSectionDepth;
             }
             set => _fstSectionDepth = value;
         }
@@ -287,7 +287,7 @@ namespace SimulatorModel
             if (Entity == null || aOldValue == null || Entity.FirstSection != aOldValue.FirstSection)
                 Owner.FSPipe = null;
             // Onshore rigs always have their sea depth reset to zero.
-            if (Entity != null && Entity.Location == RigLocation.Onshore)
+            if (Entity != null && Entity.Location == RigLocation.Land)
                 Owner.SeaDepth = 0.0;
             // The base notification runs after the owner's values have been adjusted.
             base.OnEntityChanged(aOldValue);

@@ -1300,7 +1300,7 @@ namespace SimulatorModel
 			if (hs != null)
 			{
 				aData._HoleDiameter = hs._Diameter;
-				if (hs.SectionType == WCDetailType.Open)
+				if (hs.SectionType == WCDetailType.OpenHole)
 				{
 					WashoutFactorController washout = new WashoutFactorController(this, aData._MD);
 					SimulationError.HandleError(this, washout);
@@ -1823,7 +1823,7 @@ namespace SimulatorModel
 				foreach (DepthData dd in DataByDepth.Where(f => lPrevDepth <= f._MD).ToArray())
 				{
 					double dia = dd._HoleDiameter / 1000;
-					if (dd._HoleType == WCDetailType.Open)
+					if (dd._HoleType == WCDetailType.OpenHole)
 					{
 						WashoutFactorController washout = new WashoutFactorController(this, dd._MD);
 						SimulationError.HandleError(this, washout);

@@ -300,7 +300,7 @@ namespace SimulatorModel
                 aCode = 4;
                 return Convert.ToInt32(aFlowRate < _FlowRate);
             }
-            else if (Calculator.DataByDepth.Any(t => t._HoleType == WCDetailType.Openhole && t.InsideAnnulas._ECD <= t._OWMin))
+            else if (Calculator.DataByDepth.Any(t => t._HoleType == WCDetailType.OpenHole && t.InsideAnnulas._ECD <= t._OWMin))
             {
                 aCode = 6;
                 return Convert.ToInt32(aFlowRate < _FlowRate);
@@ -364,7 +364,7 @@ namespace SimulatorModel
                     aCode = 4;
                     return -1;
                 }
-                else if (calculator.DataByDepth.Any(t => t._HoleType == WCDetailType.Openhole && t.InsideAnnulas._ECD >= t._OWMax))
+                else if (calculator.DataByDepth.Any(t => t._HoleType == WCDetailType.OpenHole && t.InsideAnnulas._ECD >= t._OWMax))
                 {
                     aCode = 6;
                     return -1;
@@ -391,7 +391,7 @@ namespace SimulatorModel
                     aCode = 4;
                     return -1;
                 }
-                else if (calculator.DataByDepth.Any(t => t._HoleType == WCDetailType.Openhole && t.InsideAnnulas._ECD <= t._OWMin))
+                else if (calculator.DataByDepth.Any(t => t._HoleType == WCDetailType.OpenHole && t.InsideAnnulas._ECD <= t._OWMin))
                 {
                     aCode = 6;
                     return -1;

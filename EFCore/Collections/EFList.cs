@@ -23,7 +23,7 @@ namespace EFCore
 		readonly Expression<Func<T, ICollection<U>>> property;
 		readonly Action<U, T> setOwner;
 		readonly string propertyName;
-		bool loaded;
+		protected bool loaded;
 		int updating;
 		bool changedWhileUpdating;
 
@@ -142,7 +142,7 @@ namespace EFCore
 		/// fills it with its defaults when <paramref name="aFillNew"/>, adds it, and stores the
 		/// owner's context when <paramref name="saveChanges"/>.
 		/// </summary>
-		public virtual U AddChild(Type aType, bool aFillNew, bool saveChanges = false)
+		public virtual U AddChild(Type aType, bool aFillNew = true, bool saveChanges = false)
 		{
 			if (aType == null)
 				return null;
@@ -157,6 +157,12 @@ namespace EFCore
 			if (saveChanges)
 				Owner.Context?.SaveChanges();
 			return child;
+		}
+
+		/// <summary>Creates an item of the list's own type with its defaults and adds it.</summary>
+		public U AddChild()
+		{
+			return AddChild(typeof(U));
 		}
 
 		/// <summary>Deletes every item.</summary>

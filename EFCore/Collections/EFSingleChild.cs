@@ -49,7 +49,7 @@ namespace EFCore
 		}
 
 		/// <summary>Replaces the child with a new one of <paramref name="aType"/>.</summary>
-		public override U AddChild(Type aType, bool aFillNew, bool saveChanges = false)
+		public override U AddChild(Type aType, bool aFillNew = true, bool saveChanges = false)
 		{
 			LoadData();
 			Clear();
