@@ -79,13 +79,13 @@ namespace EFCore
 		}
 
 		/// <summary>A value stored in SI, converted to the unit the current unit system uses for the domain.</summary>
-		public double GetMeasured(double aValue, long aDomainId)
+		public double GetMeasured(double aValue, long aDomainId = DepthDomainId)
 		{
 			return UnitSystem.FromSource(aValue, aDomainId);
 		}
 
 		/// <summary>A value stored in SI (null stays null), converted to the current unit of the domain.</summary>
-		public double? GetMeasured(double? aValue, long aDomainId)
+		public double? GetMeasured(double? aValue, long aDomainId = DepthDomainId)
 		{
 			return aValue.HasValue ? UnitSystem.FromSource(aValue.Value, aDomainId) : (double?)null;
 		}
@@ -147,6 +147,18 @@ namespace EFCore
 				: (lProperty.PropertyType.IsValueType ? Activator.CreateInstance(lProperty.PropertyType) : null);
 			lProperty.SetValue(this, lValue, null);
 			_PropertyChanged(aPropertyName);
+		}
+
+		/// <summary>As <see cref="SetValue{T}(T, T, Action{T}, string)"/>, for the property that <paramref name="aProperty"/> reads.</summary>
+		protected bool SetValue<T>(System.Linq.Expressions.Expression<Func<T>> aProperty, T aNewValue, Action<T> aSetter)
+		{
+			return SetValue(aProperty.Compile()(), aNewValue, aSetter, (aProperty.Body as System.Linq.Expressions.MemberExpression)?.Member.Name);
+		}
+
+		/// <summary>As <see cref="SetMeasured(double, double, Action{double}, long, string)"/>, for the property that <paramref name="aProperty"/> reads.</summary>
+		protected bool SetMeasured(System.Linq.Expressions.Expression<Func<double>> aProperty, double aNewValue, Action<double> aSetter, long aDomainId = DepthDomainId)
+		{
+			return SetMeasured(aProperty.Compile()(), aNewValue, aSetter, aDomainId, (aProperty.Body as System.Linq.Expressions.MemberExpression)?.Member.Name);
 		}
 
 		/// <summary>Fills the values of a newly made entity; entities override it with their defaults.</summary>

@@ -196,5 +196,7 @@ namespace SimulatorModel
 				return DrillString._GetBitSize(Owner.DrillString, Owner.Interval, true).GetValueOrDefault();
 			}
 		}
+
+		double IHydraulicsSummaryOwner._DHEPressureLosses => HydraulicsSummary._DownholeEquipmentPressureLosses;
 	}
 }

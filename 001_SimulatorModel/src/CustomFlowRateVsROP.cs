@@ -53,6 +53,8 @@ namespace SimulatorModel
       double IHydraulicsSummaryOwner._HoleSize
       { get { return DrillString._GetBitSize(Owner.DrillString, Owner.Interval, true).GetValueOrDefault(); } }
 
+      double IHydraulicsSummaryOwner._DHEPressureLosses => HydraulicsSummary._DownholeEquipmentPressureLosses;
+
       #endregion
 
       public void ReadData(SimulationProcess aSP)

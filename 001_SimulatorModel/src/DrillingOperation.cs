@@ -319,7 +319,7 @@ namespace SimulatorModel
                                                                            lDepthData._Eccentricity,
                                                                            0,
                                                                            lDepthData._Inclination,
-                                                                           lDepthData._HoleType != WCDetailType.OpenHole);
+                                                                           lDepthData._HoleType != CalcLibrary.WellDesign.WCDetailType.OpenHole);
                 }
             }
 

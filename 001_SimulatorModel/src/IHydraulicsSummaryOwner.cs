@@ -11,5 +11,6 @@ namespace SimulatorModel
         Double _FlowRate { get; }
         Double _MudWeight { get; }
         Double _HoleSize { get; }
+        Double _DHEPressureLosses { get; }
     }
 }

@@ -2343,6 +2343,8 @@ namespace SimulatorModel
 				return DrillingParameters._FlowRate;
 			}
 		}
+
+		double IHydraulicsSummaryOwner._DHEPressureLosses => HydraulicsSummary._DownholeEquipmentPressureLosses;
 		#endregion
 
 		[Browsable(false)]

@@ -178,7 +178,7 @@ namespace SimulatorModel
         /// </summary>
         public override TimeSpan GetNextStep(TimeSpan aAtTime, TimeSpan aRequired)
         {
-            if (Mode == TrippingMode.TargetDepth) return base.GetNextStep(aAtTime, aRequired);
+            if (Mode == TrippingMode.ConstantSpeed) return base.GetNextStep(aAtTime, aRequired);
 
             if (Mode == TrippingMode.FloatSpeed)
             {
@@ -339,7 +339,7 @@ namespace SimulatorModel
             var obj = context.ObjectInstance as Tripping;
             // Running speed matters only in TargetDepth mode, and a zero-length trip may keep a
             // zero speed.
-            if (obj.Mode != TrippingMode.TargetDepth) return null;
+            if (obj.Mode != TrippingMode.ConstantSpeed) return null;
 
             if(obj._RunningSpeed <= 0 && obj.Direction!= TrippingDirection.Unidentified)
                 return new ValidationResult(Resources.RunningSpeedShouldBeGreaterThanZero);
