@@ -174,6 +174,17 @@ namespace EFCore
 		/// </summary>
 		public virtual void ReadFrom(CustomEFObject aDataSource, ReadContext aLinksSource = null, Func<CustomEFObject, string, bool> aSkip = null)
 		{
+			ReadFromCore(aDataSource, aLinksSource, aSkip);
+		}
+
+		/// <summary>Copies only <paramref name="aProperty"/> of <paramref name="aDataSource"/>, as <see cref="ReadFrom(CustomEFObject, ReadContext, Func{CustomEFObject, string, bool})"/> copies each member.</summary>
+		public void ReadFrom<P>(CustomEFObject aDataSource, ReadContext aLinksSource, P aProperty) where P : PropertyInfo
+		{
+			ReadFromCore(aDataSource, aLinksSource, (o, p) => p != aProperty?.Name);
+		}
+
+		void ReadFromCore(CustomEFObject aDataSource, ReadContext aLinksSource, Func<CustomEFObject, string, bool> aSkip)
+		{
 			if (aDataSource == null || ReferenceEquals(aDataSource, this))
 				return;
 			var lLinks = aLinksSource ?? new ReadContext(aDataSource, Context);

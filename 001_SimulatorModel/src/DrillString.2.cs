@@ -84,6 +84,12 @@ namespace SimulatorModel
             }
         }
 
+        /// <summary>The bit size of this string in <paramref name="constructionPhase"/>, as the static form gives it.</summary>
+        public double? _GetBitSize(DrillingInterval constructionPhase, bool sourceValue = true)
+        {
+            return _GetBitSize(this, constructionPhase, sourceValue);
+        }
+
         /// <summary>
         /// Falls back to the hole diameter of the interval when the string has no bit. With
         /// sourceValue false the result is converted to user units.

@@ -1325,7 +1325,7 @@ namespace SimulatorModel
 			SimulationError.HandleError(this, new OperationWindowController(aData));
 			Interval.Wellbore.FillIntermediate(aData);
 
-			if (TemperatureProfile == TemperatureProfile.Constant)//ovde je ugradjen i static inlet
+			if (TemperatureProfile == TemperatureProfile.InletTemperature)//ovde je ugradjen i static inlet
 			{
 				aData.InsidePipe._Temperature = _InitialInletTemperature;
 				aData.InsideAnnulas._Temperature = _InitialInletTemperature;
@@ -2362,7 +2362,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				if (TemperatureProfile == TemperatureProfile.Constant || TemperatureProfile == TemperatureProfile.DynamicWithConstantInlet)
+				if (TemperatureProfile == TemperatureProfile.InletTemperature || TemperatureProfile == TemperatureProfile.DynamicWithConstantInlet)
 				{
 					return _InitialInletTemperature;
 				}

@@ -66,7 +66,7 @@ namespace SimulatorModel {
 
       // Pulling out always counts as POOH; running in a casing string is told apart by whether its
       // end is open.
-      if ((sP.CurrentActivity as OptTripping).Direction == TrippingType.POOH)
+      if ((sP.CurrentActivity as OptTripping).Direction == TrippingDirection.Pulling)
         type = TypeOfTripping.POOH;
       else if (sP.Column._ColumnType == ColumnType.CasingString) {
         if ((sP.CurrentActivity as OptTripping)._ColumnEnd == ColumnEndType.OpenEnd)
@@ -97,7 +97,7 @@ namespace SimulatorModel {
             // Pulling out lowers ECD, so the margin is ECD above pore density; running in raises
             // it, so the margin is fracture density above ECD. Taking the minimum keeps the
             // tightest depth.
-            var ecdMargin = (sP.CurrentActivity as OptTripping).Direction == TrippingType.POOH ?
+            var ecdMargin = (sP.CurrentActivity as OptTripping).Direction == TrippingDirection.Pulling ?
                             x.Min(t => t.InsideAnnulas._ECD - t._PoreEqDensity) :
                             x.Min(t => t._FractureEqDensity - t.InsideAnnulas._ECD);
             dataCol.ECDMargin.GetType().GetProperty(string.Format("_Value{0}", i)).SetValue(dataCol.ECDMargin, ecdMargin, null);

@@ -9,6 +9,18 @@ namespace CalcLibrary.PVT
 	/// </summary>
 	public static class Calculator
 	{
+		/// <summary>Hydrostatic pressure (kPa) of a column of equivalent static density <paramref name="aDensity"/> (kg/m³) and height <paramref name="aTVD"/> (m).</summary>
+		public static double ESDToPressure(double aDensity, double aTVD)
+		{
+			return aDensity * 9.80665 * aTVD / 1000.0;
+		}
+
+		/// <summary>Equivalent static density (kg/m³) of a pressure (kPa) at <paramref name="aTVD"/> (m); 0 at zero depth.</summary>
+		public static double PressureToESD(double aPressure, double aTVD)
+		{
+			return aTVD == 0 ? 0 : aPressure * 1000.0 / (9.80665 * aTVD);
+		}
+
 		const double g = 9.80665;
 
 		/// <summary>

@@ -201,6 +201,22 @@ namespace EFCore
 			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		}
 
+		/// <summary>Puts the items in the order <paramref name="aComparison"/> gives.</summary>
+		public void Sort(Comparison<U> aComparison)
+		{
+			var sorted = items.ToList();
+			sorted.Sort(aComparison);
+			items.Clear();
+			items.AddRange(sorted);
+			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		}
+
+		/// <summary>A copy of the items as a plain list.</summary>
+		public static implicit operator List<U>(EFList<T, U> aList)
+		{
+			return aList?.items.ToList();
+		}
+
 		/// <summary>
 		/// Moves <paramref name="aItem"/> to the 1-based <paramref name="aPosition"/> (kept within the
 		/// list) and numbers the positional items again in list order.

@@ -30,5 +30,13 @@ namespace EFCore
 			var attribute = aProperty.GetCustomAttributes(typeof(DisplayNameAttribute), true).OfType<DisplayNameAttribute>().FirstOrDefault();
 			return attribute != null && !string.IsNullOrEmpty(attribute.DisplayName) ? attribute.DisplayName : aProperty.Name;
 		}
+
+		/// <summary>The display name of the enum value (its DisplayNameRes / DisplayName attribute), or its name.</summary>
+		public static string GetName(this Enum aValue)
+		{
+			var field = aValue.GetType().GetField(aValue.ToString());
+			var attribute = field?.GetCustomAttributes(typeof(DisplayNameAttribute), true).OfType<DisplayNameAttribute>().FirstOrDefault();
+			return attribute != null && !string.IsNullOrEmpty(attribute.DisplayName) ? attribute.DisplayName : aValue.ToString();
+		}
 	}
 }
