@@ -270,8 +270,8 @@ namespace SimulatorModel
             if (DataSet.Count == 0)
                 throw new ApplicationException(Properties.Resources.BuildDataSetForVarietyROPAndFlowRate);
 
-            double bottom = OWatBottom;            
-            double shoe = OWatShoe;
+            var bottom = OWatBottom;            
+            var shoe = OWatShoe;
             
             var correctData = DataSet.Where(t =>
                     FRvsROPValidator.Validator.IsValid(this, t));

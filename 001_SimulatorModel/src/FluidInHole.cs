@@ -43,14 +43,14 @@ namespace SimulatorModel
       public SPFluidInHole()
          : base()
       {
-         // Kept in the process's InitialFluids list, while position changes go through
-         // FluidsInHole.
+         // Kept in the process's InitialFluids list, and its position changes go through
+         // that list too.
          _Owner = new EFOwnership<SimulationProcess, SPFluidInHole>(this, ownerProperty, t => t.InitialFluids);
       }
 
       protected override void UpdatePosition(int value)
       {
-         Owner.FluidsInHole.ChangePosition(this, value);
+         Owner.InitialFluids.ChangePosition(this, value);
       }
 
       public override string ToString()
