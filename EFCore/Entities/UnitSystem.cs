@@ -11,7 +11,7 @@ namespace EFCore
 	{
 		public UnitSystem()
 		{
-			Domains = new EFList<UnitSystem, DomainInUS>(this, domainsProperty, (t, v) => t._UnitSystem = v);
+			_Domains = new EFList<UnitSystem, DomainInUS>(this, domainsProperty, (t, v) => t._UnitSystem = v);
 		}
 
 		[Required]
@@ -22,10 +22,13 @@ namespace EFCore
 		[NotMapped]
 		public string Name { get { return _Name; } set { SetValue(_Name, value, v => _Name = v); } }
 
-		/// <summary>The unit of each domain.</summary>
-		public EFList<UnitSystem, DomainInUS> Domains { get; private set; }
+		public EFList<UnitSystem, DomainInUS> _Domains { get; private set; }
 
-		private static Expression<System.Func<UnitSystem, ICollection<DomainInUS>>> domainsProperty = t => t.Domains;
+		/// <summary>The unit of each domain, loaded from the store on first access.</summary>
+		[NotMapped]
+		public EFList<UnitSystem, DomainInUS> Domains { get { _Domains.LoadData(); return _Domains; } }
+
+		private static Expression<System.Func<UnitSystem, ICollection<DomainInUS>>> domainsProperty = t => t._Domains;
 
 		/// <summary>The unit system values are shown in; none: values are shown as stored.</summary>
 		public static UnitSystem Current { get; set; }

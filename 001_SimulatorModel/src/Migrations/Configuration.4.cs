@@ -357,8 +357,8 @@ namespace SimulatorModel.Migrations
             // GetDirectoryName accepts the leading slash and forward slashes, giving
             // "C:\Tools\bin" for the example. The images are therefore read from a "Lithology
             // Images" folder next to the assembly, and the file names below must match the files
-            // in it. The trailing backslash lets each file name be appended directly.
-            string dir = Path.GetDirectoryName(imagePath) + "\\Lithology Images\\";
+            // in it. The trailing separator lets each file name be appended directly.
+            string dir = Path.Combine(Path.GetDirectoryName(imagePath), "Lithology Images") + Path.DirectorySeparatorChar;
 
             // All pictures are read before anything is passed to the context. If one file is
             // missing, GetFileData throws FileNotFoundException, and no rock from this call is
