@@ -215,6 +215,9 @@ namespace EFCore
 					else if (value is CustomEFObject && property.CanWrite)
 					{
 						var entity = (CustomEFObject)value;
+						// The owner is not copied: the list that holds the copy sets it.
+						if (ReferenceEquals(entity, aDataSource.GetOwner()))
+							continue;
 						property.SetValue(this, entity, null);
 						lLinks.AfterRead(() =>
 						{
@@ -243,7 +246,7 @@ namespace EFCore
 		{
 			return aType.GetProperties(BindingFlags.Public | BindingFlags.Instance)
 				.Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
-				.Where(p => p.GetCustomAttributes(typeof(NotMappedAttribute), true).Length == 0)
+				.Where(p => !Attribute.IsDefined(p, typeof(NotMappedAttribute), true))
 				.Where(p => p.Name != nameof(Id) && p.DeclaringType != typeof(CustomEFObject))
 				.Where(p => typeof(IEFList).IsAssignableFrom(p.PropertyType) || typeof(IEFLink).IsAssignableFrom(p.PropertyType)
 					|| typeof(CustomEFObject).IsAssignableFrom(p.PropertyType)

@@ -106,17 +106,11 @@ namespace EFCore.ValidationExt
 	}
 
 	/// <summary>
-	/// Checks that a value is given: not null, not an empty string (unless allowed), and for a
-	/// reference id not 0.
+	/// Checks that a value is given: not null and not an empty string (unless allowed). A reference
+	/// id of 0 is given: it is the key of an owner that is not stored yet.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Parameter, AllowMultiple = false)]
 	public class RequiredAttribute : System.ComponentModel.DataAnnotations.RequiredAttribute
 	{
-		public override bool IsValid(object value)
-		{
-			if (value is long && (long)value == 0)
-				return false;
-			return base.IsValid(value);
-		}
 	}
 }
