@@ -191,6 +191,8 @@ namespace EFCore
 			lLinks.Match(aDataSource, this);
 			lLinks.Enter();
 			var lReadLists = new HashSet<object>();
+			// The owner is not copied: the list that holds the copy sets it.
+			var lSourceOwner = aDataSource.GetOwner();
 			bool lLocked = notificationsLocked;
 			notificationsLocked = true;
 			try
@@ -215,8 +217,7 @@ namespace EFCore
 					else if (value is CustomEFObject && property.CanWrite)
 					{
 						var entity = (CustomEFObject)value;
-						// The owner is not copied: the list that holds the copy sets it.
-						if (ReferenceEquals(entity, aDataSource.GetOwner()))
+						if (ReferenceEquals(entity, lSourceOwner))
 							continue;
 						property.SetValue(this, entity, null);
 						lLinks.AfterRead(() =>
