@@ -287,7 +287,7 @@ namespace SimulatorModel
 				}
 				catch (Exception exc)
 				{
-					throw new ApplicationException(string.Format("{1}: {0}", Resources.InternalErrorInRheologyPrediction, exc.Message));
+					throw new ApplicationException(string.Format("{0}: {1}", Resources.InternalErrorInRheologyPrediction, exc.Message));
 				}
 			}
 		} 
