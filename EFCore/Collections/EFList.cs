@@ -60,11 +60,13 @@ namespace EFCore
 			var context = Owner.Context;
 			if (context == null || property == null)
 				return;
-			var entry = context.Entry(Owner);
-			if (entry.State == EntityState.Detached || entry.State == EntityState.Added)
+			// The state is read without DetectChanges, which would scan the whole context on every call.
+			System.Data.Entity.Core.Objects.ObjectStateEntry state;
+			if (!((System.Data.Entity.Infrastructure.IObjectContextAdapter)context).ObjectContext.ObjectStateManager.TryGetObjectStateEntry(Owner, out state)
+				|| state.State == EntityState.Added)
 				return;
 			loaded = true;
-			var collection = entry.Collection(property);
+			var collection = context.Entry(Owner).Collection(property);
 			if (!collection.IsLoaded)
 				collection.Load();
 		}
@@ -118,7 +120,7 @@ namespace EFCore
 			}
 		}
 
-		/// <summary>Fills a new item that <see cref="AddNew"/> created, after its own FillNew and before it is added.</summary>
+		/// <summary>Fills a new item that <see cref="AddNew"/> created and added, after its own FillNew.</summary>
 		protected virtual void FillNew(U aChild)
 		{
 		}
@@ -139,7 +141,7 @@ namespace EFCore
 
 		/// <summary>
 		/// Creates an item of <paramref name="aType"/> (a kind of the item type; none: nothing is made),
-		/// fills it with its defaults when <paramref name="aFillNew"/>, adds it, and stores the
+		/// adds it, fills it with its defaults when <paramref name="aFillNew"/>, and stores the
 		/// owner's context when <paramref name="saveChanges"/>.
 		/// </summary>
 		public virtual U AddChild(Type aType, bool aFillNew = true, bool saveChanges = false)
@@ -147,13 +149,12 @@ namespace EFCore
 			if (aType == null)
 				return null;
 			var child = (U)Activator.CreateInstance(aType);
-			setOwner?.Invoke(child, Owner);
+			Add(child);
 			if (aFillNew)
 			{
 				child.FillNew();
 				FillNew(child);
 			}
-			Add(child);
 			if (saveChanges)
 				Owner.Context?.SaveChanges();
 			return child;

@@ -6,8 +6,7 @@ using System.Linq.Expressions;
 namespace EFCore
 {
 	/// <summary>
-	/// The owner side of a child entity: keeps the owner and its id, and moves the child from the
-	/// old owner's list to the new owner's list when the owner changes.
+	/// The owner side of a child entity: keeps the owner and its id, and finds the owner's list.
 	/// </summary>
 	/// <typeparam name="T">Owner type.</typeparam>
 	/// <typeparam name="U">Child type.</typeparam>
@@ -16,7 +15,6 @@ namespace EFCore
 		where U : CustomEFObject
 	{
 		readonly U child;
-		readonly string propertyName;
 		readonly Func<T, IList<U>> childList;
 		T owner;
 		long? ownerId;
@@ -28,17 +26,16 @@ namespace EFCore
 		{
 			child = aChild;
 			childList = aChildList;
-			propertyName = (aOwnerProperty?.Body as MemberExpression)?.Member.Name;
 		}
 
-		/// <summary>The owner's id (the foreign key).</summary>
+		/// <summary>The owner's id (the foreign key); 0 while the owner is not stored yet.</summary>
 		public long? OwnerId
 		{
-			get { return owner != null && owner.Id != 0 ? owner.Id : ownerId; }
+			get { return owner != null ? owner.Id : ownerId; }
 			set { ownerId = value; }
 		}
 
-		/// <summary>The owner; setting it moves the child to the new owner's list.</summary>
+		/// <summary>The owner. Setting it raises no change and leaves the owner's list alone: the list that takes the child sets it, and a child made for a calculation only points at its owner.</summary>
 		public T Owner
 		{
 			get { return owner; }
@@ -46,19 +43,8 @@ namespace EFCore
 			{
 				if (ReferenceEquals(owner, value))
 					return;
-				var old = owner;
 				owner = value;
 				ownerId = value != null && value.Id != 0 ? value.Id : (long?)null;
-				if (old != null)
-					childList?.Invoke(old)?.Remove(child);
-				if (value != null)
-				{
-					var list = childList?.Invoke(value);
-					if (list != null && !list.Contains(child))
-						list.Add(child);
-				}
-				if (propertyName != null)
-					child._PropertyChanged(propertyName);
 			}
 		}
 
