@@ -22,7 +22,20 @@ namespace Simulator.Example
 				var project = SampleProject.Build(context, "Example");
 				Console.WriteLine($"Project {project.Name}: {project.DrilledIntervals.Count} intervals, {project.DrillStrings.Single().Sections.Count} string sections");
 
+				Rheology(project.MudInHole.Single());
 				Simulate(project);
+			}
+		}
+
+		/// <summary>Each rheology model fitted by name to the mud's Fann readings: PV, YP and the dial reading at 3 and 600 rpm.</summary>
+		static void Rheology(ProjectInitialMud aMud)
+		{
+			Console.WriteLine($"Rheology of the mud, readings {aMud.rpm600}/{aMud.rpm300}/{aMud.rpm200}/{aMud.rpm100}/{aMud.rpm6}/{aMud.rpm3} at 600/300/200/100/6/3 rpm:");
+			foreach (var name in new[] { "Bingham", "Power Law", "Hershel Bulkley", "HBWA", "API" })
+			{
+				var model = CustomRheologyModel.GetModel(name, aMud);
+				var readings = model.CalcReadings;
+				Console.WriteLine($"  {name}: PV {model.PV:F1} cP, YP {model.YP:F1} lbf/100 ft², fitted reading {readings.Single(t => t.RPM == 3).Reading:F1} at 3 rpm, {readings.Single(t => t.RPM == 600).Reading:F1} at 600 rpm");
 			}
 		}
 

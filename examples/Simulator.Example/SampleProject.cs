@@ -85,6 +85,10 @@ namespace Simulator.Example
 			mud.RheologyModel = "Bingham";
 			mud.rpm600 = 60;
 			mud.rpm300 = 40;
+			mud.rpm200 = 33;
+			mud.rpm100 = 27;
+			mud.rpm6 = 20;
+			mud.rpm3 = 20;
 			aContext.SaveChanges();
 			return project;
 		}
