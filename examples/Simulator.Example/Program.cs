@@ -37,6 +37,25 @@ namespace Simulator.Example
 				var readings = model.CalcReadings;
 				Console.WriteLine($"  {name}: PV {model.PV:F1} cP, YP {model.YP:F1} lbf/100 ft², fitted reading {readings.Single(t => t.RPM == 3).Reading:F1} at 3 rpm, {readings.Single(t => t.RPM == 600).Reading:F1} at 600 rpm");
 			}
+
+			// A high-temperature, high-pressure test of the fluid: readings of the mud scaled at 50 and 150 °C, 1 and 500 bar.
+			var test = aMud.FluidType.PVTTests.Add(true);
+			test.Name = "HTHP";
+			foreach (var point in new[] { (50d, 101.325, 1d), (150d, 101.325, 0.5), (50d, 50000d, 1.2), (150d, 50000d, 0.6) })
+			{
+				var data = test.PVTData.Add(true);
+				data._Temperature = point.Item1;
+				data._Pressure = point.Item2;
+				data.Readings.Rpm600 = aMud.rpm600 * point.Item3; data.Readings.Rpm300 = aMud.rpm300 * point.Item3; data.Readings.Rpm200 = aMud.rpm200 * point.Item3;
+				data.Readings.Rpm100 = aMud.rpm100 * point.Item3; data.Readings.Rpm6 = aMud.rpm6 * point.Item3; data.Readings.Rpm3 = aMud.rpm3 * point.Item3;
+			}
+			aMud.PVTTest = test;
+			var predicted = new PipeSectionData();
+			if (new RheologyPredictionController(aMud).Check() && new RheologyPredictionCalcController(test, 100, 25000, predicted, aMud).Check())
+			{
+				var model = CustomRheologyModel.GetModel(aMud.RheologyModel, predicted);
+				Console.WriteLine($"  predicted at 100 °C and 250 bar ({aMud.RheologyModel}): PV {model.PV:F1} cP, YP {model.YP:F1} lbf/100 ft²");
+			}
 		}
 
 		/// <summary>Drills 100 m from 2800 m at 20 m/h and 2 m³/min, stepped in time as the process controller steps it.</summary>
