@@ -199,11 +199,17 @@ namespace EFCore
 			{
 				foreach (var property in GetCopiedProperties(GetType()))
 				{
+					var lSourceProperty = property;
+					// A member of a generic base is read from the same member of the source's own instance of that base.
 					if (!property.DeclaringType.IsAssignableFrom(aDataSource.GetType()))
+						lSourceProperty = !property.DeclaringType.IsGenericType ? null : aDataSource.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+							.FirstOrDefault(p => p.Name == property.Name && p.PropertyType == property.PropertyType && p.DeclaringType.IsGenericType
+								&& p.DeclaringType.GetGenericTypeDefinition() == property.DeclaringType.GetGenericTypeDefinition());
+					if (lSourceProperty == null)
 						continue;
 					if (aSkip != null && aSkip(aDataSource, property.Name))
 						continue;
-					var value = property.GetValue(aDataSource, null);
+					var value = lSourceProperty.GetValue(aDataSource, null);
 					if (value is IEFList)
 					{
 						// A list shown under two properties (stored and loading) is copied once.

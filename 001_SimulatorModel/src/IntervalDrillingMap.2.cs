@@ -381,7 +381,7 @@ namespace SimulatorModel
                     DataAtHoleDepth hd = DataVsHoleDepth.Add(true);
                     // The grid depth is converted into source units before the TVD lookup, so MD,
                     // TVD and the pore and fracture interpolation all use the same units.
-                    hd._MD = UnitSystem.ToSource(d, 1000L, Owner.UnitSystem);
+                    hd._MD = UnitSystem.ToSource(d, 1000L);
                     hd._TVD = Interval.Wellbore.GetTVD(hd._MD);
                     hd._PoreEqDensity = Owner.PorePressureProfile.GetIntermediate(t => t._TVD, t => t._EqDensity, (double)hd._TVD, true);
                     hd._FractureEqDensity = Owner.FracturePressureProfile.GetIntermediate(t => t._TVD, t => t._EqDensity, (double)hd._TVD, true);
@@ -477,7 +477,7 @@ namespace SimulatorModel
 
                 foreach (var d in depths)
                 {
-                    ops._Depth = UnitSystem.ToSource(d, 1000L, Owner.UnitSystem);
+                    ops._Depth = UnitSystem.ToSource(d, 1000L);
 
                     foreach (double mudWeight in mudWeights)
                     {
@@ -626,7 +626,7 @@ namespace SimulatorModel
 
                 foreach (var d in bitDepths)
                 {
-                    ops._Depth = UnitSystem.ToSource(d, 1000L, Owner.UnitSystem);
+                    ops._Depth = UnitSystem.ToSource(d, 1000L);
 
                     DataAtHoleDepth hd = DataVsHoleDepth.Add(true);
                     hd._MD = ops._Depth;
