@@ -228,9 +228,21 @@ namespace EFCore
 				return;
 			items.Insert(Math.Max(0, Math.Min(items.Count, aPosition - 1)), aItem);
 			for (int i = 0; i < items.Count; i++)
-				if (items[i] is IPositional positional)
-					positional.Position = i + 1;
+				SetPosition(items[i], i + 1);
 			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		}
+
+		/// <summary>
+		/// Writes the stored position of a positional item: its "_Position", since the "Position"
+		/// setter of the items asks the list to move them.
+		/// </summary>
+		static void SetPosition(U aItem, int aPosition)
+		{
+			var stored = aItem.GetType().GetProperty("_Position");
+			if (stored != null)
+				stored.SetValue(aItem, aPosition, null);
+			else if (aItem is IPositional positional)
+				positional.Position = aPosition;
 		}
 
 		/// <summary>Replaces the children with items of this list's type copied from the items of <paramref name="aSource"/>, which may be of another type.</summary>
@@ -294,6 +306,9 @@ namespace EFCore
 			if (item == null || items.Contains(item))
 				return;
 			items.Insert(index, item);
+			// A new positional item comes after the others; one read from the store keeps its position.
+			if (item is IPositional positional && positional.Position == 0)
+				SetPosition(item, items.OfType<IPositional>().Max(t => t.Position) + 1);
 			setOwner?.Invoke(item, Owner);
 			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index));
 		}

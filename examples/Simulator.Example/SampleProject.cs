@@ -25,6 +25,7 @@ namespace Simulator.Example
 			project.Well = "Well 1";
 			project.UnitSystem = aContext._UnitSystems.First();
 			project.Rig.RigType = aContext.Set<RigType>().First(t => t._Location == RigLocation.Land);
+			project.Rig.MaxStandPipePressure = 35000;
 
 			var wellbore = project.Wellbores.Single();
 			wellbore.Bottom = 3000;

@@ -12,11 +12,10 @@ namespace Simulator.Tests
 	[Collection(nameof(Store))]
 	public class OptimizationTests
 	{
-		/// <summary>The sample project with a rig pressure limit (the sample leaves it 0) and an optimization of the open-hole interval.</summary>
+		/// <summary>The sample project with an optimization of the open-hole interval.</summary>
 		static T Add<T>(SimulatorContext aContext, string aName, double aBottomHoleMD = 3000) where T : CustomOptimization
 		{
 			var project = SampleProject.Build(aContext, aName);
-			project.Rig.MaxStandPipePressure = 25000;
 			var optimization = (T)project.EngineeringCalculations.AddChild(typeof(T));
 			optimization.Name = aName;
 			optimization.Interval = project.DrilledIntervals.Last();
@@ -87,9 +86,6 @@ namespace Simulator.Tests
 			using (var context = new SimulatorContext())
 			{
 				var map = Add<IntervalDrillingMap>(context, "Interval drilling map", 1000);
-				var project = map.Owner;
-				// The sample's intervals keep position 0, so the open hole would start at the surface.
-				project.DrilledIntervals.Last()._Position = 1;
 				foreach (var value in new[] { (VPType.MudWeight, 1200d), (VPType.ROP, 20d), (VPType.FlowRate, 2d), (VPType.RPM, 100d) })
 					map.InputMatrix.Single(t => t.Parameter == value.Item1)._Value1 = value.Item2;
 				map.Build(null, null);
