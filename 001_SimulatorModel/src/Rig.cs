@@ -206,7 +206,7 @@ namespace SimulatorModel
         public double MaxPumpsFlowRate
         {
             get => GetMeasured(() => _MaxPumpsFlowRate, 17000L);
-            set => SetMeasured(StandLength, value, v => _MaxPumpsFlowRate = v, 17000L);
+            set => SetMeasured(MaxPumpsFlowRate, value, v => _MaxPumpsFlowRate = v, 17000L);
         }
 
         #endregion

@@ -1033,12 +1033,12 @@ namespace SimulatorModel
                 if (DataByDepth.Count > 1 && DataByDepth.LastOrDefault()._RunningSpeed > 0)
 
                 {
-                    var lPrevDepth = 0D;
+                    var lPrevDepth = Math.Min(bitDepth._From, bitDepth._To);
                     // The closure turns depth and speed into ticks for the span since the previous
                     // depth, then moves lPrevDepth forward. It therefore depends on rows being
-                    // summed in order and on lPrevDepth being reset before each pass. From 0 to
-                    // 100 at 10 per minute gives 600 seconds, or 6,000,000,000 ticks; a row with
-                    // no speed adds nothing but still moves the depth.
+                    // summed in order and on lPrevDepth being reset to the range top before each
+                    // pass. From 0 to 100 at 10 per minute gives 600 seconds, or 6,000,000,000
+                    // ticks; a row with no speed adds nothing but still moves the depth.
                     Func<double, double, long> lDuration = (aDepth, aSpeed) =>
                     {
                         var lResult = 0L;
@@ -1057,7 +1057,7 @@ namespace SimulatorModel
                     lOriginItem._Duration = lOriginDuration;
                     for (int i = 5; i > 0; i--)
                     {
-                        lPrevDepth = 0D;
+                        lPrevDepth = Math.Min(bitDepth._From, bitDepth._To);
                         var lDurationSeparated = FindMaxSquare(DataByDepth, t => t._Depth, t => t._RunningSpeed, i).Sum(t => lDuration(t.Key, t.Value));
                         var lItem = Durations.Add(true);
                         lItem._StagesCount = i;

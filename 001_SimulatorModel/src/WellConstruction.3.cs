@@ -287,9 +287,9 @@ namespace SimulatorModel
         {
             get
             {
-                // The shoe is taken at the top of the first casing section, or at the bottom of
-                // the last section when no casing exists.
-                HoleSection casingsection = HoleSections.FirstOrDefault(t => t._SectionType == WCDetailType.Casing);
+                // The shoe is taken at the top of the first open-hole section, or at the bottom of
+                // the last section when there is no open hole.
+                HoleSection casingsection = HoleSections.FirstOrDefault(t => t._SectionType == WCDetailType.OpenHole);
                 if (casingsection == null)
                 {
                     casingsection = HoleSections.LastOrDefault();
@@ -297,8 +297,8 @@ namespace SimulatorModel
                         return casingsection._Bottom;
                 }
 
-                // A casing that is itself the first hole section yields no shoe, so the result is
-                // null.
+                // An open hole that is itself the first hole section has no casing above it, so the
+                // result is null.
                 if (casingsection != null && casingsection != HoleSections.FirstOrDefault())
                     return casingsection._Top;
 
