@@ -26,6 +26,7 @@ namespace Simulator.Example
 			project.UnitSystem = aContext._UnitSystems.First();
 			project.Rig.RigType = aContext.Set<RigType>().First(t => t._Location == RigLocation.Land);
 			project.Rig.MaxStandPipePressure = 35000;
+			project.Rig.MaxPumpsFlowRate = 3;
 
 			var wellbore = project.Wellbores.Single();
 			wellbore.Bottom = 3000;
