@@ -310,6 +310,9 @@ namespace EFCore
 			if (item is IPositional positional && positional.Position == 0)
 				SetPosition(item, items.OfType<IPositional>().Max(t => t.Position) + 1);
 			setOwner?.Invoke(item, Owner);
+			// The item works in its owner's context at once; the context tracks it from its next scan.
+			if (item.Context == null)
+				item.Context = Owner.Context;
 			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index));
 		}
 
