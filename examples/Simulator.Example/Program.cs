@@ -23,6 +23,7 @@ namespace Simulator.Example
 				Console.WriteLine($"Project {project.Name}: {project.DrilledIntervals.Count} intervals, {project.DrillStrings.Single().Sections.Count} string sections");
 
 				Rheology(project.MudInHole.Single());
+				Check(project);
 				Simulate(project);
 				Optimize(project);
 			}
@@ -146,6 +147,17 @@ namespace Simulator.Example
 				var model = CustomRheologyModel.GetModel(aMud.RheologyModel, predicted);
 				Console.WriteLine($"  predicted at 100 °C and 250 bar ({aMud.RheologyModel}): PV {model.PV:F1} cP, YP {model.YP:F1} lbf/100 ft²");
 			}
+		}
+
+		/// <summary>The checks before a run: the sample passes with warnings only; a drilling without a flow rate is stopped with the check's text.</summary>
+		static void Check(Project aProject)
+		{
+			var good = SampleProject.AddDrillingSimulation(aProject);
+			bool passed = good.Recalculate() && !good.Errors.Any(t => t.ErrorType == SEType.Critical);
+			Console.WriteLine($"Check of the sample simulation: {(passed ? "passed" : "failed")}, {good.Errors.Count} warnings");
+			var bad = SampleProject.AddDrillingSimulation(aProject);
+			((Drilling)bad.Operations.Single()).FlowRate = 0;
+			Console.WriteLine($"Check of a drilling without flow rate: runs {bad.Recalculate()}, " + string.Join("; ", bad.Errors.Where(t => t.ErrorType == SEType.Critical).Select(t => t._Description.Replace("\r\n", " "))));
 		}
 
 		/// <summary>Drills 100 m from 2800 m at 20 m/h and 2 m³/min, stepped in time as the process controller steps it.</summary>
