@@ -29,46 +29,34 @@ namespace Simulator.Example
 			}
 		}
 
-		/// <summary>A calculation of the open-hole interval, with the string and the mud, as the program adds one to the project.</summary>
-		static T Add<T>(Project aProject, string aName) where T : CustomOptimization
-		{
-			var calculation = (T)aProject.EngineeringCalculations.AddChild(typeof(T));
-			calculation.Name = aName;
-			calculation.Interval = aProject.DrilledIntervals.Last();
-			calculation.DrillString = aProject.DrillStrings.Single();
-			calculation.BottomHoleMD = 3000;
-			calculation.FluidsInHole.Add(true).Fluid = aProject.MudInHole.Single();
-			return calculation;
-		}
-
 		/// <summary>The mode tests and the optimizations, each on the open-hole interval.</summary>
 		static void Optimize(Project aProject)
 		{
-			var circulation = Add<CirculationModeTest>(aProject, "Circulation");
+			var circulation = SampleProject.AddCalculation<CirculationModeTest>(aProject, "Circulation");
 			circulation.BitDepth = 2900;
 			circulation.FlowRate = 2;
 			circulation.RPM = 100;
 			PrintMode("Circulation mode test, bit at 2900 m, 2 m³/min", circulation.Calculator);
-			var drilling = Add<DrillingModeTest>(aProject, "Drilling");
+			var drilling = SampleProject.AddCalculation<DrillingModeTest>(aProject, "Drilling");
 			drilling.FlowRate = 2;
 			drilling.ROP = 20;
 			drilling.RPM = 100;
 			PrintMode("Drilling mode test, 20 m/h, 2 m³/min", drilling.Calculator);
 			Console.WriteLine($"  suspended cuttings {drilling.Calculator.HoleCleaning._SuspendedCuttings:F2} %");
-			var displacement = Add<DisplacementModeTest>(aProject, "Displacement");
+			var displacement = SampleProject.AddCalculation<DisplacementModeTest>(aProject, "Displacement");
 			var pumped = displacement.FluidsToBePumped.Add(true);
 			pumped.Fluid = aProject.MudInHole.Single();
 			pumped.Volume = 20;
 			displacement.PumpedVolume = 10;
 			displacement.FlowRate = 2;
 			PrintMode("Displacement mode test, 10 of 20 m³ pumped at 2 m³/min", displacement.Calculator);
-			var tripping = Add<TrippingModeTest>(aProject, "Tripping");
+			var tripping = SampleProject.AddCalculation<TrippingModeTest>(aProject, "Tripping");
 			tripping.BitDepth = 2900;
 			tripping.RunningVelocity = 30;
 			tripping.Direction = TrippingDirection.Pulling;
 			PrintMode("Tripping mode test, pulling at 30 m/min from 2900 m", tripping.Calculator);
 
-			var ecd = Add<ECDOptimization>(aProject, "ECD");
+			var ecd = SampleProject.AddCalculation<ECDOptimization>(aProject, "ECD");
 			ecd.RPM = 100;
 			ecd.FlowRate._From = 1; ecd.FlowRate._To = 2.5; ecd.FlowRate._Step = 0.5;
 			ecd.Rop._From = 10; ecd.Rop._To = 30; ecd.Rop._Step = 10;
@@ -76,7 +64,7 @@ namespace Simulator.Example
 			ecd.FindOptimal();
 			Console.WriteLine($"ECD optimization over {ecd.DataSet.Count} pairs of ROP and flow rate: ROP {ecd.Results._ROP} m/h at {ecd.Results._FlowRate} m³/min, ECD {ecd.Results._ECDAtBottom:F1} at bottom, {ecd.Results._ECDAtShoe:F1} at the shoe");
 
-			var jets = Add<BitJetsOptimization>(aProject, "Bit jets");
+			var jets = SampleProject.AddCalculation<BitJetsOptimization>(aProject, "Bit jets");
 			jets.ROP = 20;
 			jets.RPM = 100;
 			jets.VariableNozzlesCount = 3;
@@ -85,15 +73,14 @@ namespace Simulator.Example
 			Console.WriteLine($"Bit jets optimization for the largest jet impact force: {jets.Results._FlowRate:F2} m³/min through "
 				+ string.Join(" + ", jets.Results.Nozzles.Select(t => $"{t._Quantity} × {t._Size:F2} mm")) + $", bit loss {jets.Results.HydraulicsSummary._BitPressureLoss:F0} kPa");
 
-			var map = Add<IntervalDrillingMap>(aProject, "Drilling map");
-			map.BottomHoleMD = 1000;
+			var map = SampleProject.AddCalculation<IntervalDrillingMap>(aProject, "Drilling map", 1000);
 			foreach (var value in new[] { (VPType.MudWeight, 1200d), (VPType.ROP, 20d), (VPType.FlowRate, 2d), (VPType.RPM, 100d) })
 				map.InputMatrix.Single(t => t.Parameter == value.Item1)._Value1 = value.Item2;
 			map.Build(null, null);
 			Console.WriteLine("Interval drilling map, ECD at bottom by hole depth: "
 				+ string.Join(", ", map.Results.OfType<SuccessfulCalc>().Select(t => $"{t._HoleDepth:F0} m {t._ECDatBottom:F1}")));
 
-			var trip = Add<TrippingOptimization>(aProject, "Tripping speeds");
+			var trip = SampleProject.AddCalculation<TrippingOptimization>(aProject, "Tripping speeds");
 			trip.BitDepth.From = 2900; trip.BitDepth.To = 2000; trip.BitDepth.Step = 100;
 			trip.MaximumVelocity = 150;
 			trip.ECDSafetyMargin = 60;
@@ -102,7 +89,7 @@ namespace Simulator.Example
 			trip.BuildModes(null, () => false);
 			Console.WriteLine($"Tripping optimization, pulling from 2900 to 2000 m: speed {trip.DataByDepth.Min(t => t._RunningSpeed):F1} to {trip.DataByDepth.Max(t => t._RunningSpeed):F1} m/min, {trip.Modes.Count} modes, estimated {trip.EstimatedDuration}");
 
-			var pumping = Add<DisplacementOptimization>(aProject, "Displacement rates");
+			var pumping = SampleProject.AddCalculation<DisplacementOptimization>(aProject, "Displacement rates");
 			var fluid = pumping.FluidsToBePumped.Add(true);
 			fluid.Fluid = aProject.MudInHole.Single();
 			fluid.Volume = 20;

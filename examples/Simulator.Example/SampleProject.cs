@@ -113,5 +113,17 @@ namespace Simulator.Example
 			simulation.EndUpdate();
 			return simulation;
 		}
+
+		/// <summary>A calculation of the open-hole interval with the drill string and the mud, as the program adds one to the project.</summary>
+		public static T AddCalculation<T>(Project aProject, string aName, double aBottomHoleMD = 3000) where T : CustomOptimization
+		{
+			var calculation = (T)aProject.EngineeringCalculations.AddChild(typeof(T));
+			calculation.Name = aName;
+			calculation.Interval = aProject.DrilledIntervals.Last();
+			calculation.DrillString = aProject.DrillStrings.Single();
+			calculation.BottomHoleMD = aBottomHoleMD;
+			calculation.FluidsInHole.Add(true).Fluid = aProject.MudInHole.Single();
+			return calculation;
+		}
 	}
 }

@@ -16,13 +16,7 @@ namespace Simulator.Tests
 		static T Add<T>(SimulatorContext aContext, string aName, out Project aProject) where T : CustomOptimization
 		{
 			aProject = SampleProject.Build(aContext, aName);
-			var calculation = (T)aProject.EngineeringCalculations.AddChild(typeof(T));
-			calculation.Name = aName;
-			calculation.Interval = aProject.DrilledIntervals.Last();
-			calculation.DrillString = aProject.DrillStrings.Single();
-			calculation.BottomHoleMD = 3000;
-			calculation.FluidsInHole.Add(true).Fluid = aProject.MudInHole.Single();
-			return calculation;
+			return SampleProject.AddCalculation<T>(aProject, aName);
 		}
 
 		/// <summary>A circulating run: rows from surface to the hole bottom, ECD above the mud weight and inside the window at the shoe.</summary>

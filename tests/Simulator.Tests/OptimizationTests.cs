@@ -15,14 +15,7 @@ namespace Simulator.Tests
 		/// <summary>The sample project with an optimization of the open-hole interval.</summary>
 		static T Add<T>(SimulatorContext aContext, string aName, double aBottomHoleMD = 3000) where T : CustomOptimization
 		{
-			var project = SampleProject.Build(aContext, aName);
-			var optimization = (T)project.EngineeringCalculations.AddChild(typeof(T));
-			optimization.Name = aName;
-			optimization.Interval = project.DrilledIntervals.Last();
-			optimization.DrillString = project.DrillStrings.Single();
-			optimization.BottomHoleMD = aBottomHoleMD;
-			optimization.FluidsInHole.Add(true).Fluid = project.MudInHole.Single();
-			return optimization;
+			return SampleProject.AddCalculation<T>(SampleProject.Build(aContext, aName), aName, aBottomHoleMD);
 		}
 
 		static ECDOptimization AddEcd(SimulatorContext aContext, string aName, double aFlowStep)

@@ -1,5 +1,6 @@
 using System.Linq;
 using EFCore;
+using Simulator.Example;
 using SimulatorModel;
 using Xunit;
 
@@ -27,46 +28,12 @@ namespace Simulator.Tests
 			string saved;
 			using (var context = new SimulatorContext())
 			{
-				var project = new Project();
-				context.Set<Project>().Add(project);
-				project.FillNew();
-				project.Name = "Saved project";
-				project.Well = "Well 1";
-				project.UnitSystem = context._UnitSystems.First();
-				project.Rig.RigType = context.Set<RigType>().First(t => t._Location == RigLocation.Land);
-
-				var wellbore = project.Wellbores.Single();
-				wellbore.Bottom = 3000;
-				foreach (var station in new[] { (0d, 0d, 0d), (1000d, 10d, 45d), (3000d, 30d, 60d) })
-				{
-					var survey = wellbore.HolePath.Add(true);
-					survey._MD = station.Item1;
-					survey._Angle = station.Item2;
-					survey._Azimuth = station.Item3;
-				}
-
-				var drillString = project.DrillStrings.Add(true);
-				drillString.Description = "BHA and pipe";
-				var pipes = context.Set<Pipe>().Take(2).ToList();
-				foreach (var pipe in pipes)
-				{
-					var section = drillString.Sections.Add(true);
-					section.PipeLink.Entity = pipe;
-					section._Length = 1500;
-				}
-
-				var mud = project.MudInHole.Add(true);
-				mud.FluidType = context._Fluids.First();
-				mud.RheologyModel = "Bingham";
-				mud.rpm600 = 60;
-				mud.rpm300 = 40;
-
-				context.SaveChanges();
+				var project = SampleProject.Build(context, "Saved project");
 				id = project.Id;
 				saved = Describe(project);
 			}
-			Assert.Contains("30 60", saved);
-			Assert.Equal(2, saved.Split('\n')[3].Split(';').Length);
+			Assert.Contains("3000 20 60", saved);
+			Assert.Equal(3, saved.Split('\n')[3].Split(';').Length);
 
 			using (var context = new SimulatorContext())
 			{
