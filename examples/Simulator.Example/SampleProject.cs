@@ -104,6 +104,8 @@ namespace Simulator.Example
 			simulation._Column = aProject.DrillStrings.Single();
 			simulation._InitialDepth = 2800;
 			simulation._StepByDepth = 50;
+			// Pressure losses count the tool joints, string rotation and the cuttings carried.
+			simulation._UseInPLCToolJoint = simulation._UseInPLCRPM = simulation._UseInPLCCuttings = true;
 			simulation.InitialFluids.Add(true).Fluid = aProject.MudInHole.Single();
 			var drilling = simulation.Operations.Add<Drilling>();
 			drilling.DrillingProgress = 100;

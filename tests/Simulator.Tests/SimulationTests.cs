@@ -29,6 +29,7 @@ namespace Simulator.Tests
 				double ecd = simulation.DensitiesAtBottom._ECD.Value;
 				Assert.InRange(ecd, 1200.5, 1700);
 				Assert.True(simulation.CoupleDensityToCirculatingPressure().Converged);
+				Assert.True(simulation.HoleCleaning._SuspendedCuttings > 0);
 
 				// Stepped as the process controller steps it, to the end of 100 m drilled at 20 m/h.
 				var controller = new ProcessController { Process = simulation };
