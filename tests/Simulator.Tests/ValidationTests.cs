@@ -124,5 +124,21 @@ namespace Simulator.Tests
 				Assert.Equal(string.Format(Resources.OperationWindowIsCollapsed_F1, 2700d), collapsed._Description);
 			}
 		}
+
+		[Fact]
+		public void StartAboveTheIntervalIsMovedToItsTopWithAWarning()
+		{
+			using (var context = new SimulatorContext())
+			{
+				var simulation = Simulation(context, "Validation start depth");
+				// The open hole is the second interval: it starts at the casing shoe, 1000 m.
+				Assert.Equal(1000, simulation.Interval._TopMD);
+				simulation._InitialDepth = 500;
+				Assert.True(simulation.Recalculate());
+				var warning = Assert.Single(simulation.Errors, t => t._Code == new InitialDepthController(simulation).Code);
+				Assert.Equal(SEType.Warning, warning._ErrorType);
+				Assert.Equal(1000, simulation._CorrectedInitialDepth);
+			}
+		}
 	}
 }
