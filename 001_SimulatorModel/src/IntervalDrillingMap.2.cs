@@ -457,10 +457,10 @@ namespace SimulatorModel
                 // offset is 12.5, so next is 1300, and 1300 is added because 0.5 < 0.8. With TopMD
                 // 1290, the fraction 0.9 is not below 0.8, so 1300 is skipped and the next point
                 // is 1400. This keeps a grid point from landing within a fifth of a step of the
-                // top.
+                // top; a top on a multiple of step is not added twice.
                 double offset = Interval.TopMD / step;
                 double next = step * Math.Ceiling(offset);
-                if (offset - Math.Truncate(offset) < 0.8)
+                if (next > Interval.TopMD && offset - Math.Truncate(offset) < 0.8)
                 {
                     depths.Add(Math.Min(next, Interval.BottomMD));
                 }
@@ -611,7 +611,7 @@ namespace SimulatorModel
                 // on multiples of step rather than on TopMD.
                 double offset = Interval.TopMD / step;
                 double next = step * Math.Ceiling(offset);
-                if (offset - Math.Truncate(offset) < 0.8)
+                if (next > Interval.TopMD && offset - Math.Truncate(offset) < 0.8)
                 {
                     bitDepths.Add(Math.Min(next, Interval.BottomMD));
                 }

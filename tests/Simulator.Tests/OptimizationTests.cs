@@ -89,6 +89,7 @@ namespace Simulator.Tests
 				Assert.Equal(1000, results.Min(t => t._HoleDepth));
 				Assert.Equal(3000, results.Max(t => t._HoleDepth));
 				Assert.Contains(results, t => t._HoleDepth == 2000);
+				Assert.Equal(results.Count, results.Select(t => t._HoleDepth).Distinct().Count());
 				foreach (SuccessfulCalc result in results)
 					Assert.InRange(result._ECDatBottom, result.PoreFractureEqDensity._Min, result.PoreFractureEqDensity._Max);
 				Assert.Equal(0, map.DataVsHoleDepth.Min(t => t._MD));
