@@ -14,7 +14,6 @@ namespace EFCore
 		where T : CustomEFObject
 		where U : CustomEFObject
 	{
-		readonly U child;
 		readonly Func<T, IList<U>> childList;
 		T owner;
 		long? ownerId;
@@ -24,7 +23,6 @@ namespace EFCore
 		/// <param name="aChildList">The owner's list of children.</param>
 		public EFOwnership(U aChild, Expression<Func<U, T>> aOwnerProperty, Func<T, IList<U>> aChildList)
 		{
-			child = aChild;
 			childList = aChildList;
 		}
 
