@@ -207,7 +207,9 @@ namespace EFCore
 								&& p.DeclaringType.GetGenericTypeDefinition() == property.DeclaringType.GetGenericTypeDefinition());
 					if (lSourceProperty == null)
 						continue;
-					if (aSkip != null && aSkip(aDataSource, property.Name))
+					// A skip names the shown property ("Wellbores") of a stored one ("_Wellbores").
+					var lShownName = property.Name.TrimStart('_');
+					if (aSkip != null && aSkip(aDataSource, GetType().GetProperties().Any(p => p.Name == lShownName) ? lShownName : property.Name))
 						continue;
 					var value = lSourceProperty.GetValue(aDataSource, null);
 					if (value is IEFList)

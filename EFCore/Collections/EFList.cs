@@ -67,8 +67,19 @@ namespace EFCore
 				return;
 			loaded = true;
 			var collection = context.Entry(Owner).Collection(property);
-			if (!collection.IsLoaded)
-				collection.Load();
+			// The items the load puts in are no change of the list: nothing is reported.
+			bool changed = changedWhileUpdating;
+			updating++;
+			try
+			{
+				if (!collection.IsLoaded)
+					collection.Load();
+			}
+			finally
+			{
+				updating--;
+				changedWhileUpdating = changed;
+			}
 		}
 
 		void Changed(NotifyCollectionChangedEventArgs aArgs)
@@ -343,7 +354,14 @@ namespace EFCore
 		{
 			if (items.Count == 0)
 				return;
+			var removed = items.ToList();
 			items.Clear();
+			// The items leave the owner's context with the list, as Delete takes one out.
+			var context = (Owner.Context as System.Data.Entity.Infrastructure.IObjectContextAdapter)?.ObjectContext;
+			System.Data.Entity.Core.Objects.ObjectStateEntry state;
+			foreach (var item in removed)
+				if (context != null && context.ObjectStateManager.TryGetObjectStateEntry(item, out state) && state.State != EntityState.Deleted)
+					context.DeleteObject(item);
 			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		}
 
@@ -376,6 +394,8 @@ namespace EFCore
 		/// <summary>Replaces the children with copies of the children of <paramref name="aSource"/>.</summary>
 		public void ReadFromList(IEnumerable aSource, ReadContext aLinksSource, Func<CustomEFObject, string, bool> aSkip)
 		{
+			// A stored list is read from the owner's property, which has not loaded it yet.
+			(aSource as IEFList)?.LoadData();
 			ReadFrom(aSource.OfType<U>().ToList(), aLinksSource, aSkip);
 		}
 
@@ -387,6 +407,7 @@ namespace EFCore
 			foreach (var sourceItem in source)
 			{
 				var copy = (U)Activator.CreateInstance(sourceItem.GetType());
+				setOwner?.Invoke(copy, Owner);
 				copy.ReadFrom(sourceItem, aLinksSource, aSkip);
 				Add(copy);
 			}

@@ -11,6 +11,9 @@ namespace EFCore
 
 		/// <summary>Moves <paramref name="aItem"/> to the place its position asks for; <paramref name="aNotify"/> reports the change to the owner.</summary>
 		void UpdatePosition(CustomEFObject aItem, bool aNotify);
+
+		/// <summary>Loads the children from the owner's context once, when the owner is stored there.</summary>
+		void LoadData();
 	}
 
 	/// <summary>A reference of an entity to another entity (<see cref="EFLink{T, U}"/>), without its generic types.</summary>

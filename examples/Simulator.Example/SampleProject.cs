@@ -96,10 +96,11 @@ namespace Simulator.Example
 		}
 
 		/// <summary>A simulation of the project that drills 100 m from 2800 m at 20 m/h, 2 m³/min and 100 rpm.</summary>
-		public static SimulationProcess AddDrillingSimulation(Project aProject)
+		public static SimulationProcess AddDrillingSimulation(Project aProject, string aName = "Drilling")
 		{
 			var simulation = aProject.SimulationResults.Add(true);
 			simulation.BeginUpdate();
+			simulation.Name = aName;
 			simulation._Interval = aProject.DrilledIntervals.Last();
 			simulation._Column = aProject.DrillStrings.Single();
 			simulation._InitialDepth = 2800;

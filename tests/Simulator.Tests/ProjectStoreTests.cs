@@ -43,8 +43,14 @@ namespace Simulator.Tests
 				var copy = new Project();
 				context.Set<Project>().Add(copy);
 				copy.ReadFrom(project, new ReadContext(project, context));
-				Assert.Equal(saved, Describe(copy));
+				copy.Name = "Saved project, copy";
+				Assert.Equal(saved.Replace("Saved project", copy.Name), Describe(copy));
+				context.SaveChanges();
+				id = copy.Id;
 			}
+
+			using (var context = new SimulatorContext())
+				Assert.Equal(saved.Replace("Saved project", "Saved project, copy"), Describe(context.Set<Project>().Single(t => t.Id == id)));
 		}
 	}
 }

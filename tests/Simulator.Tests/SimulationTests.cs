@@ -13,6 +13,7 @@ namespace Simulator.Tests
 		[Fact]
 		public void SimulationRecalculatesAndIsSteppedToItsEnd()
 		{
+			long id;
 			using (var context = new SimulatorContext())
 			{
 				var simulation = SampleProject.AddDrillingSimulation(SampleProject.Build(context, "Simulated"));
@@ -39,6 +40,16 @@ namespace Simulator.Tests
 				Assert.Equal(ControllerStatus.Finished, controller.Status);
 				Assert.Equal(2900, simulation.DataByDepth.First(t => t.BitPosition)._MD, 1);
 				Assert.NotEqual(ecd, simulation.DensitiesAtBottom._ECD.Value);
+				context.SaveChanges();
+				id = simulation.Id;
+			}
+
+			// Opened again with its operation and the depth rows of its last step.
+			using (var context = new SimulatorContext())
+			{
+				var simulation = context.Set<SimulationProcess>().Single(t => t.Id == id);
+				Assert.Equal(100, ((Drilling)simulation.Operations.Single()).DrillingProgress);
+				Assert.Equal(2900, simulation.DataByDepth.First(t => t.BitPosition)._MD, 1);
 			}
 		}
 
