@@ -74,6 +74,9 @@ namespace EFCore
 			{
 				if (!collection.IsLoaded)
 					collection.Load();
+				// Positioned items stand in the order of their positions, whatever order the store gives.
+				if (typeof(IPositional).IsAssignableFrom(typeof(U)))
+					items.Sort((a, b) => ((IPositional)a).Position.CompareTo(((IPositional)b).Position));
 			}
 			finally
 			{

@@ -26,6 +26,22 @@ namespace Simulator.Example
 				Check(project);
 				Simulate(project);
 				Optimize(project);
+				context.SaveChanges();
+			}
+			Reopen("Example");
+		}
+
+		/// <summary>Opens the saved project again in a new context, with its stepped simulation and its calculations.</summary>
+		static void Reopen(string aName)
+		{
+			using (var context = new SimulatorContext())
+			{
+				var project = context.Set<Project>().Single(t => t._Name == aName);
+				var simulation = project.SimulationResults.Single(t => t.Name == "Drilling");
+				var circulation = project.EngineeringCalculations.OfType<CirculationModeTest>().Single();
+				Console.WriteLine($"Saved and opened again: project {project.Name} with {project.Wellbores.Count} wellbore, {project.SimulationResults.Count} simulations"
+					+ $" ({simulation.Name}: {simulation.Operations.Count} operation, bit at {simulation.DataByDepth.First(t => t.BitPosition)._MD:F0} m)"
+					+ $" and {project.EngineeringCalculations.Count} calculations (circulation test: ECD {circulation.Calculator.DensitiesAtBottom._ECD:F1} at bottom)");
 			}
 		}
 
@@ -119,6 +135,7 @@ namespace Simulator.Example
 			// A high-temperature, high-pressure test of the fluid: readings of the mud scaled at 50 and 150 °C, 1 and 500 bar.
 			var test = aMud.FluidType.PVTTests.Add(true);
 			test.Name = "HTHP";
+			test._MudWeight = aMud._MudWeight;
 			foreach (var point in new[] { (50d, 101.325, 1d), (150d, 101.325, 0.5), (50d, 50000d, 1.2), (150d, 50000d, 0.6) })
 			{
 				var data = test.PVTData.Add(true);
@@ -139,12 +156,13 @@ namespace Simulator.Example
 		/// <summary>The checks before a run: the sample passes with warnings only; a drilling without a flow rate is stopped with the check's text.</summary>
 		static void Check(Project aProject)
 		{
-			var good = SampleProject.AddDrillingSimulation(aProject);
+			var good = SampleProject.AddDrillingSimulation(aProject, "Checked");
 			bool passed = good.Recalculate() && !good.Errors.Any(t => t.ErrorType == SEType.Critical);
 			Console.WriteLine($"Check of the sample simulation: {(passed ? "passed" : "failed")}, {good.Errors.Count} warnings");
-			var bad = SampleProject.AddDrillingSimulation(aProject);
+			var bad = SampleProject.AddDrillingSimulation(aProject, "Without flow rate");
 			((Drilling)bad.Operations.Single()).FlowRate = 0;
 			Console.WriteLine($"Check of a drilling without flow rate: runs {bad.Recalculate()}, " + string.Join("; ", bad.Errors.Where(t => t.ErrorType == SEType.Critical).Select(t => t._Description.Replace("\r\n", " "))));
+			aProject.SimulationResults.Delete(bad);
 		}
 
 		/// <summary>Drills 100 m from 2800 m at 20 m/h and 2 m³/min, stepped in time as the process controller steps it.</summary>

@@ -16,9 +16,10 @@ namespace Simulator.Tests
 				+ string.Join("; ", w.HolePath.Select(s => $"{s._MD} {s._Angle} {s._Azimuth}")));
 			var strings = aProject.DrillStrings.Select(d => $"{d._Description}: "
 				+ string.Join("; ", d.Sections.Select(s => $"{s._PipeId} {s._Length}")));
+			var intervals = aProject.DrilledIntervals.Select(i => $"{i._TopMD}-{i._BottomMD}");
 			var muds = aProject.MudInHole.Select(m => $"{m._FluidTypeId} {m._MudWeight} {m._RheologyModel} {m._rpm600} {m._rpm300}");
 			return string.Join("\n", new[] { aProject._Name, aProject._UnitSystemId.ToString() }
-				.Concat(wellbores).Concat(strings).Concat(muds));
+				.Concat(wellbores).Concat(intervals).Concat(strings).Concat(muds));
 		}
 
 		[Fact]
@@ -33,11 +34,14 @@ namespace Simulator.Tests
 				saved = Describe(project);
 			}
 			Assert.Contains("3000 20 60", saved);
-			Assert.Equal(3, saved.Split('\n')[3].Split(';').Length);
+			Assert.Contains("0-1000\n1000-3000", saved);
+			Assert.Equal(3, saved.Split('\n')[5].Split(';').Length);
 
 			using (var context = new SimulatorContext())
 			{
 				var project = context.Set<Project>().Single(t => t.Id == id);
+				// Intervals met before their list is read (deepest first) still stand in their order.
+				context.Set<DrillingInterval>().Where(t => t.ProjectId == id).OrderByDescending(t => t._Position).ToList();
 				Assert.Equal(saved, Describe(project));
 
 				var copy = new Project();
