@@ -191,6 +191,7 @@ namespace EFCore
 			lLinks.Match(aDataSource, this);
 			lLinks.Enter();
 			var lReadLists = new HashSet<object>();
+			var lPropertyNames = new HashSet<string>(GetType().GetProperties().Select(p => p.Name));
 			// The owner is not copied: the list that holds the copy sets it.
 			var lSourceOwner = aDataSource.GetOwner();
 			bool lLocked = notificationsLocked;
@@ -209,7 +210,7 @@ namespace EFCore
 						continue;
 					// A skip names the shown property ("Wellbores") of a stored one ("_Wellbores").
 					var lShownName = property.Name.TrimStart('_');
-					if (aSkip != null && aSkip(aDataSource, GetType().GetProperties().Any(p => p.Name == lShownName) ? lShownName : property.Name))
+					if (aSkip != null && aSkip(aDataSource, lPropertyNames.Contains(lShownName) ? lShownName : property.Name))
 						continue;
 					var value = lSourceProperty.GetValue(aDataSource, null);
 					if (value is IEFList)

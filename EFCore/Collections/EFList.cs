@@ -362,9 +362,10 @@ namespace EFCore
 			// The items leave the owner's context with the list, as Delete takes one out.
 			var context = (Owner.Context as System.Data.Entity.Infrastructure.IObjectContextAdapter)?.ObjectContext;
 			System.Data.Entity.Core.Objects.ObjectStateEntry state;
-			foreach (var item in removed)
-				if (context != null && context.ObjectStateManager.TryGetObjectStateEntry(item, out state) && state.State != EntityState.Deleted)
-					context.DeleteObject(item);
+			if (context != null)
+				foreach (var item in removed)
+					if (context.ObjectStateManager.TryGetObjectStateEntry(item, out state) && state.State != EntityState.Deleted)
+						context.DeleteObject(item);
 			Changed(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		}
 
