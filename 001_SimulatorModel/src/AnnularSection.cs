@@ -61,7 +61,7 @@ namespace SimulatorModel
         [Browsable(false)]
         public double _BottomTVD { get; set; }
         [NotMapped]
-        public double BottomTVD { get { return GetMeasured(() => _BottomTVD, 1000L); } set { SetMeasured(Bottom, value, v => _BottomTVD = v, 1000L); } }
+        public double BottomTVD { get { return GetMeasured(() => _BottomTVD, 1000L); } set { SetMeasured(BottomTVD, value, v => _BottomTVD = v, 1000L); } }
 
         [Browsable(false)]
         public double _Length { get { return _Bottom - _Top; } }
