@@ -61,13 +61,13 @@ namespace SimulatorModel
 
         /// <summary>
         /// Size and Quantity change the total flow area, so the owner's TFA is raised before the
-        /// jet's own notification. Raising it requires an owning DrillString.
+        /// jet's own notification. It is raised only when the jet has an owning DrillString.
         /// </summary>
         public override void _PropertyChanged(PropertyChangedEventArgs aProperty)
         {
             if (aProperty.PropertyName.Equals("Size") || aProperty.PropertyName.Equals("Quantity"))
             {
-                DrillString._PropertyChanged("TFA");
+                if (DrillString != null) DrillString._PropertyChanged("TFA");
             }
 
             base._PropertyChanged(aProperty);
