@@ -151,7 +151,7 @@ namespace SimulatorModel
 				// The mud density inside the pipe at the depth entry flagged as the bit position
 				// feeds the TFA calculation.
 				DepthData depthData = aSP.DataByDepth.FirstOrDefault((Func<DepthData, bool>)((DepthData t) => t.BitPosition));
-				_TFA = CalcLibrary.Hydraulic.Calculator.Bit.GetOptimalTFA(_FlowRate, depthData.InsidePipe.mudInside._MudWeight, pressureMargin);
+				_TFA = depthData != null ? CalcLibrary.Hydraulic.Calculator.Bit.GetOptimalTFA(_FlowRate, depthData.InsidePipe.mudInside._MudWeight, pressureMargin) : 0.0;
 			}
 			else
 			{
