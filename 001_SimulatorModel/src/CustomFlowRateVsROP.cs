@@ -48,7 +48,7 @@ namespace SimulatorModel
       { get { return Owner.DrillString == null ? 0 : Owner.DrillString._TFA; } }
 
       double IHydraulicsSummaryOwner._MudWeight
-      { get { return Owner.FluidsInHole.FirstOrDefault().Fluid._MudWeight; } }
+      { get { var fluidInHole = Owner.FluidsInHole.FirstOrDefault(); return fluidInHole == null ? 0 : fluidInHole.Fluid._MudWeight; } }
 
       double IHydraulicsSummaryOwner._HoleSize
       { get { return DrillString._GetBitSize(Owner.DrillString, Owner.Interval, true).GetValueOrDefault(); } }
