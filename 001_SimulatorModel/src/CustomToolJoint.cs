@@ -548,11 +548,11 @@ namespace SimulatorModel
                     new TopConnectionDTDS { _Connection = _InConnection, _RSCType = _InRSCType },
                     new TopConnectionDTDS { _Connection = _OutConnection, _RSCType = _OutRSCType }
                 };
-            // Needs both a different end and a different type from aBottom, so the result can be
-            // null. With no bottom, Out is returned.
+            // Returns the side other than the one matching aBottom's end and type. With no bottom,
+            // Out is returned.
             if (aBottom != null)
             {
-                return list.FirstOrDefault(t => t._Connection != aBottom._Connection && t._RSCType != aBottom._RSCType);
+                return list[0]._Connection == aBottom._Connection && list[0]._RSCType == aBottom._RSCType ? list[1] : list[0];
             }
             return list.LastOrDefault();
         }
