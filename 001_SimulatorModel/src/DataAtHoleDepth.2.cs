@@ -52,9 +52,7 @@ namespace SimulatorModel
         public double TVD
         {
             get { return GetMeasured(() => _TVD, 1000); }
-            // The old value passed for conversion is MD, not TVD, so the conversion starts from
-            // the measured-depth value.
-            set { SetMeasured(MD, value, v => _TVD = v, 1000); }
+            set { SetMeasured(TVD, value, v => _TVD = v, 1000); }
         }
 
         [Browsable(false)]
