@@ -56,8 +56,7 @@ namespace SimulatorModel
 		public double TVD
 		{
 			get { return GetMeasured(() => _TVD, 1000); }
-			// The first argument passed to SetMeasured is MD, not TVD.
-			set { SetMeasured(MD, value, v => { _TVD = v; }, 1000); }
+			set { SetMeasured(TVD, value, v => { _TVD = v; }, 1000); }
 		}
 
 		#endregion
@@ -146,9 +145,7 @@ namespace SimulatorModel
 		public double VolumeInside
 		{
 			get { return GetMeasured(() => _VolumeInside, 34000); }
-			// The first argument passed to SetMeasured is TJLength; the same holds for the other
-			// three volume setters below.
-			set { SetMeasured(TJLength, value, v => { _VolumeInside = v; }, 34000); }
+			set { SetMeasured(VolumeInside, value, v => { _VolumeInside = v; }, 34000); }
 		}
 
 		#endregion
@@ -161,7 +158,7 @@ namespace SimulatorModel
 		public double VolumeInsideCum
 		{
 			get { return GetMeasured(() => _VolumeInsideCum, 5000); }
-			set { SetMeasured(TJLength, value, v => { _VolumeInsideCum = v; }, 5000); }
+			set { SetMeasured(VolumeInsideCum, value, v => { _VolumeInsideCum = v; }, 5000); }
 		}
 
 		#endregion
@@ -174,7 +171,7 @@ namespace SimulatorModel
 		public double VolumeAnn
 		{
 			get { return GetMeasured(() => _VolumeAnn, 34000); }
-			set { SetMeasured(TJLength, value, v => { _VolumeAnn = v; }, 34000); }
+			set { SetMeasured(VolumeAnn, value, v => { _VolumeAnn = v; }, 34000); }
 		}
 
 		#endregion
@@ -187,7 +184,7 @@ namespace SimulatorModel
 		public double VolumeAnnCum
 		{
 			get { return GetMeasured(() => _VolumeAnnCum, 5000); }
-			set { SetMeasured(TJLength, value, v => { _VolumeAnnCum = v; }, 5000); }
+			set { SetMeasured(VolumeAnnCum, value, v => { _VolumeAnnCum = v; }, 5000); }
 		}
 
 		#endregion
