@@ -66,7 +66,7 @@ namespace SimulatorModel
         public double TVD
         {
             get { return GetMeasured(() => _TVD, 1000); }
-            set { SetMeasured(MD, value, v => _TVD = v, 1000); }
+            set { SetMeasured(TVD, value, v => _TVD = v, 1000); }
         }
 
         [Browsable(false)]
@@ -128,7 +128,7 @@ namespace SimulatorModel
         public double VolumeInside
         {
             get { return GetMeasured(() => _VolumeInside, 34000); }
-            set { SetMeasured(TJLength, value, v => _VolumeInside = v, 34000); }
+            set { SetMeasured(VolumeInside, value, v => _VolumeInside = v, 34000); }
         }
 
         [Browsable(false)]
@@ -138,7 +138,7 @@ namespace SimulatorModel
         public double VolumeInsideCum
         {
             get { return GetMeasured(() => _VolumeInsideCum, 5000); }
-            set { SetMeasured(TJLength, value, v => _VolumeInsideCum = v, 5000); }
+            set { SetMeasured(VolumeInsideCum, value, v => _VolumeInsideCum = v, 5000); }
         }
 
         [Browsable(false)]
@@ -148,7 +148,7 @@ namespace SimulatorModel
         public double VolumeAnn
         {
             get { return GetMeasured(() => _VolumeAnn, 34000); }
-            set { SetMeasured(TJLength, value, v => _VolumeAnn = v, 34000); }
+            set { SetMeasured(VolumeAnn, value, v => _VolumeAnn = v, 34000); }
         }
 
         [Browsable(false)]
@@ -158,7 +158,7 @@ namespace SimulatorModel
         public double VolumeAnnCum
         {
             get { return GetMeasured(() => _VolumeAnnCum, 5000); }
-            set { SetMeasured(TJLength, value, v => _VolumeAnnCum = v, 5000); }
+            set { SetMeasured(VolumeAnnCum, value, v => _VolumeAnnCum = v, 5000); }
         }
 
         [NotMapped]
@@ -437,9 +437,9 @@ namespace SimulatorModel
         {
             // Falls back to the last node's ESD, or 0 for an empty list.
             var xRet = aList.LastOrDefault() == null ? 0 : aDataSource(aList.LastOrDefault())._ESD;
-            // Only indices up to Count-2 are tested, so depths past the second-to-last node's MD
+            // Every index up to Count-1 is tested, so only depths past the last node's MD
             // return the last node's ESD unchanged.
-            for (int x = 1; x < aList.Count - 1; x++)
+            for (int x = 1; x < aList.Count; x++)
                 if (aList[x]._MD >= aMD)
                 {
                     var xdataA = aDataSource(aList[x - 1])._ESD;
