@@ -38,8 +38,8 @@ namespace SimulatorModel
 
         public override bool Check()
         {
-            // The list is never cleared, so repeated checks pile up errors and a failed check
-            // keeps failing.
+            // The list is cleared before each validation, so only current errors are kept.
+            errors.Clear();
             EFCore.CoreContext.Validate(downholeEquipment.Converter, errors, true);
             return errors.Count == 0;
         }
