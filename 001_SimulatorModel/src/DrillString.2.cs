@@ -105,11 +105,11 @@ namespace SimulatorModel
             {
                 lValue = constructionPhase.HoleSize._Diameter;
             }
-            // When drillString is null and only the hole diameter is found, this conversion
-            // dereferences the null string.
+            // The conversion needs no drill string, so a hole diameter found without one is
+            // converted too.
             if (lValue != null && sourceValue == false)
             {
-                lValue = drillString.GetMeasured(lValue, 2000L);
+                lValue = UnitSystem.FromSource(lValue.Value, 2000L);
             }
             return lValue;
         }
