@@ -106,7 +106,7 @@ namespace SimulatorModel
         /// <summary>
         /// Prefers the drill string's own bit size, then the interval's hole diameter, and returns
         /// null when neither is available. With sourceValue true the raw value is returned, and
-        /// with false it is converted through GetMeasured for display.
+        /// with false it is converted for display.
         /// </summary>
         public static double? _GetBitSize(DrillString drillString, DrillingInterval constructionPhase, bool sourceValue = true)
         {
@@ -117,7 +117,7 @@ namespace SimulatorModel
                 res = constructionPhase.HoleSize._Diameter;
 
             if (res.HasValue && !sourceValue)
-                res = drillString.GetMeasured(res, PhysicalQuantity.SmallDimensions);
+                res = UnitSystem.FromSource(res.Value, PhysicalQuantity.SmallDimensions);
 
             return res;
         }
