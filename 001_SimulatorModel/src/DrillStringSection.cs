@@ -330,7 +330,7 @@ namespace SimulatorModel
                     {
                         // When no section has a greater Position, null is passed and the chain
                         // stops.
-                        var nextOf = DrillString.Sections.FirstOrDefault(t => t.Position > Position);
+                        var nextOf = DrillString == null ? null : DrillString.Sections.FirstOrDefault(t => t.Position > Position);
                         return toolJoint.GetBottomConnection(nextOf != null ? nextOf.TopConnection : null);
                     }
                 }
