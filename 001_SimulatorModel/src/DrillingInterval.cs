@@ -90,7 +90,8 @@ namespace SimulatorModel
                 // strictly between 1000 and 1500 are accepted.
                 if (value <= TopMD)
                     throw new ApplicationException(String.Format(Properties.Resources.ValueShouldBeGreaterThan_F1, Properties.Resources.TopMD));
-                if (this != _Project.List.Last() && value >= _Project.List[_Project.List.IndexOf(this) + 1].BottomMD)
+                DrillingInterval next = _Project.List.Skip(_Project.List.IndexOf(this) + 1).FirstOrDefault(t => t.Wellbore == Wellbore);
+                if (next != null && value >= next.BottomMD)
                     throw new ApplicationException(Properties.Resources.ValueShouldBeLessBottomMDofNextInterval);
                 // The old display value and the new one go to SetMeasured, which writes the stored
                 // bottom through the lambda.
@@ -269,13 +270,13 @@ namespace SimulatorModel
 
         protected override void FillNew(DrillingInterval aChild)
         {
-            // A new interval starts 50 display units deep, converted to stored units and added to
-            // its derived top, so it already passes the bottom-above-top check.
-            aChild._BottomMD = aChild._TopMD + UnitSystem.ToSource(50, 1000);
             // A wellbore is filled in only when the choice is unambiguous, that is when the
             // project has exactly one.
             if (Owner.Wellbores.Count == 1)
                 aChild.Wellbore = Owner.Wellbores.FirstOrDefault();
+            // A new interval starts 50 display units deep, converted to stored units and added to
+            // its derived top, so it already passes the bottom-above-top check.
+            aChild._BottomMD = aChild._TopMD + UnitSystem.ToSource(50, 1000);
         }
 
         public override void OnListChanged(ListChangedType aChangedType, Int32 aIndex)
