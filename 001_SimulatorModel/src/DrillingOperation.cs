@@ -231,6 +231,7 @@ namespace SimulatorModel
                 // one in list order. For example, earlier durations of 2 h and 30 min give 2:30.
                 // The loop stops at this instance and does not rely on _Position.
                 var lWaitingDuration = TimeSpan.Zero;
+                if (DrillingProcess == null) return lWaitingDuration;
                 foreach (var d in DrillingProcess.Operations)
                 {
                     if (d == this)
