@@ -184,8 +184,11 @@ namespace SimulatorModel
 								// ROP and flow-rate pair, so the error list shows which pair
 								// failed.
 								var se = Calculator.Errors.LastOrDefault(t => t.ErrorType == SEType.Critical);
-								se._InternalId = string.Format(Resources.ROP_FlowRate_F3, Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._InternalId);
-								se._Description = string.Format(Resources.PairROP_FlowRateMissingReason_F3, Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._Description);
+								if (se != null)
+								{
+									se._InternalId = string.Format(Resources.ROP_FlowRate_F3, Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._InternalId);
+									se._Description = string.Format(Resources.PairROP_FlowRateMissingReason_F3, Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._Description);
+								}
 							}
 						}
 						od._FlowRate += FlowRate._Step;
