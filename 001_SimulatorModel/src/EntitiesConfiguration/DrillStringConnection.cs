@@ -39,9 +39,9 @@ namespace SimulatorModel.EntitiesConfiguration
 				.HasForeignKey(e => e._TopRSCTypeId)
 				.WillCascadeOnDelete(false);
 
-			HasOptional(e => e._TopRSCType)
+			HasOptional(e => e._BottomRSCType)
 				.WithMany()
-				.HasForeignKey(e => e._TopRSCTypeId)
+				.HasForeignKey(e => e._BottomRSCTypeId)
 				.WillCascadeOnDelete(false);
 		}
 	}
