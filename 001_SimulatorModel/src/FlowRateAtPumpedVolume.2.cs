@@ -42,7 +42,7 @@ namespace SimulatorModel
             }
             set
             {
-                SetMeasured(_PumpedVolume, value, v => _PumpedVolume = v,5000);
+                SetMeasured(PumpedVolume, value, v => _PumpedVolume = v,5000);
             }
         }
 
