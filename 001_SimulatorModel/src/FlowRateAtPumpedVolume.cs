@@ -30,7 +30,7 @@ namespace SimulatorModel
         public double PumpedVolume
         {
             get { return GetMeasured(_PumpedVolume, (long)OilUnitsManager.Parameter.Volume); }
-            set { SetMeasured(_PumpedVolume, value, (double v) => { _PumpedVolume = v; }, (long)OilUnitsManager.Parameter.Volume); }
+            set { SetMeasured(PumpedVolume, value, (double v) => { _PumpedVolume = v; }, (long)OilUnitsManager.Parameter.Volume); }
         }
         [Browsable(false)]
         public double _FlowRate { get; set; }
