@@ -193,7 +193,7 @@ namespace SimulatorModel
                     FillInitialData(ref aInitialData,
                         eCellType.Rock,
                         Properties.Resources.SeaWater,
-                        1.2,
+                        1025.0,
                         4003.0,
                         CalcLibrary.Converter.ThermalConductivity.WattMeterKelvin_to_WattMeterCelcius(0.6)
                         );
@@ -403,7 +403,10 @@ namespace SimulatorModel
 
 
             // The solver advances in whole seconds, so 2.6 s runs as 3.
-            calculator.Execute(Convert.ToInt64(Math.Round(duration.TotalSeconds, 0)));
+            long seconds = Convert.ToInt64(Math.Round(duration.TotalSeconds, 0));
+            if (seconds <= 0)
+                return;
+            calculator.Execute(seconds);
 
 
             //---для случая, когда нет циркуляции скважины, то становят температуру на выходе равной температуре породы на этой глубине - только для последней ячейки 
