@@ -408,7 +408,10 @@ namespace SimulatorModel
                     {
                         if (!calculator.Errors.Any(t => t._Code == error._Code))
                         {
-                            calculator.Errors.Add(true).ReadFrom(error, new ReadContext(this, Context), null);
+                            using (ReadContext context = new ReadContext(this, Context))
+                            {
+                                calculator.Errors.Add(true).ReadFrom(error, context, null);
+                            }
                         }
                     }
                 }
@@ -425,6 +428,8 @@ namespace SimulatorModel
         {
             Results.DeleteAll();
             Results.BeginUpdate();
+            DataVsHoleDepth.BeginUpdate();
+            TrippingDataVsBitDepth.BeginUpdate();
             ProfileAtFinalDepth.DeleteAll();
             ProfileAtFinalDepth.BeginUpdate();
             
@@ -477,6 +482,10 @@ namespace SimulatorModel
 
                 foreach (var d in depths)
                 {
+                    if (aCancel != null && aCancel())
+                    {
+                        break;
+                    }
                     ops._Depth = UnitSystem.ToSource(d, 1000L);
 
                     foreach (double mudWeight in mudWeights)
@@ -626,6 +635,10 @@ namespace SimulatorModel
 
                 foreach (var d in bitDepths)
                 {
+                    if (aCancel != null && aCancel())
+                    {
+                        break;
+                    }
                     ops._Depth = UnitSystem.ToSource(d, 1000L);
 
                     DataAtHoleDepth hd = DataVsHoleDepth.Add(true);
