@@ -346,7 +346,10 @@ namespace SimulatorModel
                     {
                         if (!calculator.Errors.Any(t => t._Code == error._Code))
                         {
-                            calculator.Errors.Add(true).ReadFrom(error, new ReadContext(this, Context), null);
+                            using (var context = new ReadContext(this, Context))
+                            {
+                                calculator.Errors.Add(true).ReadFrom(error, context, null);
+                            }
                         }
                     }
                 }
@@ -369,6 +372,9 @@ namespace SimulatorModel
         {
             Results.DeleteAll();
             Results.BeginUpdate();
+
+            DataVsHoleDepth.BeginUpdate();
+            TrippingDataVsBitDepth.BeginUpdate();
 
             ProfileAtFinalDepth.DeleteAll();
             ProfileAtFinalDepth.BeginUpdate();
@@ -410,6 +416,7 @@ namespace SimulatorModel
                 int calcs = 0;
                 foreach (double md in iterationRange)
                 {
+                    if (aCancel != null && aCancel()) { break; }
                     drilling._Depth = UnitSystem.ToSource(md, 1000, Owner.UnitSystem);
                     foreach (double mw in mwValues)
                     {
@@ -558,6 +565,7 @@ namespace SimulatorModel
                 int calcs = 0;
                 foreach (double md in iterationRange)
                 {
+                    if (aCancel != null && aCancel()) { break; }
                     drilling._Depth = UnitSystem.ToSource(md, 1000, Owner.UnitSystem);
 
                     DataAtHoleDepth dataAtHoleDepth = DataVsHoleDepth.Add(true);
