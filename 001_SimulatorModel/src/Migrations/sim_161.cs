@@ -30,14 +30,14 @@ namespace SimulatorModel.Migrations
                 c => new
                     {
                         Id = c.Long(nullable: false),
-                        OwnerId = c.Int(nullable: false),
+                        OwnerId = c.Long(nullable: false),
                         Purpose = c.String(),
                         BottomHoleDepth = c.Long(),
                         YieldPoint = c.Double(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
             
-            // Here OwnerId is a nullable long, while in Spacers it is a non-null int.
+            // Here OwnerId is a nullable long, while in Spacers it is a non-null long.
             CreateTable(
                 "dbo.ReplacementMuds",
                 c => new
