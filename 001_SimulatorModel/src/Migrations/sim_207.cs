@@ -21,7 +21,7 @@ namespace SimulatorModel.Migrations
             DropIndex("dbo.FluidPVTTests", "IX_HTHPTest_Name");
             CreateIndex("dbo.FluidPVTTests", "_Name", unique: true, name: "IX_HTHPTest_Name");
             CreateIndex("dbo.FluidPVTTests", "OwnerId", name: "IX_OwnerId");
-            DropIndex("dbo.DownholeEquipments", "IX_DownholeEquipment_Name");
+            CreateIndex("dbo.DownholeEquipments", new[] { "_Name", "DrillStringId" }, unique: true, name: "IX_DownholeEquipment_Name");
             DropIndex("dbo.DownholeEquipments", "IX_DownholeEquipment_DrillStringId");
         }
     }
