@@ -13,7 +13,7 @@ namespace SimulatorModel.Migrations {
                 "dbo.PumpingModes",
                 c => new {
                         Id = c.Long(nullable: false, identity: true),
-                        OwnerId = c.Int(nullable: false),
+                        OwnerId = c.Long(nullable: false),
                         Speed = c.Long(nullable: false),
                         Flow = c.Double(nullable: false),
                         MudDepth = c.Double(nullable: false),
@@ -66,7 +66,7 @@ namespace SimulatorModel.Migrations {
                 "dbo.Spacers",
                 c => new {
                         Id = c.Long(nullable: false, identity: true),
-                        OwnerId = c.Int(nullable: false),
+                        OwnerId = c.Long(nullable: false),
                         Name = c.String(),
                         Judge = c.Long(nullable: false),
                         Volume = c.Double(nullable: false),
