@@ -310,6 +310,12 @@ namespace SimulatorModel.Migrations
             AddForeignKey("dbo.MudPortions", "BaseOilId", "dbo.Fluids", "Id");
             AddForeignKey("dbo.ReplacementMuds", "BrineId", "dbo.Fluids", "Id");
             AddForeignKey("dbo.ReplacementMuds", "BaseOilId", "dbo.Fluids", "Id");
+            AddForeignKey("dbo.ReplacementMuds", "FluidTypeId", "dbo.Fluids", "Id");
+            AddForeignKey("dbo.ReplacementMuds", "PVTTestId", "dbo.FluidPVTTests", "Id");
+            AddForeignKey("dbo.MudPortions", "FluidTypeId", "dbo.Fluids", "Id");
+            AddForeignKey("dbo.MudPortions", "PVTTestId", "dbo.FluidPVTTests", "Id");
+            AddForeignKey("dbo.ProjectInitialMuds", "FluidTypeId", "dbo.Fluids", "Id");
+            AddForeignKey("dbo.ProjectInitialMuds", "PVTTestId", "dbo.FluidPVTTests", "Id");
         }
     }
 }
