@@ -31,6 +31,7 @@ namespace SimulatorModel.Migrations
                 c => new
                     {
                         Id = c.Long(nullable: false),
+                        OwnerId = c.Long(nullable: false),
                         Sign = c.Int(nullable: false),
                         Description = c.String(),
                         ColorValue = c.Long(nullable: false),
