@@ -27,9 +27,10 @@ namespace SimulatorModel.Migrations
             DropForeignKey("dbo.Rigs", "ProjectId", "dbo.Projects");
             DropIndex("dbo.Rigs", new[] { "ProjectId" });
             DropPrimaryKey("dbo.Rigs");
-            AlterColumn("dbo.Rigs", "Id", c => c.Long(nullable: false));
-            // Down loses the ProjectId link and relies on Id still matching project keys.
-            DropColumn("dbo.Rigs", "ProjectId");
+            // Id may be an identity column by now (sim_74), which cannot be updated, so ProjectId
+            // takes its place and each rig keeps pointing at its project.
+            DropColumn("dbo.Rigs", "Id");
+            RenameColumn("dbo.Rigs", "ProjectId", "Id");
             AddPrimaryKey("dbo.Rigs", "Id");
             CreateIndex("dbo.Rigs", "Id");
             AddForeignKey("dbo.Rigs", "Id", "dbo.Projects", "Id", cascadeDelete: true);
