@@ -104,9 +104,10 @@ namespace SimulatorModel
                     PropertyInfo pi = aSP.CurrentActivity.GetType().GetProperty("DifferentialPressure");
                     if (pi != null)
                     {
-                        // The warning is raised before the value is read. This keeps the note that
-                        // no-load loss is used alongside the activity's value.
-                        SimulationError.HandleError(aSP, new MissingDataController(SEType.Warning, aSP.CurrentActivity, "DifferentialPressure") { DescriptionExt = Properties.Resources.PLNoLoadUsed }, true);
+                        // The value is read only when the check passes; otherwise the warning notes
+                        // that only no-load loss is used.
+                        if (SimulationError.HandleError(aSP, new MissingDataController(SEType.Warning, aSP.CurrentActivity, "DifferentialPressure") { DescriptionExt = Properties.Resources.PLNoLoadUsed }, true) ==
+                            HandleErrorResult.DataIsCorrect)
                         // The cast assumes the property is a non-null Double; any other type
                         // throws here.
                         aTo._PressureLoss += (Double)pi.GetValue(aSP.CurrentActivity, null);
