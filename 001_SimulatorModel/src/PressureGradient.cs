@@ -94,7 +94,7 @@ namespace SimulatorModel
         public double Gradient
         {
             get => GetMeasured(() => _Gradient, 27000L);
-            set => SetMeasured(Pressure, value, v => _Gradient = v, 27000L);
+            set => SetMeasured(Gradient, value, v => _Gradient = v, 27000L);
         }
 
         protected virtual IEnumerable<PressureGradient> OwnedList => null;
