@@ -491,7 +491,7 @@ namespace SimulatorModel
 
         /// <summary>
         /// Adds one casing string down to aBottom. A null string, a zero-length string, or a top at
-        /// or below aBottom adds nothing. Cement spans from the casing top to aBottom. Pipe
+        /// or below aBottom adds nothing. Cement spans from the casing top to the smaller of aBottom and the shoe. Pipe
         /// sections are laid from the top, each cut at the smaller of aBottom and the shoe.
         /// Example: top 0, shoe 1000, aBottom 800, sections 500 and 600 give cement 0–800 and pipe
         /// 0–500 and 500–800, then the loop stops.
@@ -503,7 +503,7 @@ namespace SimulatorModel
                 if (lCS._TopMD < aBottom)
                 {
                     double lBottom = Math.Min(aBottom, lCS._ShoeMD);
-                    aWC.AddCement(lCS._TopMD, aBottom, lCS);
+                    aWC.AddCement(lCS._TopMD, lBottom, lCS);
                     double lTop = lCS._TopMD;
                     foreach (DSSection lDSSection in lCS.Sections)
                     {
