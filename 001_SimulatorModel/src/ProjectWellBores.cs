@@ -58,7 +58,7 @@ namespace SimulatorModel
             try
             {
                 DeleteAll();
-                internalReadFrom(aDataSource, t => !(t is SideTrack), aLinksSource);
+                internalReadFrom(aDataSource, t => !(t is SideTrack), aLinksSource, aSkip);
             }
             finally
             {
