@@ -221,6 +221,7 @@ namespace SimulatorModel
                 {
                     this._PropertyChanged(new SkipItemChanged("Duration"));
                     this._PropertyChanged(new SkipItemChanged("Strokes"));
+                    this._PropertyChanged(new SkipItemChanged("StrokesPerMin"));
                 }
             }
         }
@@ -241,8 +242,11 @@ namespace SimulatorModel
                 if (aProperty.PropertyName.Equals("TurnOnAfter") || aProperty.PropertyName.Equals("FlowRate"))
                 {
                     // The same change also alters the owner's total duration and the list display.
-                    Owner._PropertyChanged(new SkipItemChanged("OperationDuration"));
-                    Owner._PropertyChanged(new SkipItemChanged("Modes"));
+                    if (Owner != null)
+                    {
+                        Owner._PropertyChanged(new SkipItemChanged("OperationDuration"));
+                        Owner._PropertyChanged(new SkipItemChanged("Modes"));
+                    }
                 }
             }
         }
