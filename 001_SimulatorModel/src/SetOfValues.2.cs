@@ -38,7 +38,7 @@ namespace SimulatorModel
                 if(value != null && domainId > 0)
                     SetMeasured(_Value1 == null ? value.Value - 1 : _Value1.Value, value.Value, v => _Value1 = v, domainId);
                 else
-                    SetValue(Value1, value, v => _Value1 = v);
+                    SetValue(value, Value1, v => _Value1 = v);
             }
         }
 
@@ -53,7 +53,7 @@ namespace SimulatorModel
                 if (value != null && domainId > 0)
                     SetMeasured(_Value2 == null ? value.Value - 1 : _Value2.Value, value.Value, v => _Value2 = v, domainId);
                 else
-                    SetValue(Value2, value, v => _Value2 = v);
+                    SetValue(value, Value2, v => _Value2 = v);
             }
         }
 
@@ -68,7 +68,7 @@ namespace SimulatorModel
                 if (value != null && domainId > 0)
                     SetMeasured(_Value3 == null ? value.Value - 1 : _Value3.Value, value.Value, v => _Value3 = v, domainId);
                 else
-                    SetValue(Value3, value, v => _Value3 = v);
+                    SetValue(value, Value3, v => _Value3 = v);
             }
         }
 
@@ -83,7 +83,7 @@ namespace SimulatorModel
                 if (value != null && domainId > 0)
                     SetMeasured(_Value4 == null ? value.Value - 1 : _Value4.Value, value.Value, v => _Value4 = v, domainId);
                 else
-                    SetValue(Value4, value, v => _Value4 = v);
+                    SetValue(value, Value4, v => _Value4 = v);
             }
         }
         #endregion
