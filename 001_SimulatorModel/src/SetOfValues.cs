@@ -64,7 +64,7 @@ namespace SimulatorModel
                     return;
                 }
 
-              SetValue(Value1, value, v => { _Value1 = v; });
+              SetValue(value, Value1, v => { _Value1 = v; });
             }
         }
 
@@ -85,7 +85,7 @@ namespace SimulatorModel
                     return;
                 }
 
-                SetValue(Value2, value, v => { _Value2 = v; });
+                SetValue(value, Value2, v => { _Value2 = v; });
             }
         }
 
@@ -106,7 +106,7 @@ namespace SimulatorModel
                     return;
                 }
 
-                SetValue(Value3, value, v => { _Value3 = v; });
+                SetValue(value, Value3, v => { _Value3 = v; });
             }
         }
 
@@ -127,7 +127,7 @@ namespace SimulatorModel
                     return;
                 }
 
-                SetValue(Value4, value, v => { _Value4 = v; });
+                SetValue(value, Value4, v => { _Value4 = v; });
             }
         }
 
