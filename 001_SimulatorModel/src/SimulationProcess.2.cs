@@ -874,9 +874,9 @@ namespace SimulatorModel
             if (lShoeTVD != null)
             {
 
-                DensitiesAtShoe._ECD = DataByDepth.GetIntermediate(v => v._MD, v => v.InsideAnnulas._ECD, lShoeTVD.Value, false);
-                DensitiesAtShoe._ESD = DataByDepth.GetIntermediate(v => v._MD, v => v.InsideAnnulas._ESD, lShoeTVD.Value, false);
-                DensitiesAtShoe._LMW = DataByDepth.GetIntermediate(v => v._MD, v => v.InsideAnnulas._LMW, lShoeTVD.Value, false);
+                DensitiesAtShoe._ECD = DataByDepth.GetIntermediate(v => v._MD, v => v.InsideAnnulas._ECD, WellConstruction._ShoeMD.Value, false);
+                DensitiesAtShoe._ESD = DataByDepth.GetIntermediate(v => v._MD, v => v.InsideAnnulas._ESD, WellConstruction._ShoeMD.Value, false);
+                DensitiesAtShoe._LMW = DataByDepth.GetIntermediate(v => v._MD, v => v.InsideAnnulas._LMW, WellConstruction._ShoeMD.Value, false);
 
                 DensitiesAtShoe._PoreEqDensity = Project.PorePressureProfile.GetIntermediate(v => v._TVD, v => v._EqDensity, lShoeTVD.Value) + _ECDSafetyMargin;
                 DensitiesAtShoe._FractureEqDensity = Project.FracturePressureProfile.GetIntermediate(v => v._TVD, v => v._EqDensity, lShoeTVD.Value) - _ECDSafetyMargin;
@@ -986,6 +986,7 @@ namespace SimulatorModel
 
             //>> Pipe Sections
             WellConstruction.PipeSections.BeginUpdate();
+            WellConstruction.AnnularSections.BeginUpdate();
             try
             {
                 foreach (var section in WellConstruction.PipeSections)
@@ -1023,6 +1024,7 @@ namespace SimulatorModel
             finally
             {
                 WellConstruction.AnnularSections.EndUpdate();
+                WellConstruction.PipeSections.EndUpdate();
             }
 
             //>> WC
@@ -1289,7 +1291,7 @@ namespace SimulatorModel
             get { return PumpedMuds.FirstOrDefault(); }
         }
 
-        private static string[] RecalculateProperties = new string[] { "Interval", "Column", "InitialFluids", "TemperatureProfile", "InitialInletTemperature", "RheologyPrediction", "StepByDepth", "UseInPLCRPM", "UseInPLCEccentricity", "UseInPLCToolJoint", "ECDSafetyMargin", "InitialDepth", "Operations" };
+        private static string[] RecalculateProperties = new string[] { "Interval", "Column", "InitialFluids", "TemperatureProfile", "InitialInletTemperature", "RheologyPrediction", "StepByDepth", "UseInPLCRPM", "UseInPLCCuttings", "UseInPLCEccentricity", "UseInPLCToolJoint", "ECDSafetyMargin", "InitialDepth", "Operations" };
 
         /// <summary>
         /// Pumped muds are read in a first pass and then skipped in the second. This lets other
@@ -1458,7 +1460,7 @@ namespace SimulatorModel
 
                             if (lhd < lAnn._MD)
                             {
-                                lTime -= (lFC._TopMD - lAnn._MD) / lAnn.InsideAnnulas._MudVelocity * lAnn.InsideAnnulas._TransportEfficiency / 100;
+                                lTime -= (lFC._TopMD - lAnn._MD) / lAnn.InsideAnnulas._MudVelocity / (lAnn.InsideAnnulas._TransportEfficiency / 100);
                                 lFC._TopMD = lAnn._MD;
                             }
                             else
@@ -1533,12 +1535,13 @@ namespace SimulatorModel
         public void UpdateDataByDepth_New(bool reset)
         {
             this.DataByDepth.BeginUpdate();
-            if (reset)
-                DataByDepth.Clear();
-
-            SimulationError.HandleError(this, new StepByDepthController(this));
             try
             {
+                if (reset)
+                    DataByDepth.Clear();
+
+                SimulationError.HandleError(this, new StepByDepthController(this));
+
                 DepthData lPrev = null;
 
                 var lFinalDepth = WellConstruction._HoleDepth;
