@@ -1238,7 +1238,7 @@ namespace SimulatorModel
 			}
 			finally
 			{
-				WellConstruction.AnnularSections.EndUpdate();
+				WellConstruction.PipeSections.EndUpdate();
 			}
 
 			WellConstruction._PropertyChanged(string.Empty);
@@ -1497,7 +1497,7 @@ namespace SimulatorModel
 						}
 						if (size < ldd._MD)
 						{
-							intervalMin -= (lFC._TopMD - ldd._MD) / ldd.InsideAnnulas._MudVelocity * ldd.InsideAnnulas._TransportEfficiency / 100;
+							intervalMin -= (lFC._TopMD - ldd._MD) / (ldd.InsideAnnulas._MudVelocity * ldd.InsideAnnulas._TransportEfficiency / 100);
 							lFC._TopMD = ldd._MD;
 						}
 						else
@@ -1568,13 +1568,13 @@ namespace SimulatorModel
 		{
 			//Transakciono azuriranje tabele
 			DataByDepth.BeginUpdate();
-			if (reset)
-			{
-				DataByDepth.Clear();
-			}
-			SimulationError.HandleError(this, new StepByDepthController(this));
 			try
 			{
+				if (reset)
+				{
+					DataByDepth.Clear();
+				}
+				SimulationError.HandleError(this, new StepByDepthController(this));
 				//Odredjivanje duubina
 				DepthData last = null;
 				double depth = WellConstruction._HoleDepth;
@@ -2702,6 +2702,7 @@ namespace SimulatorModel
 			"UseInPLCRPM",
 			"UseInPLCEccentricity",
 			"UseInPLCToolJoint",
+			"UseInPLCCuttings",
 			"ECDSafetyMargin",
 			"InitialDepth",
 			"Operations"
