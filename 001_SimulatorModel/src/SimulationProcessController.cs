@@ -585,8 +585,8 @@ namespace SimulatorModel
         #region Attributes
 
         /// <summary>
-        /// Starts empty, so success relies on the text staying empty; the fields are never reset,
-        /// so a failure reported once stays failed.
+        /// Starts empty, so success relies on the text staying empty; the text is reset at each
+        /// check made at position zero.
         /// </summary>
         string description = string.Empty;
         SEType errorType;
@@ -653,6 +653,7 @@ namespace SimulatorModel
             if (SimulationProcess.Position != System.TimeSpan.Zero)
                 return true;
 
+            description = string.Empty;
             if (SimulationProcess.StepByDepth <= 0)
             {
                 description = string.Format(Properties.Resources.ValueOfGTh_F2, Properties.Resources.StepByDepth, 0);
@@ -672,21 +673,27 @@ namespace SimulatorModel
             double target = IterationRange.GetStepSize(0, fd, 100);
 
             // Between 101 and 251 steps, or between 9 and 19, only a warning is raised; the error
-            // type stays at its default.
+            // type is set to warning.
             if (steps > 251)
             {
                 description = string.Format(Properties.Resources.StepByDepthCriticallySmall_F1, target);
                 errorType = SEType.Critical;
             }
             else if (steps > 101)
+            {
                 description = string.Format(Properties.Resources.StepByDepthVerySmall_F1, target);
+                errorType = SEType.Warning;
+            }
             else if (steps < 9)
             {
                 description = string.Format(Properties.Resources.StepByDepthCriticallyHigh_F1, target);
                 errorType = SEType.Critical;
             }
             else if (steps < 19)
+            {
                 description = string.Format(Properties.Resources.StepByDepthVeryHigh_F1, target);
+                errorType = SEType.Warning;
+            }
             return description == string.Empty;
         }
 
