@@ -391,10 +391,9 @@ namespace SimulatorModel
 		public DbSet<SteelGrade> _SteelGrades { get; set; }
 
 		/// <summary>
-		/// Uses the same display resource key as ConnectionTypes, so both collections appear under
-		/// the same label.
+		/// Uses its own display resource key, so this collection appears under its own label.
 		/// </summary>
-		[System.ComponentModel.DisplayNameRes(typeof(Properties.Resources), "ConnectionTypes")]
+		[System.ComponentModel.DisplayNameRes(typeof(Properties.Resources), "SteelGrades")]
 		public EFSet<SteelGrade> SteelGrades { get { return GetEntities(ref steelGrades, _SteelGrades); }}
 		EFSet<SteelGrade> steelGrades;
 
