@@ -88,6 +88,7 @@ namespace SimulatorModel
 		{
 			// The final true validates every annotated property, not only Required ones. Failures
 			// are appended to errors, and Check passes only when the list is empty.
+			errors.Clear();
 			Validator.TryValidateObject(_object, new ValidationContext(_object, null, null), errors, true);
 			return errors.Count == 0;
 		}
@@ -577,7 +578,7 @@ namespace SimulatorModel
 				// deeper interval's temperature depends on this gradient.
 				if (SetMeasured(Gradient, value, (v) => _Gradient = v, 11000))
 				{
-					Project.TemperatureProfile.OnListChanged(ListChangedType.Reset, -1);
+					Project?.TemperatureProfile.OnListChanged(ListChangedType.Reset, -1);
 				}
 			}
 		}
