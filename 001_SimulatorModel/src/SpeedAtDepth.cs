@@ -27,9 +27,9 @@ namespace SimulatorModel
         public double Depth
         {
             get => GetMeasured(_Depth, MeasureType.Length);
-            // Unlike the other setters, this one passes the raw stored value rather than the
-            // displayed one as the old value.
-            set => SetMeasured(_Depth, value, (v) => _Depth = v, MeasureType.Length);
+            // Like the other setters, this one passes the displayed value rather than the
+            // raw stored one as the old value.
+            set => SetMeasured(Depth, value, (v) => _Depth = v, MeasureType.Length);
         }
 
         [Browsable(false)]
