@@ -139,17 +139,20 @@ namespace SimulatorModel
         public override void _PropertyChanged(System.ComponentModel.PropertyChangedEventArgs aProperty)
         {
             base._PropertyChanged(aProperty);
-            if (aProperty.PropertyName.Equals("Bottom"))
+            if (aProperty.PropertyName.Equals("Bottom") && _Owner.List != null)
             {
                 (_Owner.List as IEFList).UpdatePosition(this, true);
             }
-            (Owner as CustomEFObject)._PropertyChanged("All");
+            if (Owner != null)
+                (Owner as CustomEFObject)._PropertyChanged("All");
         }
 
         public ValidationResult ValidateBottom(double value)
         {
             if (_Bottom <= _Top)
                 return new ValidationResult(Properties.Resources.BottomShouldBeGreaterThanTop);
+            if (Owner == null)
+                return null;
             double lLimit = Math.Max(Owner._Top, Owner._Bottom);
             // The limit is converted from the source units so that it can be compared with the
             // measured value passed in.
