@@ -52,8 +52,9 @@ namespace SimulatorModel
 
         public override bool Check()
         {
-            // Zero or negative mud weight is critical; after one failure the check stays failed
-            // even if the weight is corrected.
+            // Zero or negative mud weight is critical; the check passes again once the weight is
+            // corrected.
+            description = string.Empty;
             if (checkedObject.MudWeight <= 0)
             {
                 errorType = SEType.Critical;
@@ -184,10 +185,10 @@ namespace SimulatorModel
         #region Methods
 
         /// <summary>
-        /// The property name is not part of the Id, so every missing property of one entity type
-        /// shares one Id.
+        /// The property name is part of the Id, so each missing property of one entity type
+        /// has its own Id.
         /// </summary>
-        public override string Id => $"{entity.GetType().Name}.{string.Empty}: null";
+        public override string Id => $"{entity.GetType().Name}.{property}: null";
 
         public override string Description
         {
