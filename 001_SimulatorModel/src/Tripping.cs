@@ -632,6 +632,7 @@ namespace SimulatorModel
         public override void _PropertyChanged(System.ComponentModel.PropertyChangedEventArgs aProperty)
         {
             base._PropertyChanged(aProperty);
+            if (Owner == null) return;
             // A moved bottom is handed to the list's UpdatePosition, since stage order and every
             // later stage's top depend on it; any change is then passed to the owner under the
             // name All.
@@ -652,6 +653,7 @@ namespace SimulatorModel
             // The stored bottom must lie below the stage's top; the owner's deeper end is then
             // converted to display units for comparison with value.
             if (_Bottom <= _Top) return new ValidationResult(Resources.BottomShouldBeGreaterThanTop);
+            if (Owner == null) return null;
             double ownerBottom = Math.Max(((IDepthInterval)Owner)._Top, ((IDepthInterval)Owner)._Bottom);
             ownerBottom = UnitSystem.FromSource(ownerBottom, (long)MeasureType.Depth);
 
