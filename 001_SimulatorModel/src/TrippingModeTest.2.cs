@@ -110,7 +110,7 @@ namespace SimulatorModel
             }
             set
             {
-                SetValue(() => _ColumnEnd, value, v => _ColumnEnd = v);
+                SetValue(() => ColumnEnd, value, v => _ColumnEnd = v);
             }
         }
 
