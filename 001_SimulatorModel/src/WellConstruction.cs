@@ -155,7 +155,7 @@ namespace SimulatorModel
         public double BottomTVD
         {
             get { return GetMeasured(() => _BottomTVD, 1000L); }
-            set { SetMeasured(Bottom, value, v => _BottomTVD = v, 1000L); }
+            set { SetMeasured(BottomTVD, value, v => _BottomTVD = v, 1000L); }
         }
 
         #endregion BottomTVD
