@@ -625,7 +625,7 @@ namespace SimulatorModel
 
             // строим путь до самого бокового ствола
 
-            return base.FillPath(aPath, _Bottom);
+            return base.FillPath(aPath, aBottom);
         }
     }
 
