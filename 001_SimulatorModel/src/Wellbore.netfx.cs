@@ -469,8 +469,8 @@ namespace SimulatorModel
       // so the order matters.
       if (!Parent.FillPath(aPath, _Top))
         return false;
-      // The path always ends at this bore's own bottom; aBottom is not used.
-      return base.FillPath(aPath, _Bottom);
+      // The path ends at the requested bottom.
+      return base.FillPath(aPath, aBottom);
     }
 
     private static Expression<Func<SideTrack, Wellbore>> parentProperty = t => t._Parent;
