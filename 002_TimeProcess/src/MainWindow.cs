@@ -97,9 +97,9 @@ namespace TimeProcess
 		public ProcessController(IProcess aProcess)
 		{
 			Initialize();
-			// Assigns the field directly, bypassing the Process setter. No PositionChanged handler
-			// is attached and Controller is not set.
-			process = aProcess;			
+			// Assigns through the Process setter, which attaches the PositionChanged handler
+			// and sets Controller.
+			Process = aProcess;			
 		}
 		
 		#endregion
@@ -112,7 +112,7 @@ namespace TimeProcess
 		public void Run(bool aPaused = false) 
 		{
 			if (Process == null) return;
-			if (paused)
+			if (paused && running)
 			{
 				paused = false;
 			}
@@ -143,7 +143,7 @@ namespace TimeProcess
 				// to one sleepTime.
 				startCalculations.EndInvoke(asyncResult);
 			}
-			Process.Position = TimeSpan.Zero;
+			if (Process != null) Process.Position = TimeSpan.Zero;
 			paused = false;
 
 			OnPropertyChanged("Status");
