@@ -82,14 +82,11 @@ namespace SimulatorModel
                 // interval.
                 if (value <= TopMD)
                     throw new ApplicationException(string.Format(Properties.Resources.ValueShouldBeGreaterThan_F1, Properties.Resources.TopMD));
-                // Only an interval that has a successor checks the upper bound, so the next
-                // interval keeps a positive length.
-                if (this != _Project.List.Last())
-                {
-                    // The bound is the next interval in list order, whatever its wellbore.
-                    if (value >= _Project.List[_Project.List.IndexOf(this) + 1].BottomMD)
-                        throw new ApplicationException(Properties.Resources.ValueShouldBeLessBottomMDofNextInterval);
-                }
+                // Only an interval that has a successor on its wellbore checks the upper bound, so
+                // the next interval keeps a positive length.
+                DrillingInterval next = _Project.List.Skip(_Project.List.IndexOf(this) + 1).FirstOrDefault(t => t.Wellbore == Wellbore);
+                if (next != null && value >= next.BottomMD)
+                    throw new ApplicationException(Properties.Resources.ValueShouldBeLessBottomMDofNextInterval);
                 // The comparisons above run in display units, since TopMD and BottomMD are
                 // converted, and the value is stored back in source units.
                 SetMeasured(BottomMD, value, (v) => _BottomMD = v, (ushort)(UM.LENGTH));
@@ -379,13 +376,13 @@ namespace SimulatorModel
 
         protected override void FillNew(DrillingInterval aChild)
         {
-            // A new interval defaults to 50 display length units below its derived top; for
-            // example, a top at 2000 m gives a bottom at 2050 m.
-            aChild._BottomMD = aChild._TopMD + UnitSystem.ToSource(50, (ushort)UM.LENGTH);
             // With exactly one wellbore there is nothing to choose, so it is assigned; otherwise
             // the wellbore stays null until the user picks one.
             if (Owner.Wellbores.Count == 1)
                 aChild.Wellbore = Owner.Wellbores.FirstOrDefault();
+            // A new interval defaults to 50 display length units below its derived top; for
+            // example, a top at 2000 m gives a bottom at 2050 m.
+            aChild._BottomMD = aChild._TopMD + UnitSystem.ToSource(50, (ushort)UM.LENGTH);
         }
 
         public override void OnListChanged(ListChangedType aChangedType, int aIndex)
