@@ -175,7 +175,7 @@ namespace SimulatorModel
                     {
                         // The next section down is taken as the first one with a higher position
                         // in list order.
-                        var lBottomSection = this.DrillString.Sections.FirstOrDefault(t => t.Position > Position);
+                        var lBottomSection = this.DrillString == null ? null : this.DrillString.Sections.FirstOrDefault(t => t.Position > Position);
                         return lSpecification.GetBottomConnection(lBottomSection != null ? lBottomSection.TopConnection : null);
                     }
                 }
