@@ -166,9 +166,12 @@ namespace SimulatorModel
                                 // Failed pairs are not stored. Their last critical error is
                                 // relabelled with the pair so the user can see why it is missing.
                                 SimulationError se = Calculator.Errors.LastOrDefault(t => t.ErrorType == SEType.Critical);
-                                se._InternalId = String.Format(Properties.Resources.ROP_FlowRate_F3, Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._InternalId);
-                                se._Description = String.Format(Properties.Resources.PairROP_FlowRateMissingReason_F3, 
-                                    Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._Description);
+                                if (se != null)
+                                {
+                                    se._InternalId = String.Format(Properties.Resources.ROP_FlowRate_F3, Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._InternalId);
+                                    se._Description = String.Format(Properties.Resources.PairROP_FlowRateMissingReason_F3, 
+                                        Calculator.DrillingParameters.ROP, Calculator.DrillingParameters.FlowRate, se._Description);
+                                }
                             }
                         }
 
