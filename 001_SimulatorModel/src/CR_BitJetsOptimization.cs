@@ -280,8 +280,11 @@ namespace SimulatorModel
                         // A failed rate adds no row: the last critical error is relabeled with
                         // that rate, and the loop moves on.
                         SimulationError lError = Calculator.Errors.LastOrDefault(t => t.ErrorType == SEType.Critical);
-                        lError._InternalId = String.Format("FlowRate: {0} ({1})", lOptOp.FlowRate, lError._InternalId);
-                        lError._Description = String.Format(Properties.Resources.FlowRateWasMissingWithReason_F2, lOptOp.FlowRate, lError._Description);
+                        if (lError != null)
+                        {
+                            lError._InternalId = String.Format("FlowRate: {0} ({1})", lOptOp.FlowRate, lError._InternalId);
+                            lError._Description = String.Format(Properties.Resources.FlowRateWasMissingWithReason_F2, lOptOp.FlowRate, lError._Description);
+                        }
                     }
                     lOptOp._FlowRate += FlowRateRange._Step;
                     if (aProgress != null)
