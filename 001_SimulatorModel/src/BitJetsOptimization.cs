@@ -311,13 +311,15 @@ namespace SimulatorModel
                     }
                     else
                     {
-                        // A failed flow rate adds no row. Only its last critical error is
-                        // relabelled with that flow rate. This assumes a failed recalculation
-                        // always records a critical error.
+                        // A failed flow rate adds no row. Only its last critical error, if any, is
+                        // relabelled with that flow rate.
                         var lCriticalError = Calculator.Errors.LastOrDefault(t => t.ErrorType == SEType.Critical);
-                        lCriticalError._InternalId = string.Format("FlowRate: {0} ({1})", lCurrentFlowRate.FlowRate, lCriticalError._InternalId);
-                        lCriticalError._Description = String.Format(Resources.FlowRateWasMissingWithReason_F2,
-                            lCurrentFlowRate.FlowRate, lCriticalError._Description);
+                        if (lCriticalError != null)
+                        {
+                            lCriticalError._InternalId = string.Format("FlowRate: {0} ({1})", lCurrentFlowRate.FlowRate, lCriticalError._InternalId);
+                            lCriticalError._Description = String.Format(Resources.FlowRateWasMissingWithReason_F2,
+                                lCurrentFlowRate.FlowRate, lCriticalError._Description);
+                        }
                     }
                     lCurrentFlowRate._FlowRate = lCurrentFlowRate._FlowRate + FlowRateRange._Step;
                     if (aProgress != null)
