@@ -58,11 +58,11 @@ namespace SimulatorModel
 
 		/// <summary>
 		/// Size or Quantity edits change the owning string's TFA, so that property is re-raised on
-		/// the DrillString before the base handler runs; this assumes DrillString is set.
+		/// the DrillString, when there is one, before the base handler runs.
 		/// </summary>
 		public override void _PropertyChanged(PropertyChangedEventArgs aProperty)
 		{
-			if (aProperty.PropertyName.Equals("Size") || aProperty.PropertyName.Equals("Quantity"))
+			if ((aProperty.PropertyName.Equals("Size") || aProperty.PropertyName.Equals("Quantity")) && this.DrillString != null)
 				this.DrillString._PropertyChanged("TFA");
 			base._PropertyChanged(aProperty);
 		}
