@@ -181,10 +181,10 @@ namespace SimulatorModel
             // to 0.
             if (spp>0)
             {
-                // Takes the depth row at the bit position for its mud weight; if no row is
-                // flagged, dd is null and the next line throws.
+                // Takes the depth row at the bit position for its mud weight; with no row
+                // flagged, TFA is zero.
                 var dd = aSP.DataByDepth.FirstOrDefault(t => t.BitPosition);
-                _TFA = CalcLibrary.Hydraulic.Calculator.Bit.GetOptimalTFA(_FlowRate, dd.InsidePipe.mudInside._MudWeight, spp);
+                _TFA = dd != null ? CalcLibrary.Hydraulic.Calculator.Bit.GetOptimalTFA(_FlowRate, dd.InsidePipe.mudInside._MudWeight, spp) : 0;
             }
             else
             {
