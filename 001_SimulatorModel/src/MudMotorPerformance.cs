@@ -107,10 +107,11 @@ namespace SimulatorModel
 					PropertyInfo pi = aSP.CurrentActivity.GetType().GetProperty("DifferentialPressure");
 					if (pi != null)
 					{
-						// A warning carrying the PLNoLoadUsed text is raised first. Its result is
-						// ignored, so the differential pressure is added anyway.
-						SimulationError.HandleError(aSP, new MissingDataController(SEType.Warning, aSP.CurrentActivity, "DifferentialPressure") { DescriptionExt = Properties.Resources.PLNoLoadUsed }, true);
-						aTo._PressureLoss += (double)pi.GetValue(aSP.CurrentActivity, null);
+						// A warning carrying the PLNoLoadUsed text is raised first, and the differential
+						// pressure is added only when the check passes.
+						if (SimulationError.HandleError(aSP, new MissingDataController(SEType.Warning, aSP.CurrentActivity, "DifferentialPressure") { DescriptionExt = Properties.Resources.PLNoLoadUsed }, true) ==
+							HandleErrorResult.DataIsCorrect)
+							aTo._PressureLoss += (double)pi.GetValue(aSP.CurrentActivity, null);
 					}
 				}
 			}
