@@ -410,7 +410,7 @@ namespace SimulatorModel
             // with bottom 1500 gives 1500.
             double lCSEnd = Math.Min(aBottom, lCS._ShoeMD);
             // Cementing     
-            aWC.AddCement(lCS._TopMD, aBottom, lCS);
+            aWC.AddCement(lCS._TopMD, lCSEnd, lCS);
             double lCurPos = lCS._TopMD;
             foreach (var lSection in lCS.Sections)
             {
