@@ -1,7 +1,7 @@
 /*
  * Base for pumping modes that belong to an owner object: ownership lives in an EFOwnership
  * instance that each derived constructor creates, OwnerId and Owner read and write through it, and
- * a change to TurnOnAfter or FlowRate also raises change notices for Duration and Strokes.
+ * a change to TurnOnAfter or FlowRate also raises change notices for Duration, Strokes and StrokesPerMin.
  */
 using System;
 using EFCore;
@@ -51,6 +51,7 @@ namespace SimulatorModel
                 {
                     _PropertyChanged(new SkipItemChanged("Duration"));
                     _PropertyChanged(new SkipItemChanged("Strokes"));
+                    _PropertyChanged(new SkipItemChanged("StrokesPerMin"));
                 }
             }
         }
