@@ -24,10 +24,11 @@ namespace SimulatorModel
             {
                 if (aProperty.PropertyName.Equals("TurnOnAfter") || aProperty.PropertyName.Equals("FlowRate"))
                 {
-                    // Owner is used directly here, so a mode needs an owner before these
-                    // properties change while notifications are unlocked.
-                    Owner._PropertyChanged(new SkipItemChanged("OperationDuration"));
-                    Owner._PropertyChanged(new SkipItemChanged("Modes"));
+                    if (Owner != null)
+                    {
+                        Owner._PropertyChanged(new SkipItemChanged("OperationDuration"));
+                        Owner._PropertyChanged(new SkipItemChanged("Modes"));
+                    }
                 }
             }
         }
