@@ -78,7 +78,7 @@ namespace SimulatorModel
             {
                 if (SetMeasured(Gradient, value, v => _Gradient = v, (int)UnitMeasured.TemperatureGradient))
                     // перегенерировать температуру на дне и глубину начала следующих интервалов
-                    Project.TemperatureProfile.OnListChanged(ListChangedType.Reset, -1);
+                    Project?.TemperatureProfile.OnListChanged(ListChangedType.Reset, -1);
             }
         }
 
