@@ -95,7 +95,7 @@ namespace SimulatorModel
             {
                 // Negative RKB depths are clamped to zero before storing.
                 value = Math.Max(value, 0.0);
-                if (SetMeasured(_RKBDepth, value, v => _RKBDepth = v, 1000L))
+                if (SetMeasured(RKBDepth, value, v => _RKBDepth = v, 1000L))
                 {
                     // AirGap and FstSectionDepth both read _RKBDepth, so bindings are told they
                     // changed.
@@ -117,7 +117,7 @@ namespace SimulatorModel
             get => GetMeasured(() => _SeaDepth, 1000L);
             set {
                 // Only AirGap is raised, because SeaDepth does not feed FstSectionDepth.
-                if (SetMeasured(_RKBDepth, value, v => _SeaDepth = v, 1000L))
+                if (SetMeasured(SeaDepth, value, v => _SeaDepth = v, 1000L))
                     _PropertyChanged(nameof(AirGap));
             }
         }
