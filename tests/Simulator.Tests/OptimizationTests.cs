@@ -96,6 +96,10 @@ namespace Simulator.Tests
 				Assert.Equal(3000, map.DataVsHoleDepth.Max(t => t._MD));
 				Assert.Equal(2 * map.DataVsHoleDepth.Count, map.TrippingDataVsBitDepth.Count);
 				Assert.NotEmpty(map.ProfileAtFinalDepth);
+
+				map.Build(null, () => true);
+				Assert.Empty(map.DataVsHoleDepth);
+				Assert.Empty(map.TrippingDataVsBitDepth);
 			}
 		}
 

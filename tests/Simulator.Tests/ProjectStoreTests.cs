@@ -56,5 +56,16 @@ namespace Simulator.Tests
 			using (var context = new SimulatorContext())
 				Assert.Equal(saved.Replace("Saved project", "Saved project, copy"), Describe(context.Set<Project>().Single(t => t.Id == id)));
 		}
+
+		[Fact]
+		public void NewIntervalStartsAtTheBottomOfTheLastOneOnItsWellbore()
+		{
+			using (var context = new SimulatorContext())
+			{
+				var interval = SampleProject.Build(context, "New interval").DrilledIntervals.Add(true);
+				Assert.Equal(3000, interval._TopMD);
+				Assert.Equal(3050, interval._BottomMD);
+			}
+		}
 	}
 }

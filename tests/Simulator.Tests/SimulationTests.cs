@@ -65,5 +65,22 @@ namespace Simulator.Tests
 				Assert.Equal(TimeSpan.Zero, simulation.GetNextTimeStep());
 			}
 		}
+
+		[Fact]
+		public void DepthRowsAreReportedAgainAfterAStepThatFailedItsCheck()
+		{
+			using (var context = new SimulatorContext())
+			{
+				var simulation = SampleProject.AddDrillingSimulation(SampleProject.Build(context, "Bad depth step"));
+				simulation._StepByDepth = 0;
+				Assert.False(simulation.Recalculate(true));
+
+				simulation._StepByDepth = 100;
+				int changes = 0;
+				simulation.DataByDepth.ListChanged += (s, e) => changes++;
+				Assert.True(simulation.Recalculate(true));
+				Assert.NotEqual(0, changes);
+			}
+		}
 	}
 }
