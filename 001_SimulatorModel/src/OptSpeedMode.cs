@@ -18,6 +18,7 @@ namespace SimulatorModel
         public override void _PropertyChanged(PropertyChangedEventArgs aProperty)
         {
             base._PropertyChanged(aProperty);
+            if (Owner == null) return;
             string propName = aProperty.PropertyName;
 
             // Changes to depth, speed or flow alter the plan's timing and hydraulics, so the
