@@ -318,7 +318,7 @@ namespace SimulatorModel
             // The same measure code is passed to both get and set, so a stored value and a
             // displayed value convert consistently.
             get { return GetMeasured(() => _SurfaceTemperature, 10000L); }
-            set { SetMeasured(_SurfaceTemperature, value, v => _SurfaceTemperature = v, 10000L); }
+            set { SetMeasured(SurfaceTemperature, value, v => _SurfaceTemperature = v, 10000L); }
         }
         #endregion
         #region PRESSURE
