@@ -85,6 +85,9 @@ namespace Simulator.Tests
 				var bottom = test.Calculator.DensitiesAtBottom;
 				Assert.InRange(bottom._ECD.Value, bottom._PoreEqDensity.Value, bottom._ESD.Value - 1);
 				Assert.True(test.Calculator.DensitiesAtShoe._ECD < test.Calculator.DensitiesAtShoe._ESD);
+
+				test.ColumnEnd = ColumnEndType.OpenEnd;
+				Assert.Equal(ColumnEndType.OpenEnd, ((OptTripping)test.Calculator.Operations.Single())._ColumnEnd);
 			}
 		}
 

@@ -61,6 +61,17 @@ namespace Simulator.Tests
 		}
 
 		[Fact]
+		public void ControllerMadeForAProcessFollowsItAndStopsWithoutOne()
+		{
+			var process = new StepProcess { Duration = TimeSpan.FromSeconds(3) };
+			var controller = new ProcessController(process);
+			Assert.Same(controller, process.Controller);
+			Assert.Equal(1, process.Listeners);
+
+			new ProcessController().Stop();
+		}
+
+		[Fact]
 		public void ZeroDurationNeverFinishesAndSpeedIsClamped()
 		{
 			var controller = new ProcessController { Process = new StepProcess() };
