@@ -25,6 +25,7 @@ namespace SimulatorModel
         public override void _PropertyChanged(System.ComponentModel.PropertyChangedEventArgs aProperty)
         {
             base._PropertyChanged(aProperty);
+            if (Owner == null) return;
 
             switch (aProperty.PropertyName)
             {
