@@ -1,28 +1,34 @@
 namespace SimulatorModel.Migrations
 {
-    using System.CodeDom.Compiler;
+    using System;
     using System.Data.Entity.Migrations;
-    using System.Data.Entity.Migrations.Infrastructure;
-    using System.Resources;
     
-    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
-    public sealed partial class sim_90 : IMigrationMetadata
+    public partial class sim_90 : DbMigration
     {
-        private readonly ResourceManager Resources = new ResourceManager(typeof(sim_90));
-        
-        string IMigrationMetadata.Id
+        public override void Up()
         {
-            get { return "201706150754282_sim_90"; }
+            // The six viscometer readings are dropped together, so no test record keeps a partial
+            // set of surface data.
+            DropColumn("dbo.FluidPVTTests", "SurfaceData__Rpm600");
+            DropColumn("dbo.FluidPVTTests", "SurfaceData__Rpm300");
+            DropColumn("dbo.FluidPVTTests", "SurfaceData__Rpm200");
+            DropColumn("dbo.FluidPVTTests", "SurfaceData__Rpm100");
+            DropColumn("dbo.FluidPVTTests", "SurfaceData__Rpm6");
+            DropColumn("dbo.FluidPVTTests", "SurfaceData__Rpm3");
         }
         
-        string IMigrationMetadata.Source
+        /// <summary>
+        /// Readings dropped by Up are gone, so rolling back only recreates the columns. Because
+        /// they are non-nullable, every existing row gets a filler value, not its original reading.
+        /// </summary>
+        public override void Down()
         {
-            get { return null; }
-        }
-        
-        string IMigrationMetadata.Target
-        {
-            get { return Resources.GetString("Target"); }
+            AddColumn("dbo.FluidPVTTests", "SurfaceData__Rpm3", c => c.Double(nullable: false));
+            AddColumn("dbo.FluidPVTTests", "SurfaceData__Rpm6", c => c.Double(nullable: false));
+            AddColumn("dbo.FluidPVTTests", "SurfaceData__Rpm100", c => c.Double(nullable: false));
+            AddColumn("dbo.FluidPVTTests", "SurfaceData__Rpm200", c => c.Double(nullable: false));
+            AddColumn("dbo.FluidPVTTests", "SurfaceData__Rpm300", c => c.Double(nullable: false));
+            AddColumn("dbo.FluidPVTTests", "SurfaceData__Rpm600", c => c.Double(nullable: false));
         }
     }
 }
