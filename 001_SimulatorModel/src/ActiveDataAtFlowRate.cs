@@ -88,7 +88,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(_VariableFlowArea, 15000);
+				return GetMeasured(_VariableFlowArea, SimulatorContext.DomainIds.FlowArea);
 			}
 		}
 

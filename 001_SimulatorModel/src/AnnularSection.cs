@@ -36,48 +36,48 @@ namespace SimulatorModel
         [Browsable(false)]
         public double _OD { get; set; }
         [NotMapped]
-        public double OD { get { return GetMeasured(() => _OD, 7000L); } set { SetMeasured(OD, value, v => _OD = v, 7000L); } }
+        public double OD { get { return GetMeasured(() => _OD, SimulatorContext.DomainIds.HoleSize); } set { SetMeasured(OD, value, v => _OD = v, SimulatorContext.DomainIds.HoleSize); } }
 
         [Browsable(false)]
         public double _ID { get; set; }
         [NotMapped]
-        public double ID { get { return GetMeasured(() => _ID, 7000L); } set { SetMeasured(ID, value, v => _ID = v, 7000L); } }
+        public double ID { get { return GetMeasured(() => _ID, SimulatorContext.DomainIds.HoleSize); } set { SetMeasured(ID, value, v => _ID = v, SimulatorContext.DomainIds.HoleSize); } }
 
         [Browsable(false)]
         public double _Top { get; set; }
         [NotMapped]
-        public double Top { get { return GetMeasured(() => _Top, 1000L); } set { SetMeasured(Top, value, v => _Top = v, 1000L); } }
+        public double Top { get { return GetMeasured(() => _Top, SimulatorContext.DomainIds.DepthAndLength); } set { SetMeasured(Top, value, v => _Top = v, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false)]
         public double _Bottom { get; set; }
         [NotMapped]
-        public double Bottom { get { return GetMeasured(() => _Bottom, 1000L); } set { SetMeasured(Bottom, value, v => _Bottom = v, 1000L); } }
+        public double Bottom { get { return GetMeasured(() => _Bottom, SimulatorContext.DomainIds.DepthAndLength); } set { SetMeasured(Bottom, value, v => _Bottom = v, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false)]
         public double _TopTVD { get { return WellConstruction.SimulationProcess.Interval?.Wellbore?.GetTVD(_Top) ?? _Top; } }
         [NotMapped]
-        public double TopTVD { get { return GetMeasured(() => _TopTVD, 1000L); } }
+        public double TopTVD { get { return GetMeasured(() => _TopTVD, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false)]
         public double _BottomTVD { get; set; }
         [NotMapped]
-        public double BottomTVD { get { return GetMeasured(() => _BottomTVD, 1000L); } set { SetMeasured(BottomTVD, value, v => _BottomTVD = v, 1000L); } }
+        public double BottomTVD { get { return GetMeasured(() => _BottomTVD, SimulatorContext.DomainIds.DepthAndLength); } set { SetMeasured(BottomTVD, value, v => _BottomTVD = v, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false)]
         public double _Length { get { return _Bottom - _Top; } }
         [NotMapped]
-        public double Length { get { return GetMeasured(() => _Length, 1000L); } }
+        public double Length { get { return GetMeasured(() => _Length, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false)]
         public double _Volume { get { return CalcLibrary.Volume.Cilinder(_OD / 1000.0, _ID / 1000.0, _Bottom - _Top); } }
         [NotMapped]
-        public double Volume { get { return GetMeasured(() => _Volume, 5000L); } }
+        public double Volume { get { return GetMeasured(() => _Volume, SimulatorContext.DomainIds.Volume); } }
 
         [Browsable(false)]
         public double _ECD { get; set; }
 
         [NotMapped]
-        public double ECD { get { return GetMeasured(() => _ECD, 12000L); } }
+        public double ECD { get { return GetMeasured(() => _ECD, SimulatorContext.DomainIds.Density); } }
 
         [Browsable(false)]
         public string _Description { get; set; }

@@ -25,8 +25,8 @@ namespace SimulatorModel
       [DisplayNameRes(typeof(Properties.Resources), "ROP")]
       public double ROP
       {
-         get { return GetMeasured(_ROP, 16000); }
-         set { SetMeasured(ROP, value, (v) => _ROP = v, 16000); }
+         get { return GetMeasured(_ROP, SimulatorContext.DomainIds.ROP); }
+         set { SetMeasured(ROP, value, (v) => _ROP = v, SimulatorContext.DomainIds.ROP); }
       }
 	  
 	  [Browsable(false)]
@@ -36,8 +36,8 @@ namespace SimulatorModel
       [DisplayNameRes(typeof(Properties.Resources), "FlowRate")]
       public double FlowRate
       {
-         get { return GetMeasured(_FlowRate, 17000); }
-         set { SetMeasured(FlowRate, value, (v) => _FlowRate = v, 17000); }
+         get { return GetMeasured(_FlowRate, SimulatorContext.DomainIds.FlowRate); }
+         set { SetMeasured(FlowRate, value, (v) => _FlowRate = v, SimulatorContext.DomainIds.FlowRate); }
       }
 
       [Browsable(false)]
@@ -49,7 +49,7 @@ namespace SimulatorModel
       {
          // Read-only: set only through _ECDAtBottom. A null value means no result, which the ECD
          // validators treat as passing.
-         get { return GetMeasured(_ECDAtBottom, 12000); }
+         get { return GetMeasured(_ECDAtBottom, SimulatorContext.DomainIds.Density); }
       }
       #region ECDAtShoe
 
@@ -60,7 +60,7 @@ namespace SimulatorModel
       [DisplayNameRes(typeof(Properties.Resources), "ECDatShoe")]
       public double? ECDAtShoe
       {
-         get { return GetMeasured(_ECDAtShoe, 12000); }
+         get { return GetMeasured(_ECDAtShoe, SimulatorContext.DomainIds.Density); }
       }
 	  
       #endregion ECDAtShoe
@@ -106,8 +106,8 @@ namespace SimulatorModel
       {
          // Unlike the other getters this one passes a lambda, so the value is read when
          // GetMeasured evaluates it.
-         get { return GetMeasured(() => _MaxCuttingsBed, 7000); }
-         set { SetMeasured(MaxCuttingsBed, value, (v) => _MaxCuttingsBed = v, 7000); }
+         get { return GetMeasured(() => _MaxCuttingsBed, SimulatorContext.DomainIds.HoleSize); }
+         set { SetMeasured(MaxCuttingsBed, value, (v) => _MaxCuttingsBed = v, SimulatorContext.DomainIds.HoleSize); }
       }
 
       [Browsable(false)]
@@ -117,8 +117,8 @@ namespace SimulatorModel
       [DisplayNameRes(typeof(Properties.Resources), "MaxCuttingsContent")]
       public double MaxCuttingsVolume
       {
-         get { return GetMeasured(_MaxCuttingsVolume, 24000); }
-         set { SetMeasured(MaxCuttingsVolume, value, (v) => _MaxCuttingsVolume = v, 24000); }
+         get { return GetMeasured(_MaxCuttingsVolume, SimulatorContext.DomainIds.SolidsConcentration); }
+         set { SetMeasured(MaxCuttingsVolume, value, (v) => _MaxCuttingsVolume = v, SimulatorContext.DomainIds.SolidsConcentration); }
       }
       #endregion MaxCuttings
 

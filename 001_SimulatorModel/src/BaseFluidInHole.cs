@@ -38,8 +38,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "PumpedVolume")]
         public double Volume
         {
-            get { return GetMeasured(() => _Volume, 5000); }
-            set { SetMeasured(Volume, value, (v) => _Volume = v, 5000); }
+            get { return GetMeasured(() => _Volume, SimulatorContext.DomainIds.Volume); }
+            set { SetMeasured(Volume, value, (v) => _Volume = v, SimulatorContext.DomainIds.Volume); }
         }
 
         [Browsable(false)]

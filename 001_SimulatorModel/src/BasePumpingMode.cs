@@ -29,8 +29,8 @@ namespace SimulatorModel
 		[DescriptionRes(typeof(Properties.Resources), "TurnOnAfter_Desc")]
 		public double TurnOnAfter
 		{
-			get { return GetMeasured(_TurnOnAfter, 5000L); }
-			set { SetMeasured(TurnOnAfter, value, v => _TurnOnAfter = v, 5000L); }
+			get { return GetMeasured(_TurnOnAfter, SimulatorContext.DomainIds.Volume); }
+			set { SetMeasured(TurnOnAfter, value, v => _TurnOnAfter = v, SimulatorContext.DomainIds.Volume); }
 		}
 
 		[Browsable(false)]
@@ -43,11 +43,11 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(_FlowRate, 17000L);
+				return GetMeasured(_FlowRate, SimulatorContext.DomainIds.FlowRate);
 			}
 			set
 			{
-				SetMeasured(FlowRate, value, v => _FlowRate = v, 17000L);
+				SetMeasured(FlowRate, value, v => _FlowRate = v, SimulatorContext.DomainIds.FlowRate);
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace SimulatorModel
 		[DescriptionRes(typeof(Properties.Resources), "VolumeToBePumped_PM_Desc")]
 		public double VolumeToBePumped
 		{
-			get { return GetMeasured(_VolumeToBePumped, 5000L); }
+			get { return GetMeasured(_VolumeToBePumped, SimulatorContext.DomainIds.Volume); }
 		}
 		
 		public int GetStrokes()

@@ -39,7 +39,7 @@ namespace SimulatorModel
             {
 
                 // HoleDepth is read-only; the conversion reads _HoleDepth through a lambda.
-                return GetMeasured(() => _HoleDepth, 1000);
+                return GetMeasured(() => _HoleDepth, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
         [Browsable(false)]
@@ -51,7 +51,7 @@ namespace SimulatorModel
             get
             {
 
-                return GetMeasured(() => _MudWeight, 12000);
+                return GetMeasured(() => _MudWeight, SimulatorContext.DomainIds.Density);
             }
         }
         [Browsable(false)]
@@ -62,7 +62,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _ROP, 16000);
+                return GetMeasured(() => _ROP, SimulatorContext.DomainIds.ROP);
             }        }
         [Browsable(false)]
         public double _FlowRate { get; set; }
@@ -72,7 +72,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _FlowRate, 17000);
+                return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate);
             }
         }
 
@@ -184,7 +184,7 @@ namespace SimulatorModel
             get
             {
 
-                return GetMeasured(() => _ECDatBottom, 12000);
+                return GetMeasured(() => _ECDatBottom, SimulatorContext.DomainIds.Density);
             }
         }
 
@@ -197,7 +197,7 @@ namespace SimulatorModel
             get
             {
 
-                return GetMeasured(() => _SPP, 9000);
+                return GetMeasured(() => _SPP, SimulatorContext.DomainIds.Pressure);
             }
         }
 
@@ -209,7 +209,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _CuttingsConcentration, 24000);
+                return GetMeasured(() => _CuttingsConcentration, SimulatorContext.DomainIds.SolidsConcentration);
             }
         }
 
@@ -221,7 +221,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _CuttingsBedHeight, 7000);
+                return GetMeasured(() => _CuttingsBedHeight, SimulatorContext.DomainIds.HoleSize);
             }
         }
 

@@ -105,7 +105,7 @@ namespace SimulatorModel
 
             // The entered value is in display units, so it is converted to source units before it
             // is compared with _BottomHoleMD.
-            value = UnitSystem.ToSource(value, 1000);
+            value = UnitSystem.ToSource(value, SimulatorContext.DomainIds.DepthAndLength);
 
             // Has no setter, so it only validates and never changes the object.
             BitDepthController checker = new BitDepthController(obj, () => value, null);

@@ -23,13 +23,13 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Diameter, 7000);
+                return GetMeasured(() => _Diameter, SimulatorContext.DomainIds.HoleSize);
             }
             set
             {
                 // The current converted value is passed along with the new one, which lets
                 // SetMeasured compare them and convert the input back to raw units.
-                SetMeasured(Diameter, value, v => _Diameter = v, 7000);
+                SetMeasured(Diameter, value, v => _Diameter = v, SimulatorContext.DomainIds.HoleSize);
             }
         }
 
@@ -38,7 +38,7 @@ namespace SimulatorModel
         /// diameter.
         /// </summary>
         [NotMapped]
-        public double Radius { get { return GetMeasured(_Diameter / 2, 7000); } }
+        public double Radius { get { return GetMeasured(_Diameter / 2, SimulatorContext.DomainIds.HoleSize); } }
 
         public override string ToString()
         {

@@ -118,7 +118,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _TopMD, 1000);
+                return GetMeasured(() => _TopMD, SimulatorContext.DomainIds.DepthAndLength);
             }
             // Moving the top shortens or lengthens only the first section. A negative target is
             // clamped to 0, and with no sections the set is ignored. The shrink is capped at the
@@ -144,11 +144,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _ShoeMD, 1000);
+                return GetMeasured(() => _ShoeMD, SimulatorContext.DomainIds.DepthAndLength);
             }
             set
             {
-                SetMeasured(ShoeMD, value, v => _ShoeMD = v, 1000);
+                SetMeasured(ShoeMD, value, v => _ShoeMD = v, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -177,9 +177,9 @@ namespace SimulatorModel
         }
 
         [DisplayNameRes(typeof(Properties.Resources), "TopTVD")]
-        public double TopTVD { get { return GetMeasured(_TopTVD, 1000); } }
+        public double TopTVD { get { return GetMeasured(_TopTVD, SimulatorContext.DomainIds.DepthAndLength); } }
         [DisplayNameRes(typeof(Properties.Resources), "ShoeTVD")]
-        public double ShoeTVD { get { return GetMeasured(_ShoeTVD, 1000); } }
+        public double ShoeTVD { get { return GetMeasured(_ShoeTVD, SimulatorContext.DomainIds.DepthAndLength); } }
 
         /// <summary>
         /// Hides the virtual rather than overriding it, so calls through a Column reference reach
@@ -189,7 +189,7 @@ namespace SimulatorModel
         public new double _VolumeBehind { get { return 0; } }
         [DisplayNameRes(typeof(Properties.Resources), "VolumeBehindCasing")]
         [DescriptionRes(typeof(Properties.Resources), "VolumeBehindCasingDesc")]
-        public double VolumeBehind { get { return GetMeasured(_VolumeBehind, 5000); } }
+        public double VolumeBehind { get { return GetMeasured(_VolumeBehind, SimulatorContext.DomainIds.Volume); } }
 
         /// <summary>
         /// Changes to sections or the shoe alter the derived top and TVDs, so an empty-name

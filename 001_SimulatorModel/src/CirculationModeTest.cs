@@ -81,13 +81,13 @@ namespace SimulatorModel
 		{
 			// The stored value is in source units; GetMeasured converts it with the same unit code
 			// that the setter uses.
-			get { return GetMeasured(_BitDepth, 1000L); }
+			get { return GetMeasured(_BitDepth, SimulatorContext.DomainIds.DepthAndLength); }
 			set
 			{
 				// The clamp is applied to the entered value before conversion, e.g. entering 3500
 				// with BottomHoleMD at 3200 stores 3200.
 				value = Math.Min(value, BottomHoleMD); // Глубина долота не может быть больше базового отсчета
-				SetMeasured(BitDepth, value, v => _BitDepth = v, 1000L);
+				SetMeasured(BitDepth, value, v => _BitDepth = v, SimulatorContext.DomainIds.DepthAndLength);
 			}
 		}
 
@@ -102,11 +102,11 @@ namespace SimulatorModel
 			get
 			{
 				// The GreaterThan attribute rejects zero or negative rates during validation.
-				return GetMeasured(() => _FlowRate, 17000L);
+				return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate);
 			}
 			set
 			{
-				SetMeasured(FlowRate, value, v => _FlowRate = v, 17000L);
+				SetMeasured(FlowRate, value, v => _FlowRate = v, SimulatorContext.DomainIds.FlowRate);
 			}
 		}
 
@@ -130,11 +130,11 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(() => _BackPressure, 9000L);
+				return GetMeasured(() => _BackPressure, SimulatorContext.DomainIds.Pressure);
 			}
 			set
 			{
-				SetMeasured(BackPressure, value, v => _BackPressure = v, 9000L);
+				SetMeasured(BackPressure, value, v => _BackPressure = v, SimulatorContext.DomainIds.Pressure);
 			}
 		}
 

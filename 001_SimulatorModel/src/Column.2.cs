@@ -59,7 +59,7 @@ namespace SimulatorModel
             {
                 // Stored values stay in base units; 1000L, 33000L and 5000L select the length,
                 // mass and volume unit kinds used across this model.
-                return GetMeasured(_Length, 1000L);
+                return GetMeasured(_Length, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -76,7 +76,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_Weight, 33000L);
+                return GetMeasured(_Weight, SimulatorContext.DomainIds.Mass);
             }
         }
 
@@ -97,7 +97,7 @@ namespace SimulatorModel
             {
                 // Volume, capacity and displacement throw when any section has no pipe, because
                 // each section's volume requires one.
-                return GetMeasured(() => _Volume, 5000L);
+                return GetMeasured(() => _Volume, SimulatorContext.DomainIds.Volume);
             }
         }
 
@@ -116,7 +116,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Capacity, 5000L);
+                return GetMeasured(() => _Capacity, SimulatorContext.DomainIds.Volume);
             }
         }
 
@@ -135,7 +135,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Displacement, 5000L);
+                return GetMeasured(() => _Displacement, SimulatorContext.DomainIds.Volume);
             }
         }
 

@@ -36,7 +36,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _FlowArea, 15000L);
+                return GetMeasured(() => _FlowArea, SimulatorContext.DomainIds.FlowArea);
             }
         }
 
@@ -49,11 +49,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Size, 14000L);
+                return GetMeasured(() => _Size, SimulatorContext.DomainIds.JetSize);
             }
             set
             {
-                SetMeasured(Size, value, (v) => _Size = v, 14000L);
+                SetMeasured(Size, value, (v) => _Size = v, SimulatorContext.DomainIds.JetSize);
             }
         }
 

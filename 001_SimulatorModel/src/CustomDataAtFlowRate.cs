@@ -70,11 +70,11 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(_FlowRate, 17000);
+				return GetMeasured(_FlowRate, SimulatorContext.DomainIds.FlowRate);
 			}
 			set
 			{
-				SetMeasured(FlowRate, value, (Action<double>)(v => _FlowRate = v), 17000);
+				SetMeasured(FlowRate, value, (Action<double>)(v => _FlowRate = v), SimulatorContext.DomainIds.FlowRate);
 			}
 		}
 
@@ -86,11 +86,11 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(_TFA, 15000);
+				return GetMeasured(_TFA, SimulatorContext.DomainIds.FlowArea);
 			}
 			set
 			{
-				SetMeasured(TFA, value, (Action<double>)(v => _TFA = v), 15000);
+				SetMeasured(TFA, value, (Action<double>)(v => _TFA = v), SimulatorContext.DomainIds.FlowArea);
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(_ECDAtBit, 12000);
+				return GetMeasured(_ECDAtBit, SimulatorContext.DomainIds.Density);
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(_ECDAtShoe, 12000);
+				return GetMeasured(_ECDAtShoe, SimulatorContext.DomainIds.Density);
 			}
 		}
 

@@ -275,11 +275,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _InitialInletTemperature, 10000L);
+                return GetMeasured(() => _InitialInletTemperature, SimulatorContext.DomainIds.Temperature);
             }
             set
             {
-                SetMeasured(InitialInletTemperature, value, v => _InitialInletTemperature = v, 10000L);
+                SetMeasured(InitialInletTemperature, value, v => _InitialInletTemperature = v, SimulatorContext.DomainIds.Temperature);
             }
         }
 
@@ -291,11 +291,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _InletTempDifference, 10000L);
+                return GetMeasured(() => _InletTempDifference, SimulatorContext.DomainIds.Temperature);
             }
             set
             {
-                SetMeasured(InletTempDifference, value, v => _InletTempDifference = v, 10000L);
+                SetMeasured(InletTempDifference, value, v => _InletTempDifference = v, SimulatorContext.DomainIds.Temperature);
             }
 
         }
@@ -310,11 +310,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_ECDSafetyMargin, 12000L);
+                return GetMeasured(_ECDSafetyMargin, SimulatorContext.DomainIds.Density);
             }
             set
             {
-                SetMeasured(ECDSafetyMargin, value, v => _ECDSafetyMargin = v, 12000L);
+                SetMeasured(ECDSafetyMargin, value, v => _ECDSafetyMargin = v, SimulatorContext.DomainIds.Density);
             }
         }
         #endregion

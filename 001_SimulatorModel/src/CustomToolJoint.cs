@@ -185,11 +185,11 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(() => _OD, 2000);
+				return GetMeasured(() => _OD, SimulatorContext.DomainIds.PipeSize);
 			}
 			set
 			{
-				SetMeasured(OD, value, v => _OD = v, 2000);
+				SetMeasured(OD, value, v => _OD = v, SimulatorContext.DomainIds.PipeSize);
 			}
 		}
 
@@ -203,11 +203,11 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(() => _ID, 2000);
+				return GetMeasured(() => _ID, SimulatorContext.DomainIds.PipeSize);
 			}
 			set
 			{
-				SetMeasured(ID, value, v => _ID = v, 2000);
+				SetMeasured(ID, value, v => _ID = v, SimulatorContext.DomainIds.PipeSize);
 			}
 		}
 
@@ -221,11 +221,11 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(_Length, 2000);
+				return GetMeasured(_Length, SimulatorContext.DomainIds.PipeSize);
 			}
 			set
 			{
-				SetMeasured(Length, value, v => _Length = v, 2000);
+				SetMeasured(Length, value, v => _Length = v, SimulatorContext.DomainIds.PipeSize);
 			}
 		}
         #endregion

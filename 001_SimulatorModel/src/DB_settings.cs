@@ -106,18 +106,18 @@ namespace SimulatorModel
     {
         public double _MaxCuttingsVolume { get; set; }
         [NotMapped, DisplayNameRes(typeof(Resources), nameof(Resources.MaxCuttingsContent))]
-        public double MaxCuttingsVolume { get { return GetMeasured(_MaxCuttingsVolume, 24000); } set { SetMeasured(MaxCuttingsVolume, value, v => _MaxCuttingsVolume = v, 24000); } }
+        public double MaxCuttingsVolume { get { return GetMeasured(_MaxCuttingsVolume, SimulatorContext.DomainIds.SolidsConcentration); } set { SetMeasured(MaxCuttingsVolume, value, v => _MaxCuttingsVolume = v, SimulatorContext.DomainIds.SolidsConcentration); } }
 
         [Browsable(false)]
         public double _MaxCuttingsBed { get; set; }
         [NotMapped, DisplayNameRes(typeof(Resources), nameof(Resources.MaxAllowableBedHeight)), DescriptionRes(typeof(Resources), nameof(Resources.MaxAllowableBedHeightDesc))]
-        public double MaxCuttingsBed { get { return GetMeasured(() => _MaxCuttingsBed, 7000); } set { SetMeasured(MaxCuttingsBed, value, v => _MaxCuttingsBed = v, 7000); } }
+        public double MaxCuttingsBed { get { return GetMeasured(() => _MaxCuttingsBed, SimulatorContext.DomainIds.HoleSize); } set { SetMeasured(MaxCuttingsBed, value, v => _MaxCuttingsBed = v, SimulatorContext.DomainIds.HoleSize); } }
 
 
         [Browsable(false)]
         public double _MaxStandPipePressure { get; set; }
 
         [NotMapped, DisplayNameRes(typeof(Resources), nameof(Resources.MaxStandpipePressure))]
-        public double MaxStandPipePressure { get { return GetMeasured(()=>_MaxStandPipePressure, 9000); } set { SetMeasured(MaxStandPipePressure, value , v => _MaxStandPipePressure = v, 9000); } }
+        public double MaxStandPipePressure { get { return GetMeasured(()=>_MaxStandPipePressure, SimulatorContext.DomainIds.Pressure); } set { SetMeasured(MaxStandPipePressure, value , v => _MaxStandPipePressure = v, SimulatorContext.DomainIds.Pressure); } }
     }
 }

@@ -17,10 +17,10 @@ namespace SimulatorModel
             // The four value sets are created here with domain 19000 so that their setters can
             // copy into them rather than replace them.
             _Owner = new EFOwnership<IntervalDrillingMap, DataAtHoleDepth>(this, ownerProperty, childsListProperty);
-            ds_POOH = new SetOfValues(19000);
-            ds_RIH = new SetOfValues(19000);
-            casing_Running_CE = new SetOfValues(19000);
-            casing_Running_OE = new SetOfValues(19000);
+            ds_POOH = new SetOfValues(SimulatorContext.DomainIds.Velocity);
+            ds_RIH = new SetOfValues(SimulatorContext.DomainIds.Velocity);
+            casing_Running_CE = new SetOfValues(SimulatorContext.DomainIds.Velocity);
+            casing_Running_OE = new SetOfValues(SimulatorContext.DomainIds.Velocity);
         }
 
         #region EFCore
@@ -40,8 +40,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "MD")]
         public double MD
         {
-            get { return GetMeasured(() => _MD, 1000); }
-            set { SetMeasured(MD, value, v => _MD = v, 1000); }
+            get { return GetMeasured(() => _MD, SimulatorContext.DomainIds.DepthAndLength); }
+            set { SetMeasured(MD, value, v => _MD = v, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         [Browsable(false)]
@@ -51,8 +51,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "TVD")]
         public double TVD
         {
-            get { return GetMeasured(() => _TVD, 1000); }
-            set { SetMeasured(TVD, value, v => _TVD = v, 1000); }
+            get { return GetMeasured(() => _TVD, SimulatorContext.DomainIds.DepthAndLength); }
+            set { SetMeasured(TVD, value, v => _TVD = v, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         [Browsable(false)]
@@ -62,7 +62,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "PoreEqDensity")]
         public double PoreEqDensity
         {
-            get { return GetMeasured(() => _PoreEqDensity, 12000); }
+            get { return GetMeasured(() => _PoreEqDensity, SimulatorContext.DomainIds.Density); }
         }
         
         [Browsable(false)]
@@ -71,7 +71,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "FractureEqDensity")]
         public double FractureEqDensity
         {
-            get { return GetMeasured(_FractureEqDensity, 12000); }
+            get { return GetMeasured(_FractureEqDensity, SimulatorContext.DomainIds.Density); }
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "OWMin")]
         public double OWMin
         {
-            get { return GetMeasured(_OWMin, 12000); }
+            get { return GetMeasured(_OWMin, SimulatorContext.DomainIds.Density); }
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "OWMax")]
         public double OWMax
         {
-            get { return GetMeasured(_OWMax, 12000); }
+            get { return GetMeasured(_OWMax, SimulatorContext.DomainIds.Density); }
         }
 
         SetOfValues ds_RIH;

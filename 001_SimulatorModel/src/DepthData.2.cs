@@ -42,8 +42,8 @@ namespace SimulatorModel
 		{
 			// The raw _ fields store base units and the public wrapper converts them via
 			// GetMeasured with a unit code; 1000 is shared by MD, TVD and TJLength.
-			get { return GetMeasured(() => _MD, 1000); }
-			set { SetMeasured(MD, value, v => { _MD = v; }, 1000); }
+			get { return GetMeasured(() => _MD, SimulatorContext.DomainIds.DepthAndLength); }
+			set { SetMeasured(MD, value, v => { _MD = v; }, SimulatorContext.DomainIds.DepthAndLength); }
 		}
 
 		#endregion
@@ -55,8 +55,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "TVD" )]
 		public double TVD
 		{
-			get { return GetMeasured(() => _TVD, 1000); }
-			set { SetMeasured(TVD, value, v => { _TVD = v; }, 1000); }
+			get { return GetMeasured(() => _TVD, SimulatorContext.DomainIds.DepthAndLength); }
+			set { SetMeasured(TVD, value, v => { _TVD = v; }, SimulatorContext.DomainIds.DepthAndLength); }
 		}
 
 		#endregion
@@ -68,8 +68,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "HoleDiameter" )]
 		public double HoleDiameter
 		{
-			get { return GetMeasured(() => _HoleDiameter, 7000); }
-			set { SetMeasured(HoleDiameter, value, v => { _HoleDiameter = v; }, 7000); }
+			get { return GetMeasured(() => _HoleDiameter, SimulatorContext.DomainIds.HoleSize); }
+			set { SetMeasured(HoleDiameter, value, v => { _HoleDiameter = v; }, SimulatorContext.DomainIds.HoleSize); }
 		}
 
 		#endregion
@@ -81,8 +81,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "PipeOD" )]
 		public double PipeOD
 		{
-			get { return GetMeasured(() => _PipeOD, 2000); }
-			set { SetMeasured(PipeOD, value, v => { _PipeOD = v; }, 2000); }
+			get { return GetMeasured(() => _PipeOD, SimulatorContext.DomainIds.PipeSize); }
+			set { SetMeasured(PipeOD, value, v => { _PipeOD = v; }, SimulatorContext.DomainIds.PipeSize); }
 		}
 
 		#endregion
@@ -94,8 +94,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "PipeID" )]
 		public double PipeID
 		{
-			get { return GetMeasured(() => _PipeID, 2000); }
-			set { SetMeasured(PipeID, value, v => { _PipeID = v; }, 2000); }
+			get { return GetMeasured(() => _PipeID, SimulatorContext.DomainIds.PipeSize); }
+			set { SetMeasured(PipeID, value, v => { _PipeID = v; }, SimulatorContext.DomainIds.PipeSize); }
 		}
 
 		#endregion
@@ -107,7 +107,7 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "ToolJointOD" )]
 		public double TJOD
 		{
-			get { return GetMeasured(() => _TJOD, 2000); }
+			get { return GetMeasured(() => _TJOD, SimulatorContext.DomainIds.PipeSize); }
 		}
 
 		#endregion
@@ -119,7 +119,7 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "ToolJointID" )]
 		public double TJID
 		{
-			get { return GetMeasured(() => _TJID, 2000); }
+			get { return GetMeasured(() => _TJID, SimulatorContext.DomainIds.PipeSize); }
 		}
 
 		#endregion
@@ -131,8 +131,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "ToolJointLength" )]
 		public double TJLength
 		{
-			get { return GetMeasured(() => _TJLength, 1000); }
-			set { SetMeasured(TJLength, value, v => { _TJLength = v; }, 1000); }
+			get { return GetMeasured(() => _TJLength, SimulatorContext.DomainIds.DepthAndLength); }
+			set { SetMeasured(TJLength, value, v => { _TJLength = v; }, SimulatorContext.DomainIds.DepthAndLength); }
 		}
 
 		#endregion
@@ -144,8 +144,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "Volume" )]
 		public double VolumeInside
 		{
-			get { return GetMeasured(() => _VolumeInside, 34000); }
-			set { SetMeasured(VolumeInside, value, v => { _VolumeInside = v; }, 34000); }
+			get { return GetMeasured(() => _VolumeInside, SimulatorContext.DomainIds.VolumeChange); }
+			set { SetMeasured(VolumeInside, value, v => { _VolumeInside = v; }, SimulatorContext.DomainIds.VolumeChange); }
 		}
 
 		#endregion
@@ -157,8 +157,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "CumulativeVolume" )]
 		public double VolumeInsideCum
 		{
-			get { return GetMeasured(() => _VolumeInsideCum, 5000); }
-			set { SetMeasured(VolumeInsideCum, value, v => { _VolumeInsideCum = v; }, 5000); }
+			get { return GetMeasured(() => _VolumeInsideCum, SimulatorContext.DomainIds.Volume); }
+			set { SetMeasured(VolumeInsideCum, value, v => { _VolumeInsideCum = v; }, SimulatorContext.DomainIds.Volume); }
 		}
 
 		#endregion
@@ -170,8 +170,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "Volume" )]
 		public double VolumeAnn
 		{
-			get { return GetMeasured(() => _VolumeAnn, 34000); }
-			set { SetMeasured(VolumeAnn, value, v => { _VolumeAnn = v; }, 34000); }
+			get { return GetMeasured(() => _VolumeAnn, SimulatorContext.DomainIds.VolumeChange); }
+			set { SetMeasured(VolumeAnn, value, v => { _VolumeAnn = v; }, SimulatorContext.DomainIds.VolumeChange); }
 		}
 
 		#endregion
@@ -183,8 +183,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "CumulativeVolume" )]
 		public double VolumeAnnCum
 		{
-			get { return GetMeasured(() => _VolumeAnnCum, 5000); }
-			set { SetMeasured(VolumeAnnCum, value, v => { _VolumeAnnCum = v; }, 5000); }
+			get { return GetMeasured(() => _VolumeAnnCum, SimulatorContext.DomainIds.Volume); }
+			set { SetMeasured(VolumeAnnCum, value, v => { _VolumeAnnCum = v; }, SimulatorContext.DomainIds.Volume); }
 		}
 
 		#endregion
@@ -204,7 +204,7 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "TotalVolume" )]
 		public double VolumeTotal
 		{
-			get { return GetMeasured(() => _VolumeTotal, 34000); }
+			get { return GetMeasured(() => _VolumeTotal, SimulatorContext.DomainIds.VolumeChange); }
 		}
 
 		#endregion
@@ -216,8 +216,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "Angle" )]
 		public double Inclination
 		{
-			get { return GetMeasured(() => _Inclination, 13000); }
-			set { SetMeasured(Inclination, value, v => { _Inclination = v; }, 13000); }
+			get { return GetMeasured(() => _Inclination, SimulatorContext.DomainIds.AzimuthInclination); }
+			set { SetMeasured(Inclination, value, v => { _Inclination = v; }, SimulatorContext.DomainIds.AzimuthInclination); }
 		}
 
 		#endregion
@@ -229,8 +229,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "Azimuth" )]
 		public double Azimuth
 		{
-			get { return GetMeasured(() => _Azimuth, 13000); }
-			set { SetMeasured(Azimuth, value, v => { _Azimuth = v; }, 13000); }
+			get { return GetMeasured(() => _Azimuth, SimulatorContext.DomainIds.AzimuthInclination); }
+			set { SetMeasured(Azimuth, value, v => { _Azimuth = v; }, SimulatorContext.DomainIds.AzimuthInclination); }
 		}
 
 		#endregion
@@ -242,8 +242,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "Eccentricity" )]
 		public double Eccentricity
 		{
-			get { return GetMeasured(() => _Eccentricity, 25000); }
-			set { SetMeasured(Eccentricity, value, v => { _Eccentricity = v; }, 25000); }
+			get { return GetMeasured(() => _Eccentricity, SimulatorContext.DomainIds.PercentageRatio); }
+			set { SetMeasured(Eccentricity, value, v => { _Eccentricity = v; }, SimulatorContext.DomainIds.PercentageRatio); }
 		}
 
 		#endregion
@@ -255,8 +255,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "StaticBedHeight" )]
 		public double StaticBedHeight
 		{
-			get { return GetMeasured(() => _StaticBedHeight, 7000); }
-			set { SetMeasured(StaticBedHeight, value, v => { _StaticBedHeight = v; }, 7000); }
+			get { return GetMeasured(() => _StaticBedHeight, SimulatorContext.DomainIds.HoleSize); }
+			set { SetMeasured(StaticBedHeight, value, v => { _StaticBedHeight = v; }, SimulatorContext.DomainIds.HoleSize); }
 		}
 
 		#endregion
@@ -268,8 +268,8 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "RollingBedHeight" )]
 		public double RollingBedHeight
 		{
-			get { return GetMeasured(() => _RollingBedHeight, 7000); }
-			set { SetMeasured(RollingBedHeight, value, v => { _RollingBedHeight = v; }, 7000); }
+			get { return GetMeasured(() => _RollingBedHeight, SimulatorContext.DomainIds.HoleSize); }
+			set { SetMeasured(RollingBedHeight, value, v => { _RollingBedHeight = v; }, SimulatorContext.DomainIds.HoleSize); }
 		}
 
 		#endregion
@@ -286,7 +286,7 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "TotalBedHeight" )]
 		public double TotalBedHeight
 		{
-			get { return GetMeasured(() => _TotalBedHeight, 7000); }
+			get { return GetMeasured(() => _TotalBedHeight, SimulatorContext.DomainIds.HoleSize); }
 		}
 
 		#endregion
@@ -305,7 +305,7 @@ namespace SimulatorModel
 		[NotMapped, DisplayNameRes( typeof( Resources ), "PoreEqDensity" )]
 		public double PoreEqDensity
 		{
-			get { return GetMeasured(() => _PoreEqDensity, 12000); }
+			get { return GetMeasured(() => _PoreEqDensity, SimulatorContext.DomainIds.Density); }
 		}
 
 		#endregion
@@ -319,7 +319,7 @@ namespace SimulatorModel
 		{
 			// This getter passes the value itself to GetMeasured, whereas most of the other
 			// getters pass a lambda.
-			get { return GetMeasured(_FractureEqDensity, 12000); }
+			get { return GetMeasured(_FractureEqDensity, SimulatorContext.DomainIds.Density); }
 		}
 
 		#endregion
@@ -336,7 +336,7 @@ namespace SimulatorModel
 		[DisplayNameRes( typeof( Resources ), "OWMin" )]
 		public double OWMin
 		{
-			get { return GetMeasured(_OWMin, 12000); }
+			get { return GetMeasured(_OWMin, SimulatorContext.DomainIds.Density); }
 		}
 
 		#endregion
@@ -353,7 +353,7 @@ namespace SimulatorModel
 		[DisplayNameRes( typeof( Resources ), "OWMax" )]
 		public double OWMax
 		{
-			get { return GetMeasured(_OWMax, 12000); }
+			get { return GetMeasured(_OWMax, SimulatorContext.DomainIds.Density); }
 		}
 
 		#endregion

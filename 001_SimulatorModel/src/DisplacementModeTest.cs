@@ -86,7 +86,7 @@ namespace SimulatorModel
             {
                 // Uses the same measure code as PumpedVolume, so the two are shown in the same
                 // unit.
-                return GetMeasured(_VolumeToBePumped, 5000L);
+                return GetMeasured(_VolumeToBePumped, SimulatorContext.DomainIds.Volume);
             }
         }
 
@@ -97,8 +97,8 @@ namespace SimulatorModel
         [CustomValidation(typeof(DisplacementModeTest), "PumpedVolumeValidation")]
         public double PumpedVolume
         {
-            get { return GetMeasured(_PumpedVolume, 5000L); }
-            set { SetMeasured(() => PumpedVolume, value, (v) => _PumpedVolume = v, 5000L);  }
+            get { return GetMeasured(_PumpedVolume, SimulatorContext.DomainIds.Volume); }
+            set { SetMeasured(() => PumpedVolume, value, (v) => _PumpedVolume = v, SimulatorContext.DomainIds.Volume);  }
         }
 
         [Browsable(false)]
@@ -110,8 +110,8 @@ namespace SimulatorModel
         {
             // The getter passes a lambda to GetMeasured, while the setter uses the same measure
             // code as a value.
-            get { return GetMeasured(() => _FlowRate, 17000L); }
-            set { SetMeasured(() => FlowRate, value, (v) => _FlowRate = v, 17000L); }
+            get { return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate); }
+            set { SetMeasured(() => FlowRate, value, (v) => _FlowRate = v, SimulatorContext.DomainIds.FlowRate); }
         }
 
         public override string Recommendations

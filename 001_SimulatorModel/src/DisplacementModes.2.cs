@@ -39,7 +39,7 @@ namespace SimulatorModel
         {
             base.FillNew(aChild);
             if (Owner.Modes.Count > 1)
-                aChild._TurnOnAfter = Owner.Modes.Max(t => t._TurnOnAfter) + UnitSystem.ToSource(1, 5000);
+                aChild._TurnOnAfter = Owner.Modes.Max(t => t._TurnOnAfter) + UnitSystem.ToSource(1, SimulatorContext.DomainIds.Volume);
         }
     }
 }

@@ -74,7 +74,7 @@ namespace SimulatorModel
 		{
 			// The volume is converted with the same domain id 5000 that BuildSet uses for its
 			// volume range and its unit symbol.
-			get { return GetMeasured(_VolumeToBePumped, 5000L); }
+			get { return GetMeasured(_VolumeToBePumped, SimulatorContext.DomainIds.Volume); }
 		}
 
 		[Browsable(false)]
@@ -85,8 +85,8 @@ namespace SimulatorModel
 		[DescriptionRes(typeof(Resources), "VolumeIncrementDesc")]
 		public double VolumeIncrement
 		{
-			get { return GetMeasured(_VolumeIncrement, 5000L); }
-			set { SetMeasured(VolumeIncrement, value, v => _VolumeIncrement = v, 5000L); }
+			get { return GetMeasured(_VolumeIncrement, SimulatorContext.DomainIds.Volume); }
+			set { SetMeasured(VolumeIncrement, value, v => _VolumeIncrement = v, SimulatorContext.DomainIds.Volume); }
 		}
 
 		protected override void InternalCalculatorInitialization(ref SimulationProcess aCalculator)

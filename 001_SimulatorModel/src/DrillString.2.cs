@@ -109,7 +109,7 @@ namespace SimulatorModel
             // converted too.
             if (lValue != null && sourceValue == false)
             {
-                lValue = UnitSystem.FromSource(lValue.Value, 2000L);
+                lValue = UnitSystem.FromSource(lValue.Value, SimulatorContext.DomainIds.PipeSize);
             }
             return lValue;
         }
@@ -119,7 +119,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_BitSize, 2000L);
+                return GetMeasured(_BitSize, SimulatorContext.DomainIds.PipeSize);
             }
         }
 
@@ -138,7 +138,7 @@ namespace SimulatorModel
             get
             {
                 // 15000L is the area unit kind, shared with CustomBitJet.FlowArea.
-                return GetMeasured(() => _TFA, 15000L);
+                return GetMeasured(() => _TFA, SimulatorContext.DomainIds.FlowArea);
             }
         }
 

@@ -42,7 +42,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "JointLength")]
         public Double? JointLength
         {
-            get { return GetMeasured(_JointLength, 1000); }
+            get { return GetMeasured(_JointLength, SimulatorContext.DomainIds.DepthAndLength); }
             set
             {
                 // SetMeasured needs a number, so clearing the value takes this path and stores
@@ -59,7 +59,7 @@ namespace SimulatorModel
                     _JointLength.HasValue ? _JointLength.Value : value.Value - 1,
                     value.Value,
                     v => _JointLength = v,
-                    1000);
+                    SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -209,7 +209,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "CumulativeMass")]
         public double CumulativeMass
         {
-            get { return GetMeasured(_CumulativeMass, 33000); }
+            get { return GetMeasured(_CumulativeMass, SimulatorContext.DomainIds.Mass); }
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "CumulativeLength")]
         public double CumulativeLength
         {
-            get { return GetMeasured(_CumulativeLength, 1000); }
+            get { return GetMeasured(_CumulativeLength, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace SimulatorModel
         }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "TopMD")]
-        public double TopMD { get { return GetMeasured(() => _TopMD, 1000); } }
+        public double TopMD { get { return GetMeasured(() => _TopMD, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false)]
         public double _BottomMD { get; set; }
@@ -81,7 +81,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _BottomMD, 1000);
+                return GetMeasured(() => _BottomMD, SimulatorContext.DomainIds.DepthAndLength);
             }
             set 
             {
@@ -95,7 +95,7 @@ namespace SimulatorModel
                     throw new ApplicationException(Properties.Resources.ValueShouldBeLessBottomMDofNextInterval);
                 // The old display value and the new one go to SetMeasured, which writes the stored
                 // bottom through the lambda.
-                SetMeasured(BottomMD, value, v => _BottomMD = v, 1000); 
+                SetMeasured(BottomMD, value, v => _BottomMD = v, SimulatorContext.DomainIds.DepthAndLength); 
             } 
         }
 
@@ -114,7 +114,7 @@ namespace SimulatorModel
         }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "TopTVD")]
-        public double TopTVD { get { return GetMeasured(() => _TopTVD, 1000); } }
+        public double TopTVD { get { return GetMeasured(() => _TopTVD, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false), NotMapped]
         public double _BottomTVD
@@ -130,7 +130,7 @@ namespace SimulatorModel
         }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "BottomTVD")]
-        public double BottomTVD { get { return GetMeasured(() => _BottomTVD, 1000); } }
+        public double BottomTVD { get { return GetMeasured(() => _BottomTVD, SimulatorContext.DomainIds.DepthAndLength); } }
 
         [Browsable(false), NotMapped]
         public EFLink<DrillingInterval, HoleSize> HoleSizeLink { get; set; }
@@ -276,7 +276,7 @@ namespace SimulatorModel
                 aChild.Wellbore = Owner.Wellbores.FirstOrDefault();
             // A new interval starts 50 display units deep, converted to stored units and added to
             // its derived top, so it already passes the bottom-above-top check.
-            aChild._BottomMD = aChild._TopMD + UnitSystem.ToSource(50, 1000);
+            aChild._BottomMD = aChild._TopMD + UnitSystem.ToSource(50, SimulatorContext.DomainIds.DepthAndLength);
         }
 
         public override void OnListChanged(ListChangedType aChangedType, Int32 aIndex)

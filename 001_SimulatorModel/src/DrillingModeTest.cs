@@ -64,8 +64,8 @@ namespace SimulatorModel
             // The stored field holds the raw value, and the wrapper converts with measure 16000L.
             // Getter, setter and the ROP symbol in Recommendations must all pass the same code, or
             // the shown value and its unit disagree.
-            get { return GetMeasured(() => _ROP, 16000L); }
-            set { SetMeasured(ROP, value, v => _ROP = v, 16000L); }
+            get { return GetMeasured(() => _ROP, SimulatorContext.DomainIds.ROP); }
+            set { SetMeasured(ROP, value, v => _ROP = v, SimulatorContext.DomainIds.ROP); }
         }
 
         [Browsable(false)] public double _FlowRate { get; set; }
@@ -74,10 +74,10 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(FlowRate))]
         public double FlowRate
         {
-            get { return GetMeasured(() => _FlowRate, 17000L); }
+            get { return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate); }
             // Like ROP, this uses one measure code (17000L) for getter, setter and the symbol in
             // Recommendations.
-            set { SetMeasured(FlowRate, value, v => _FlowRate = v, 17000L); }
+            set { SetMeasured(FlowRate, value, v => _FlowRate = v, SimulatorContext.DomainIds.FlowRate); }
         }
 
         [Browsable(false)] public double _RPM { get; set; }
@@ -99,8 +99,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(DifferentialPressure))]
         public double DifferentialPressure
         {
-            get { return GetMeasured(() => _DifferentialPressure, 9000L); }
-            set { SetMeasured(DifferentialPressure, value, v => _DifferentialPressure = v, 9000L); }
+            get { return GetMeasured(() => _DifferentialPressure, SimulatorContext.DomainIds.Pressure); }
+            set { SetMeasured(DifferentialPressure, value, v => _DifferentialPressure = v, SimulatorContext.DomainIds.Pressure); }
         }
 
         [Browsable(false)] public double _BackPressure { get; set; }
@@ -108,8 +108,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(BackPressure))]
         public double BackPressure
         {
-            get { return GetMeasured(() => _BackPressure, 9000L); }
-            set { SetMeasured(BackPressure, value, v => _BackPressure = v, 9000L); }
+            get { return GetMeasured(() => _BackPressure, SimulatorContext.DomainIds.Pressure); }
+            set { SetMeasured(BackPressure, value, v => _BackPressure = v, SimulatorContext.DomainIds.Pressure); }
         }
 
         ////////////////////////////////
@@ -210,7 +210,7 @@ namespace SimulatorModel
         public double? PoreEqDensity
         {
             // Read-only. Values arrive only by copying from another instance via ReadFrom.
-            get { return GetMeasured(_PoreEqDensity, 12000L); }
+            get { return GetMeasured(_PoreEqDensity, SimulatorContext.DomainIds.Density); }
         }
 
         [Browsable(false)] public double? _FractureEqDensity { get; set; }
@@ -218,7 +218,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(FractureEqDensity))]
         public double? FractureEqDensity
         {
-            get { return GetMeasured(_FractureEqDensity, 12000L); }
+            get { return GetMeasured(_FractureEqDensity, SimulatorContext.DomainIds.Density); }
         }
 
         [Browsable(false)] public double? _LMW { get; set; }
@@ -226,7 +226,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "LocalMudWeight")]
         public double? LMW
         {
-            get { return GetMeasured(_LMW, 12000L); }
+            get { return GetMeasured(_LMW, SimulatorContext.DomainIds.Density); }
         }
 
 
@@ -235,7 +235,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "EqStaticDensity")]
         public double? ESD
         {
-            get { return GetMeasured(_ESD, 12000L); }
+            get { return GetMeasured(_ESD, SimulatorContext.DomainIds.Density); }
         }
 
         [Browsable(false)] public double? _ECD { get; set; }
@@ -243,7 +243,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "EqCirculationDensity")]
         public double? ECD
         {
-            get { return GetMeasured(_ECD, 12000L); }
+            get { return GetMeasured(_ECD, SimulatorContext.DomainIds.Density); }
         }
 
         [Browsable(false)] public double? _StaticPressure { get; set; }
@@ -254,7 +254,7 @@ namespace SimulatorModel
         {
             // The stored value is converted to gauge first and then to the display unit. The field
             // itself stays as stored.
-            get { return GetMeasured(GaugePressure.ToGauge(_StaticPressure), 9000L); }
+            get { return GetMeasured(GaugePressure.ToGauge(_StaticPressure), SimulatorContext.DomainIds.Pressure); }
         }
 
         [Browsable(false)] public double? _DynamicPressure { get; set; }
@@ -263,7 +263,7 @@ namespace SimulatorModel
         [DescriptionRes(typeof(Resources), "DynamicPressureDesc")]
         public double? DynamicPressure
         {
-            get { return GetMeasured(GaugePressure.ToGauge(_DynamicPressure), 9000L); }
+            get { return GetMeasured(GaugePressure.ToGauge(_DynamicPressure), SimulatorContext.DomainIds.Pressure); }
         }
     }
 
@@ -279,7 +279,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(FlowRate))]
         public double FlowRate
         {
-            get { return GetMeasured(() => _FlowRate, 17000L); }
+            get { return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate); }
         }
 
         [Browsable(false)] public double _ROP { get; set; }
@@ -287,7 +287,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(ROP))]
         public double ROP
         {
-            get { return GetMeasured(() => _ROP, 16000L); }
+            get { return GetMeasured(() => _ROP, SimulatorContext.DomainIds.ROP); }
         }
         
 
@@ -304,7 +304,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(BackPressure))]
         public double BackPressure
         {
-            get { return GetMeasured(() => _BackPressure, 9000L); }
+            get { return GetMeasured(() => _BackPressure, SimulatorContext.DomainIds.Pressure); }
         }
         
         [Browsable(false)]
@@ -313,7 +313,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), "RunningSpeed")]
         public double ColumnSpeed
         {
-            get { return GetMeasured(() => _ColumnSpeed, 19000L); }
+            get { return GetMeasured(() => _ColumnSpeed, SimulatorContext.DomainIds.Velocity); }
         }
 
         [Browsable(false)] public double _DifferentialPressure { get; set; }
@@ -321,8 +321,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(DifferentialPressure))]
         public double DifferentialPressure
         {
-            get { return GetMeasured(() => _DifferentialPressure, 9000L); }
-            set { SetMeasured(DifferentialPressure, value, v => _DifferentialPressure = v, 9000L); }
+            get { return GetMeasured(() => _DifferentialPressure, SimulatorContext.DomainIds.Pressure); }
+            set { SetMeasured(DifferentialPressure, value, v => _DifferentialPressure = v, SimulatorContext.DomainIds.Pressure); }
         }
 
         [Browsable(false)] public ColumnEndType _ColumnEnd { get; set; }

@@ -202,8 +202,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "MaxCuttingsContent")]
         public Double MaxCuttingsVolume
         {
-            get { return GetMeasured(_MaxCuttingsVolume, 24000); }
-            set { SetMeasured(MaxCuttingsVolume, value, (v) => _MaxCuttingsVolume = v, 24000); }
+            get { return GetMeasured(_MaxCuttingsVolume, SimulatorContext.DomainIds.SolidsConcentration); }
+            set { SetMeasured(MaxCuttingsVolume, value, (v) => _MaxCuttingsVolume = v, SimulatorContext.DomainIds.SolidsConcentration); }
         }
 
         [Browsable(false)]
@@ -213,8 +213,8 @@ namespace SimulatorModel
         [DescriptionRes(typeof(Properties.Resources), "MaxAllowableBedHeightDesc")]
         public virtual Double MaxCuttingsBed
         {
-            get { return GetMeasured(() => _MaxCuttingsBed, 7000); }
-            set { SetMeasured(MaxCuttingsBed, value, (v) => _MaxCuttingsBed = v, 7000); }
+            get { return GetMeasured(() => _MaxCuttingsBed, SimulatorContext.DomainIds.HoleSize); }
+            set { SetMeasured(MaxCuttingsBed, value, (v) => _MaxCuttingsBed = v, SimulatorContext.DomainIds.HoleSize); }
         }
 
         [Browsable(false)]

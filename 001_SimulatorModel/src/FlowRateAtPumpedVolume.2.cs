@@ -38,11 +38,11 @@ namespace SimulatorModel
             get
             {
                 // 5000 selects the volume unit used to convert from stored base units.
-                return GetMeasured(_PumpedVolume, 5000);
+                return GetMeasured(_PumpedVolume, SimulatorContext.DomainIds.Volume);
             }
             set
             {
-                SetMeasured(PumpedVolume, value, v => _PumpedVolume = v,5000);
+                SetMeasured(PumpedVolume, value, v => _PumpedVolume = v,SimulatorContext.DomainIds.Volume);
             }
         }
 
@@ -62,11 +62,11 @@ namespace SimulatorModel
             get
             {
                 // 17000 selects the flow rate unit for conversion.
-                return GetMeasured(_FlowRate, 17000);
+                return GetMeasured(_FlowRate, SimulatorContext.DomainIds.FlowRate);
             }
             set
             {
-                SetMeasured(FlowRate, value, v => _FlowRate = v, 17000);
+                SetMeasured(FlowRate, value, v => _FlowRate = v, SimulatorContext.DomainIds.FlowRate);
             }
         }
 
@@ -86,7 +86,7 @@ namespace SimulatorModel
             get
             {
                 // Read only: pressures are calculation results, shown in the unit chosen by 9000.
-                return GetMeasured(_DisbalancePressure, 9000);
+                return GetMeasured(_DisbalancePressure, SimulatorContext.DomainIds.Pressure);
             }
         }
 
@@ -104,7 +104,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_StandpipePressure, 9000);
+                return GetMeasured(_StandpipePressure, SimulatorContext.DomainIds.Pressure);
             }
         }
 
@@ -126,7 +126,7 @@ namespace SimulatorModel
             {
                 // The flow rate set on the mode, as opposed to the computed FlowRate of this
                 // point.
-                return GetMeasured(_ModeFlowRate, 17000);
+                return GetMeasured(_ModeFlowRate, SimulatorContext.DomainIds.FlowRate);
             }
         }
 
@@ -149,7 +149,7 @@ namespace SimulatorModel
             get
             {
                 // 12000 selects the density unit; a null value stays null after conversion.
-                return GetMeasured(_ECDAtBottom, 12000);
+                return GetMeasured(_ECDAtBottom, SimulatorContext.DomainIds.Density);
             }
         }
 
@@ -169,7 +169,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_ECDAtShoe, 12000);
+                return GetMeasured(_ECDAtShoe, SimulatorContext.DomainIds.Density);
             }
         }
 

@@ -77,8 +77,8 @@ namespace SimulatorModel
 		public double MudWeight
 		{
 			// Stored value is converted through measurement unit code 12000 on read and write.
-			get { return GetMeasured(() => _MudWeight, 12000L); }
-			set { SetMeasured(MudWeight, value, (v) => { _MudWeight = (double)v; }, 12000L); }
+			get { return GetMeasured(() => _MudWeight, SimulatorContext.DomainIds.Density); }
+			set { SetMeasured(MudWeight, value, (v) => { _MudWeight = (double)v; }, SimulatorContext.DomainIds.Density); }
 		}
 
 		[Browsable(false)]

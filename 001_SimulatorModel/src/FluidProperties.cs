@@ -61,8 +61,8 @@ namespace SimulatorModel
             // The stored value is passed to GetMeasured and SetMeasured together with the constant
             // 12000L, so callers read and write the value in whatever form those helpers produce,
             // not the raw column.
-            get => GetMeasured(() => _MudWeight, 12000L);
-            set => SetMeasured(MudWeight, value, v => _MudWeight = v, 12000L);
+            get => GetMeasured(() => _MudWeight, SimulatorContext.DomainIds.Density);
+            set => SetMeasured(MudWeight, value, v => _MudWeight = v, SimulatorContext.DomainIds.Density);
         }
         [Browsable(false)] public double _MudWeight { get; set; }
 
@@ -104,7 +104,7 @@ namespace SimulatorModel
         [Browsable(false)] public double _PV
             => Calculator.Rheology.GetPV(_rpm600, _rpm300);
         [DisplayNameRes(typeof(Properties.Resources), nameof(PV))]
-        public double PV => GetMeasured(_PV, 22000L);
+        public double PV => GetMeasured(_PV, SimulatorContext.DomainIds.PlasticViscosity);
         /// <summary>
         /// Like _PV, this is derived from the raw 600 and 300 readings alone and then passed
         /// through GetMeasured with its own constant in YP.
@@ -112,7 +112,7 @@ namespace SimulatorModel
         [Browsable(false)] public double _YP 
             => Calculator.Rheology.GetYP(_rpm600, _rpm300);
         [DisplayNameRes(typeof(Properties.Resources), nameof(YP))]
-        public double YP => GetMeasured(_YP, 23000L);
+        public double YP => GetMeasured(_YP, SimulatorContext.DomainIds.YieldPoint);
         
         [Browsable(false)] public string _RheologyModel { get; set; }
         [DisplayNameRes(typeof(Properties.Resources), nameof(RheologyModel))]

@@ -78,12 +78,12 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _DifferentialPressure, 9000L);
+                return GetMeasured(() => _DifferentialPressure, SimulatorContext.DomainIds.Pressure);
             }
 
             set
             {
-                SetMeasured(DifferentialPressure, value, v => _DifferentialPressure = v, 9000L);
+                SetMeasured(DifferentialPressure, value, v => _DifferentialPressure = v, SimulatorContext.DomainIds.Pressure);
             }
         }
         #endregion
@@ -97,12 +97,12 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _BackPressure, 9000L);
+                return GetMeasured(() => _BackPressure, SimulatorContext.DomainIds.Pressure);
             }
 
             set
             {
-                SetMeasured(BackPressure, value, v => _BackPressure = v, 9000L);
+                SetMeasured(BackPressure, value, v => _BackPressure = v, SimulatorContext.DomainIds.Pressure);
             }
         }
 
@@ -381,7 +381,7 @@ namespace SimulatorModel
                     DataAtHoleDepth hd = DataVsHoleDepth.Add(true);
                     // The grid depth is converted into source units before the TVD lookup, so MD,
                     // TVD and the pore and fracture interpolation all use the same units.
-                    hd._MD = UnitSystem.ToSource(d, 1000L);
+                    hd._MD = UnitSystem.ToSource(d, SimulatorContext.DomainIds.DepthAndLength);
                     hd._TVD = Interval.Wellbore.GetTVD(hd._MD);
                     hd._PoreEqDensity = Owner.PorePressureProfile.GetIntermediate(t => t._TVD, t => t._EqDensity, (double)hd._TVD, true);
                     hd._FractureEqDensity = Owner.FracturePressureProfile.GetIntermediate(t => t._TVD, t => t._EqDensity, (double)hd._TVD, true);
@@ -486,7 +486,7 @@ namespace SimulatorModel
                     {
                         break;
                     }
-                    ops._Depth = UnitSystem.ToSource(d, 1000L);
+                    ops._Depth = UnitSystem.ToSource(d, SimulatorContext.DomainIds.DepthAndLength);
 
                     foreach (double mudWeight in mudWeights)
                     {
@@ -639,7 +639,7 @@ namespace SimulatorModel
                     {
                         break;
                     }
-                    ops._Depth = UnitSystem.ToSource(d, 1000L);
+                    ops._Depth = UnitSystem.ToSource(d, SimulatorContext.DomainIds.DepthAndLength);
 
                     DataAtHoleDepth hd = DataVsHoleDepth.Add(true);
                     hd._MD = ops._Depth;
@@ -727,12 +727,12 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_MaximumVelocity, 19000L);
+                return GetMeasured(_MaximumVelocity, SimulatorContext.DomainIds.Velocity);
             }
 
             set
             {
-                SetMeasured(MaximumVelocity, value, v => _MaximumVelocity = v, 19000L);
+                SetMeasured(MaximumVelocity, value, v => _MaximumVelocity = v, SimulatorContext.DomainIds.Velocity);
             }
         }
         #endregion

@@ -33,8 +33,8 @@ namespace SimulatorModel
         [GreaterThan(0.0)]
         public Double PressureDropFullLoad
         {
-            get { return GetMeasured(() => _PressureDropFullLoad, 9000); }
-            set { SetMeasured(PressureDropFullLoad, value, (v) => _PressureDropFullLoad = v, 9000); }
+            get { return GetMeasured(() => _PressureDropFullLoad, SimulatorContext.DomainIds.Pressure); }
+            set { SetMeasured(PressureDropFullLoad, value, (v) => _PressureDropFullLoad = v, SimulatorContext.DomainIds.Pressure); }
         }
 
         [Browsable(false)]
@@ -149,8 +149,8 @@ namespace SimulatorModel
         [GreaterThan(0.0)]
         public Double FlowRate
         {
-            get { return GetMeasured(() => _FlowRate, 17000); }
-            set { SetMeasured(FlowRate, value, (v) => _FlowRate = v, 17000); }
+            get { return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate); }
+            set { SetMeasured(FlowRate, value, (v) => _FlowRate = v, SimulatorContext.DomainIds.FlowRate); }
         }
 
         [Browsable(false)]
@@ -161,8 +161,8 @@ namespace SimulatorModel
         [CustomValidation(typeof(PDVsFlowRate), "NoLoadPLLessThanMaxAvailable")]
         public Double NoLoadPL
         {
-            get { return GetMeasured(() => _NoLoadPL, 9000); }
-            set { SetMeasured(NoLoadPL, value, (v) => _NoLoadPL = v, 9000); }
+            get { return GetMeasured(() => _NoLoadPL, SimulatorContext.DomainIds.Pressure); }
+            set { SetMeasured(NoLoadPL, value, (v) => _NoLoadPL = v, SimulatorContext.DomainIds.Pressure); }
         }
 
         [Browsable(false)]
@@ -177,7 +177,7 @@ namespace SimulatorModel
         [GreaterThan(0.0)]
         public Double MaxAllowableDiffPressure
         {
-            get { return GetMeasured(() => _MaxAllowableDiffPressure, 9000); }
+            get { return GetMeasured(() => _MaxAllowableDiffPressure, SimulatorContext.DomainIds.Pressure); }
         }
 
         #region Property validation

@@ -33,7 +33,7 @@ namespace SimulatorModel
         [NotMapped]
         public double Volume 
         { 
-            get { return GetMeasured(() => _Volume, 5000); } 
+            get { return GetMeasured(() => _Volume, SimulatorContext.DomainIds.Volume); } 
         }
 
         public EFOwnership<SimulationProcess, MudPortion> _Owner { get; private set; }

@@ -36,13 +36,13 @@ namespace SimulatorModel
             // conversion.
             get
             {
-                return GetMeasured(_PumpedVolume, 5000);
+                return GetMeasured(_PumpedVolume, SimulatorContext.DomainIds.Volume);
             }
             set
             {
                 // Compares against the displayed value, then stores the converted value in
                 // _PumpedVolume.
-                SetMeasured(PumpedVolume, value, v => _PumpedVolume = v, 5000);
+                SetMeasured(PumpedVolume, value, v => _PumpedVolume = v, SimulatorContext.DomainIds.Volume);
             }
         }
 

@@ -33,7 +33,7 @@ namespace SimulatorModel
 
         public double Depth
         {
-            get { return GetMeasured(_Depth, 1000); }
+            get { return GetMeasured(_Depth, SimulatorContext.DomainIds.DepthAndLength); }
         }
         #endregion
     }

@@ -63,13 +63,13 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_Temperature, 10000);
+                return GetMeasured(_Temperature, SimulatorContext.DomainIds.Temperature);
             }
             set
             {
                 // The current converted value is passed in so SetMeasured can compare old and new
                 // before writing the stored field.
-                SetMeasured(Temperature, value, v => _Temperature = v, 10000);
+                SetMeasured(Temperature, value, v => _Temperature = v, SimulatorContext.DomainIds.Temperature);
             }
         }
 
@@ -81,11 +81,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_Pressure, 9000);
+                return GetMeasured(_Pressure, SimulatorContext.DomainIds.Pressure);
             }
             set
             {
-                SetMeasured(Pressure, value, v => _Pressure = v, 9000);
+                SetMeasured(Pressure, value, v => _Pressure = v, SimulatorContext.DomainIds.Pressure);
             }
         }
 
@@ -174,8 +174,8 @@ namespace SimulatorModel
         public double _Diameter { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "Diameter")] 
-        public double Diameter { get { return GetMeasured(() => _Diameter, 7000); } 
-            set { SetMeasured(Diameter, value, v => _Diameter = v, 7000); } }		
+        public double Diameter { get { return GetMeasured(() => _Diameter, SimulatorContext.DomainIds.HoleSize); } 
+            set { SetMeasured(Diameter, value, v => _Diameter = v, SimulatorContext.DomainIds.HoleSize); } }		
 	
         public override string ToString()
         {
@@ -302,8 +302,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "ThermalConductivity")]
         public double ThermalConductivity
         {
-            get { return GetMeasured(() => _ThermalConductivity, 21000); }
-            set { SetMeasured(ThermalConductivity, value, v => _ThermalConductivity = v, 21000); }
+            get { return GetMeasured(() => _ThermalConductivity, SimulatorContext.DomainIds.ThermalConductivity); }
+            set { SetMeasured(ThermalConductivity, value, v => _ThermalConductivity = v, SimulatorContext.DomainIds.ThermalConductivity); }
         }
 
         [System.ComponentModel.Browsable(false)]
@@ -312,8 +312,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "SpecificHeatCapacity")]
         public double SpecificHeatCapacity
         {
-            get { return GetMeasured(() => _SpecificHeatCapacity, 20000); }
-            set { SetMeasured(SpecificHeatCapacity, value, v => _SpecificHeatCapacity = v, 20000); }
+            get { return GetMeasured(() => _SpecificHeatCapacity, SimulatorContext.DomainIds.SpecificHeatCapacity); }
+            set { SetMeasured(SpecificHeatCapacity, value, v => _SpecificHeatCapacity = v, SimulatorContext.DomainIds.SpecificHeatCapacity); }
         }
 
         [NotMapped]

@@ -26,7 +26,7 @@ namespace SimulatorModel {
     public double Density {
       // Density uses unit kind 12000 in both the getter and the setter.
       get { return this.GetMeasured(_Density, 12000); }
-      set { SetMeasured(this.Density, value, v => this._Density = v, 12000); }
+      set { SetMeasured(this.Density, value, v => this._Density = v, SimulatorContext.DomainIds.Density); }
     }
 
     /// <summary>
@@ -41,8 +41,8 @@ namespace SimulatorModel {
     [DisplayNameRes(name: nameof(ThermalConductivity), resourceType: typeof(Resources))]
     [GreaterThan(0.0)]
     public double ThermalConductivity {
-      get { return GetMeasured(() => this._ThermalConductivity, 21000); }
-      set { SetMeasured(ThermalConductivity, value, v => this._ThermalConductivity = v, 21000); }
+      get { return GetMeasured(() => this._ThermalConductivity, SimulatorContext.DomainIds.ThermalConductivity); }
+      set { SetMeasured(ThermalConductivity, value, v => this._ThermalConductivity = v, SimulatorContext.DomainIds.ThermalConductivity); }
     }
 
     /// <summary>
@@ -55,8 +55,8 @@ namespace SimulatorModel {
     [GreaterThan(0.0)]
     public double SpecificHeatCapacity {
       // Uses unit kind 20000, the same as Rock's heat capacity.
-      get { return GetMeasured(() => this._SpecificHeatCapacity, 20000); }
-      set { SetMeasured(SpecificHeatCapacity, value, v => this._SpecificHeatCapacity = v, 20000); }
+      get { return GetMeasured(() => this._SpecificHeatCapacity, SimulatorContext.DomainIds.SpecificHeatCapacity); }
+      set { SetMeasured(SpecificHeatCapacity, value, v => this._SpecificHeatCapacity = v, SimulatorContext.DomainIds.SpecificHeatCapacity); }
     }
 
   

@@ -292,8 +292,8 @@ namespace SimulatorModel {
     [DisplayNameRes(name: nameof(Length), resourceType: typeof(Resources))]
     public double Length { 
       // Length is stored in base units, unit kind 1000.
-      get { return GetMeasured(() => this._Length, 1000); }
-      set { SetMeasured(Length, value, v => this._Length = v, 1000); }
+      get { return GetMeasured(() => this._Length, SimulatorContext.DomainIds.DepthAndLength); }
+      set { SetMeasured(Length, value, v => this._Length = v, SimulatorContext.DomainIds.DepthAndLength); }
     }
     /// <summary>
     /// Справочник довольно большой, поэтому используем EFLink - чтоб подтягивать по необходимости, а не сразу

@@ -26,11 +26,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Length, 1000L);
+                return GetMeasured(() => _Length, SimulatorContext.DomainIds.DepthAndLength);
             }
             set
             {
-                SetMeasured(Length, value, (v) => _Length = v, 1000L);
+                SetMeasured(Length, value, (v) => _Length = v, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -110,7 +110,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Capacity, 5000L);
+                return GetMeasured(() => _Capacity, SimulatorContext.DomainIds.Volume);
             }
         }
 
@@ -133,7 +133,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Displacement, 5000L);
+                return GetMeasured(() => _Displacement, SimulatorContext.DomainIds.Volume);
             }
         }
 
@@ -150,7 +150,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Top, 1000L);
+                return GetMeasured(() => _Top, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -168,7 +168,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _Bottom, 1000L);
+                return GetMeasured(() => _Bottom, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -231,7 +231,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_Mass, 33000L);
+                return GetMeasured(_Mass, SimulatorContext.DomainIds.Mass);
             }
         }
     }

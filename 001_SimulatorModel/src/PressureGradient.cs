@@ -24,7 +24,7 @@ namespace SimulatorModel
         public double _TVD { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Resources), nameof(Resources.TVD))]
-        public double TVD { get => GetMeasured(() => _TVD, 1000L); set { if(SetMeasured(TVD, value, v => _TVD = v, 1000L)) OnTVDChanged(); } }
+        public double TVD { get => GetMeasured(() => _TVD, SimulatorContext.DomainIds.DepthAndLength); set { if(SetMeasured(TVD, value, v => _TVD = v, SimulatorContext.DomainIds.DepthAndLength)) OnTVDChanged(); } }
 
         protected virtual void OnTVDChanged()
         {
@@ -36,7 +36,7 @@ namespace SimulatorModel
         public double _EqDensity { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Resources), nameof(Resources.EqDensity))]
-        public double EqDensity { get => GetMeasured(() => _EqDensity, 12000L); set => SetMeasured(EqDensity, value, v => _EqDensity = v, 12000L); }
+        public double EqDensity { get => GetMeasured(() => _EqDensity, SimulatorContext.DomainIds.Density); set => SetMeasured(EqDensity, value, v => _EqDensity = v, SimulatorContext.DomainIds.Density); }
         #endregion
 
         [Browsable(false)]
@@ -54,8 +54,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(Resources.Pressure))]
         public double Pressure
         {
-            get => GetMeasured(() => _Pressure, 9000L);
-            set => SetMeasured(Pressure, value, v => _Pressure = v, 9000L);
+            get => GetMeasured(() => _Pressure, SimulatorContext.DomainIds.Pressure);
+            set => SetMeasured(Pressure, value, v => _Pressure = v, SimulatorContext.DomainIds.Pressure);
         }
 
         [Browsable(false)]
@@ -93,8 +93,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(Resources.PressureGradient))]
         public double Gradient
         {
-            get => GetMeasured(() => _Gradient, 27000L);
-            set => SetMeasured(Gradient, value, v => _Gradient = v, 27000L);
+            get => GetMeasured(() => _Gradient, SimulatorContext.DomainIds.PressureGradient);
+            set => SetMeasured(Gradient, value, v => _Gradient = v, SimulatorContext.DomainIds.PressureGradient);
         }
 
         protected virtual IEnumerable<PressureGradient> OwnedList => null;
@@ -134,7 +134,7 @@ namespace SimulatorModel
             if (Count == 1)
                 aChild._TVD = _InitialDepth;
             else
-                aChild._TVD = this[Count - 2]._TVD + UnitSystem.ToSource(50.0, 1000L);
+                aChild._TVD = this[Count - 2]._TVD + UnitSystem.ToSource(50.0, SimulatorContext.DomainIds.DepthAndLength);
         }
     }
 }

@@ -40,8 +40,8 @@ namespace SimulatorModel
         {
             // The getter converts the stored value for display and the setter converts back into
             // _ECD, so only the underscored field holds stored units.
-            get { return GetMeasured(() => _ECD, 12000); }
-            set { SetMeasured(ECD, value, v => _ECD = v, 12000); }
+            get { return GetMeasured(() => _ECD, SimulatorContext.DomainIds.Density); }
+            set { SetMeasured(ECD, value, v => _ECD = v, SimulatorContext.DomainIds.Density); }
         }
 
 
@@ -54,7 +54,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "PoreEqDensity")]
         public double PoreEqDensity
         {
-            get { return GetMeasured(() => _PoreEqDensity, 12000); }
+            get { return GetMeasured(() => _PoreEqDensity, SimulatorContext.DomainIds.Density); }
         }
 
         [Browsable(false)]
@@ -63,7 +63,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "FractureEqDensity")]
         public double FractureEqDensity
         {
-            get { return GetMeasured(_FractureEqDensity, 12000); }
+            get { return GetMeasured(_FractureEqDensity, SimulatorContext.DomainIds.Density); }
         }
 
         [Browsable(false)]
@@ -72,8 +72,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "TransportEfficiency")]
         public double TransportEfficiency
         {
-            get { return GetMeasured(() => _TransportEfficiency, 25000); }
-            set { SetMeasured(TransportEfficiency, value, v => _TransportEfficiency = v, 25000); }
+            get { return GetMeasured(() => _TransportEfficiency, SimulatorContext.DomainIds.PercentageRatio); }
+            set { SetMeasured(TransportEfficiency, value, v => _TransportEfficiency = v, SimulatorContext.DomainIds.PercentageRatio); }
         }
 
         [Browsable(false)]
@@ -82,8 +82,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "CuttingsVolume")]
         public double CuttingsVolume
         {
-            get { return GetMeasured(() => _CuttingsVolume, 24000); }
-            set { SetMeasured(CuttingsVolume, value, v => _CuttingsVolume = v, 24000); }
+            get { return GetMeasured(() => _CuttingsVolume, SimulatorContext.DomainIds.SolidsConcentration); }
+            set { SetMeasured(CuttingsVolume, value, v => _CuttingsVolume = v, SimulatorContext.DomainIds.SolidsConcentration); }
         }
 
         [Browsable(false)]
@@ -92,8 +92,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "BedHeight")]
         public double BedHeight
         {
-            get { return GetMeasured(() => _BedHeight, 7000); }
-            set { SetMeasured(BedHeight, value, v => _BedHeight = v, 7000); }
+            get { return GetMeasured(() => _BedHeight, SimulatorContext.DomainIds.HoleSize); }
+            set { SetMeasured(BedHeight, value, v => _BedHeight = v, SimulatorContext.DomainIds.HoleSize); }
         }
 
         #region Read value

@@ -317,8 +317,8 @@ namespace SimulatorModel
         {
             // The same measure code is passed to both get and set, so a stored value and a
             // displayed value convert consistently.
-            get { return GetMeasured(() => _SurfaceTemperature, 10000L); }
-            set { SetMeasured(SurfaceTemperature, value, v => _SurfaceTemperature = v, 10000L); }
+            get { return GetMeasured(() => _SurfaceTemperature, SimulatorContext.DomainIds.Temperature); }
+            set { SetMeasured(SurfaceTemperature, value, v => _SurfaceTemperature = v, SimulatorContext.DomainIds.Temperature); }
         }
         #endregion
         #region PRESSURE
@@ -618,7 +618,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_InitialOperationsDepth, 1000L);
+                return GetMeasured(_InitialOperationsDepth, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
         #endregion

@@ -90,12 +90,12 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(Resources.RKBDepth))]
         public double RKBDepth
         {
-            get => GetMeasured(() => _RKBDepth, 1000L);
+            get => GetMeasured(() => _RKBDepth, SimulatorContext.DomainIds.DepthAndLength);
             set
             {
                 // Negative RKB depths are clamped to zero before storing.
                 value = Math.Max(value, 0.0);
-                if (SetMeasured(RKBDepth, value, v => _RKBDepth = v, 1000L))
+                if (SetMeasured(RKBDepth, value, v => _RKBDepth = v, SimulatorContext.DomainIds.DepthAndLength))
                 {
                     // AirGap and FstSectionDepth both read _RKBDepth, so bindings are told they
                     // changed.
@@ -114,10 +114,10 @@ namespace SimulatorModel
         [CustomValidation(typeof(RigValidator), nameof(RigValidator.SeaDepth))]
         public double SeaDepth
         {
-            get => GetMeasured(() => _SeaDepth, 1000L);
+            get => GetMeasured(() => _SeaDepth, SimulatorContext.DomainIds.DepthAndLength);
             set {
                 // Only AirGap is raised, because SeaDepth does not feed FstSectionDepth.
-                if (SetMeasured(SeaDepth, value, v => _SeaDepth = v, 1000L))
+                if (SetMeasured(SeaDepth, value, v => _SeaDepth = v, SimulatorContext.DomainIds.DepthAndLength))
                     _PropertyChanged(nameof(AirGap));
             }
         }
@@ -128,7 +128,7 @@ namespace SimulatorModel
         public double _AirGap => _RKBDepth - _SeaDepth;
         [NotMapped]
         [DisplayNameRes(typeof(Resources), nameof(Resources.AirGap))]
-        public double AirGap => GetMeasured(() => _AirGap, 1000L);
+        public double AirGap => GetMeasured(() => _AirGap, SimulatorContext.DomainIds.DepthAndLength);
         #endregion
 
         #region FstSectionDepth
@@ -159,8 +159,8 @@ namespace SimulatorModel
         [CustomValidation(typeof(RigValidator), nameof(RigValidator.ConductorDepth))]
         public double FstSectionDepth
         {
-            get => GetMeasured(() => _FstSectionDepth, 1000L);
-            set => SetMeasured(FstSectionDepth, value, v => _FstSectionDepth = v, 1000L);
+            get => GetMeasured(() => _FstSectionDepth, SimulatorContext.DomainIds.DepthAndLength);
+            set => SetMeasured(FstSectionDepth, value, v => _FstSectionDepth = v, SimulatorContext.DomainIds.DepthAndLength);
         }
         #endregion
 
@@ -171,8 +171,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(Resources.PumpOutputPerStroke))]
         public double PumpsOutputPerStroke
         {
-            get => GetMeasured(() => _PumpsOutputPerStroke, 8000L);
-            set => SetMeasured(PumpsOutputPerStroke, value, v => _PumpsOutputPerStroke = v, 8000L);
+            get => GetMeasured(() => _PumpsOutputPerStroke, SimulatorContext.DomainIds.StrokeDisplacement);
+            set => SetMeasured(PumpsOutputPerStroke, value, v => _PumpsOutputPerStroke = v, SimulatorContext.DomainIds.StrokeDisplacement);
         }
         #endregion
         #region PipeStandsLength
@@ -182,8 +182,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(Resources.StandLength))]
         public double StandLength
         {
-            get => GetMeasured(() => _StandLength, 1000L);
-            set => SetMeasured(StandLength, value, v => _StandLength = v, 1000L);
+            get => GetMeasured(() => _StandLength, SimulatorContext.DomainIds.DepthAndLength);
+            set => SetMeasured(StandLength, value, v => _StandLength = v, SimulatorContext.DomainIds.DepthAndLength);
         }
         #endregion
         #region MaxStandPipePressure
@@ -193,8 +193,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(Resources.MaxStandpipePressure))]
         public double MaxStandPipePressure
         {
-            get => GetMeasured(() => _MaxStandPipePressure, 9000L);
-            set => SetMeasured(MaxStandPipePressure, value, v => _MaxStandPipePressure = v, 9000L);
+            get => GetMeasured(() => _MaxStandPipePressure, SimulatorContext.DomainIds.Pressure);
+            set => SetMeasured(MaxStandPipePressure, value, v => _MaxStandPipePressure = v, SimulatorContext.DomainIds.Pressure);
         }
 
         #endregion
@@ -205,8 +205,8 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Resources), nameof(Resources.MaxPumpFlowRate))]
         public double MaxPumpsFlowRate
         {
-            get => GetMeasured(() => _MaxPumpsFlowRate, 17000L);
-            set => SetMeasured(MaxPumpsFlowRate, value, v => _MaxPumpsFlowRate = v, 17000L);
+            get => GetMeasured(() => _MaxPumpsFlowRate, SimulatorContext.DomainIds.FlowRate);
+            set => SetMeasured(MaxPumpsFlowRate, value, v => _MaxPumpsFlowRate = v, SimulatorContext.DomainIds.FlowRate);
         }
 
         #endregion

@@ -40,9 +40,9 @@ namespace SimulatorModel {
     [DisplayNameRes(name: nameof(ThermalConductivity), resourceType: typeof(Resources))]
     public double ThermalConductivity {
       // Stored in base units and converted with unit kind 21000 on read.
-      get { return GetMeasured(() => this._ThermalConductivity, 21000); }
+      get { return GetMeasured(() => this._ThermalConductivity, SimulatorContext.DomainIds.ThermalConductivity); }
       // Set in display units: SetMeasured converts back with the same kind 21000 before storing.
-      set { SetMeasured(ThermalConductivity, value, v => this._ThermalConductivity = v, 21000); }
+      set { SetMeasured(ThermalConductivity, value, v => this._ThermalConductivity = v, SimulatorContext.DomainIds.ThermalConductivity); }
     }
 
     /// <summary>
@@ -53,9 +53,9 @@ namespace SimulatorModel {
     [NotMapped]
     [DisplayNameRes(name: nameof(SpecificHeatCapacity), resourceType: typeof(Resources))]
     public double SpecificHeatCapacity {
-      get { return GetMeasured(() => this._SpecificHeatCapacity, 20000); }
+      get { return GetMeasured(() => this._SpecificHeatCapacity, SimulatorContext.DomainIds.SpecificHeatCapacity); }
       // Unit kind 20000 must match the getter, or values drift on each round trip.
-      set { SetMeasured(SpecificHeatCapacity, value, v => this._SpecificHeatCapacity = v, 20000); }
+      set { SetMeasured(SpecificHeatCapacity, value, v => this._SpecificHeatCapacity = v, SimulatorContext.DomainIds.SpecificHeatCapacity); }
     }
 
     /// <summary>

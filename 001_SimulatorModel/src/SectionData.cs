@@ -41,7 +41,7 @@ namespace SimulatorModel
 
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "Temperature")]
-        public double Temperature { get => GetMeasured(() => _Temperature, 10000L); }
+        public double Temperature { get => GetMeasured(() => _Temperature, SimulatorContext.DomainIds.Temperature); }
         [NotMapped]
         [Browsable(false)]
         public bool HasFluidColumn { get => !(this is PipeSectionData) || Owner == null || CirculatingPressure.PipeExists(Owner._BitPosition); }
@@ -50,7 +50,7 @@ namespace SimulatorModel
         public double _Pressure { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "Pressure")]
-        public double? Pressure { get => HasFluidColumn ? (double?)GetMeasured(() => GaugePressure.ToGauge(_Pressure), 9000L) : null; }
+        public double? Pressure { get => HasFluidColumn ? (double?)GetMeasured(() => GaugePressure.ToGauge(_Pressure), SimulatorContext.DomainIds.Pressure) : null; }
         [Browsable(false)]
         [NotMapped]
         public double _DynamicPressure { get {
@@ -66,7 +66,7 @@ namespace SimulatorModel
                 var vOwner = Owner?.SimulationProcess;
                 // This is null when there is no fluid column, or when the process reports no
                 // dynamic pressure for this section. With no process it shows the static fallback.
-                return (!HasFluidColumn || vOwner != null && !vOwner.HasDynamicPressure(this)) ? null : (double?)GetMeasured(() => GaugePressure.ToGauge(_DynamicPressure), 9000L);
+                return (!HasFluidColumn || vOwner != null && !vOwner.HasDynamicPressure(this)) ? null : (double?)GetMeasured(() => GaugePressure.ToGauge(_DynamicPressure), SimulatorContext.DomainIds.Pressure);
             }
         }
 
@@ -74,18 +74,18 @@ namespace SimulatorModel
         public double _LMW { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "LocalMudWeight")]
-        public double? LMW { get => HasFluidColumn ? (double?)GetMeasured(() => _LMW, 12000L) : null; set { if (value != null) SetMeasured(GetMeasured(() => _LMW, 12000L), value.Value, v => _LMW = v, 12000L); }}
+        public double? LMW { get => HasFluidColumn ? (double?)GetMeasured(() => _LMW, SimulatorContext.DomainIds.Density) : null; set { if (value != null) SetMeasured(GetMeasured(() => _LMW, SimulatorContext.DomainIds.Density), value.Value, v => _LMW = v, SimulatorContext.DomainIds.Density); }}
         [Browsable(false)]
         public double _ESD { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "ESD")]
-        public double? ESD { get => HasFluidColumn ? (double?)GetMeasured(() => _ESD, 12000L) : null; set { if (value != null) SetMeasured(GetMeasured(() => _ESD, 12000L), value.Value, v => _ESD = v, 12000L); }}
+        public double? ESD { get => HasFluidColumn ? (double?)GetMeasured(() => _ESD, SimulatorContext.DomainIds.Density) : null; set { if (value != null) SetMeasured(GetMeasured(() => _ESD, SimulatorContext.DomainIds.Density), value.Value, v => _ESD = v, SimulatorContext.DomainIds.Density); }}
 
         [Browsable(false)]
         public double _OverbalancePressure { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "OverbalancePressure")]
-        public double OverbalancePressure { get => GetMeasured(() => _OverbalancePressure, 9000L); }
+        public double OverbalancePressure { get => GetMeasured(() => _OverbalancePressure, SimulatorContext.DomainIds.Pressure); }
 
         [Browsable(false)]
         public double _R600 { get; set; }
@@ -117,19 +117,19 @@ namespace SimulatorModel
         public double _PV { get => CalcLibrary.Hydraulic.Calculator.Rheology.GetPV(this); }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "PlasticViscosity")]
-        public double PV { get => GetMeasured(() => _PV, 22000L); }
+        public double PV { get => GetMeasured(() => _PV, SimulatorContext.DomainIds.PlasticViscosity); }
         [Browsable(false)]
         [NotMapped]
         public double _YP { get => CalcLibrary.Hydraulic.Calculator.Rheology.GetYP(this); }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "YeildPoint")]
-        public double YP { get => GetMeasured(() => _YP, 23000L); }
+        public double YP { get => GetMeasured(() => _YP, SimulatorContext.DomainIds.YieldPoint); }
         [Browsable(false)]
         [NotMapped]
         public double _LSYP { get => CalcLibrary.Converter.Pressure.lbp100f2_To_kPa(2 * _R3 - _R6); }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "LowShearYieldPoint")]
-        public double LSYP { get => GetMeasured(() => _LSYP, 23000L); }
+        public double LSYP { get => GetMeasured(() => _LSYP, SimulatorContext.DomainIds.YieldPoint); }
 
         [Browsable(false)]
         public double _Compression { get; set; }
@@ -141,12 +141,12 @@ namespace SimulatorModel
         public double _VolChange { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "VolumeChange")]
-        public double VolChange { get => GetMeasured(() => _VolChange, 34000L); }
+        public double VolChange { get => GetMeasured(() => _VolChange, SimulatorContext.DomainIds.VolumeChange); }
         [Browsable(false)]
         public double _VolChangeCum { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "CumulativeChange")]
-        public double VolChangeCum { get => GetMeasured(() => _VolChangeCum, 34000L); }
+        public double VolChangeCum { get => GetMeasured(() => _VolChangeCum, SimulatorContext.DomainIds.VolumeChange); }
 
         /// <summary>
         /// PV and YP are recomputed from these six readings on every read, so no further refresh is
@@ -193,25 +193,25 @@ namespace SimulatorModel
         public double _ECD { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "ECD")]
-        public double ECD { get => GetMeasured(() => _ECD, 12000L); set => SetMeasured(ECD, value, v => _ECD = v, 12000L); }
+        public double ECD { get => GetMeasured(() => _ECD, SimulatorContext.DomainIds.Density); set => SetMeasured(ECD, value, v => _ECD = v, SimulatorContext.DomainIds.Density); }
 
         [Browsable(false)]
         public double _SettlingVelocity { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "SettlingVelocity")]
-        public double SettlingVelocity { get => GetMeasured(() => _SettlingVelocity, 19000L); set => SetMeasured(SettlingVelocity, value, v => _SettlingVelocity = v, 19000L); }
+        public double SettlingVelocity { get => GetMeasured(() => _SettlingVelocity, SimulatorContext.DomainIds.Velocity); set => SetMeasured(SettlingVelocity, value, v => _SettlingVelocity = v, SimulatorContext.DomainIds.Velocity); }
 
         [Browsable(false)]
         public double _TransportEfficiency { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "TransportEfficiency")]
-        public double TransportEfficiency { get => GetMeasured(() => _TransportEfficiency, 25000L); set => SetMeasured(TransportEfficiency, value, v => _TransportEfficiency = v, 25000L); }
+        public double TransportEfficiency { get => GetMeasured(() => _TransportEfficiency, SimulatorContext.DomainIds.PercentageRatio); set => SetMeasured(TransportEfficiency, value, v => _TransportEfficiency = v, SimulatorContext.DomainIds.PercentageRatio); }
 
         [Browsable(false)]
         public double _CuttingsVolume { get; set; }
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "CuttingsVolume")]
-        public double CuttingsVolume { get => GetMeasured(() => _CuttingsVolume, 24000L); set => SetMeasured(CuttingsVolume, value, v => _CuttingsVolume = v, 24000L); }
+        public double CuttingsVolume { get => GetMeasured(() => _CuttingsVolume, SimulatorContext.DomainIds.SolidsConcentration); set => SetMeasured(CuttingsVolume, value, v => _CuttingsVolume = v, SimulatorContext.DomainIds.SolidsConcentration); }
 
         [Browsable(false)]
         public double _CCI { get; set; }
@@ -236,6 +236,6 @@ namespace SimulatorModel
         public double _MinFlowRate { get; set; }
         [DisplayNameRes(typeof(Properties.Resources), "MinFlowRate")]
         [DescriptionRes(typeof(Properties.Resources), "MinFlowRateDesc")]
-        public double MinFlowRate { get => GetMeasured(_MinFlowRate, 17000L); }
+        public double MinFlowRate { get => GetMeasured(_MinFlowRate, SimulatorContext.DomainIds.FlowRate); }
     }
 }

@@ -260,8 +260,8 @@ namespace SimulatorModel
 		[DisplayNameRes(typeof(Resources), nameof(Resources.InitialInletTemperature))]
 		public double InitialInletTemperature
 		{
-			get { return GetMeasured(() => _InitialInletTemperature, 10000L); }
-			set { SetMeasured(InitialInletTemperature, value, v => _InitialInletTemperature = v, 10000L); }
+			get { return GetMeasured(() => _InitialInletTemperature, SimulatorContext.DomainIds.Temperature); }
+			set { SetMeasured(InitialInletTemperature, value, v => _InitialInletTemperature = v, SimulatorContext.DomainIds.Temperature); }
 		}
 
 		[Browsable(false)]
@@ -270,8 +270,8 @@ namespace SimulatorModel
 		[DisplayNameRes(typeof(Resources), nameof(Resources.InOutTempDifference))]
 		public double InletTempDifference
 		{
-			get { return GetMeasured(() => _InletTempDifference, 10000L); }
-			set { SetMeasured(InletTempDifference, value, v => _InletTempDifference = v, 10000L); }
+			get { return GetMeasured(() => _InletTempDifference, SimulatorContext.DomainIds.Temperature); }
+			set { SetMeasured(InletTempDifference, value, v => _InletTempDifference = v, SimulatorContext.DomainIds.Temperature); }
 		}
 
 		[Browsable(false)]
@@ -291,8 +291,8 @@ namespace SimulatorModel
 		[DisplayNameRes(typeof(Resources), nameof(Resources.StepByDepth))]
 		public double StepByDepth
 		{
-			get { return GetMeasured(() => _StepByDepth, 1000L); }
-			set { SetMeasured(StepByDepth, value, v => _StepByDepth = v, 1000L); }
+			get { return GetMeasured(() => _StepByDepth, SimulatorContext.DomainIds.DepthAndLength); }
+			set { SetMeasured(StepByDepth, value, v => _StepByDepth = v, SimulatorContext.DomainIds.DepthAndLength); }
 		}
 
 		[Browsable(false)]
@@ -365,8 +365,8 @@ namespace SimulatorModel
 		[DisplayNameRes(typeof(Resources), nameof(Resources.ECDSafetyMargin))]
 		public double ECDSafetyMargin
 		{
-			get { return GetMeasured(_ECDSafetyMargin, 12000L); }
-			set { SetMeasured(ECDSafetyMargin, value, v => _ECDSafetyMargin = v, 12000L); }
+			get { return GetMeasured(_ECDSafetyMargin, SimulatorContext.DomainIds.Density); }
+			set { SetMeasured(ECDSafetyMargin, value, v => _ECDSafetyMargin = v, SimulatorContext.DomainIds.Density); }
 		}
 
 		[NotMapped]
@@ -2210,7 +2210,7 @@ namespace SimulatorModel
 		[DisplayNameRes(typeof(Resources), nameof(Resources.PumpOutputPerStroke))]
 		public double PumpsOutputStroke
 		{
-			get { return GetMeasured(() => _PumpsOutputPerStroke, 8000L); }
+			get { return GetMeasured(() => _PumpsOutputPerStroke, SimulatorContext.DomainIds.StrokeDisplacement); }
 		}
 
 		[DisplayNameRes(typeof(Resources), nameof(Resources.CurrentActivity))]
@@ -2389,7 +2389,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(() => _InletTemperature, 10000L);
+				return GetMeasured(() => _InletTemperature, SimulatorContext.DomainIds.Temperature);
 			}
 		}
 
@@ -2414,7 +2414,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(() => _OutletTemperature, 10000L);
+				return GetMeasured(() => _OutletTemperature, SimulatorContext.DomainIds.Temperature);
 			}
 		}
 
@@ -2439,7 +2439,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(() => _BottomTemperature, 10000L);
+				return GetMeasured(() => _BottomTemperature, SimulatorContext.DomainIds.Temperature);
 			}
 		}
 
@@ -2632,7 +2632,7 @@ namespace SimulatorModel
 		{
 			get
 			{
-				return GetMeasured(() => _FinalDepth, 1000L);
+				return GetMeasured(() => _FinalDepth, SimulatorContext.DomainIds.DepthAndLength);
 			}
 		}
 
@@ -2647,7 +2647,7 @@ namespace SimulatorModel
 		[DisplayNameRes(typeof(Resources), nameof(Resources.DrillingProgress))]
 		public double Progress
 		{
-			get { return GetMeasured(() => _Progress, 1000L); }
+			get { return GetMeasured(() => _Progress, SimulatorContext.DomainIds.DepthAndLength); }
 		}
 
 		[NotMapped]

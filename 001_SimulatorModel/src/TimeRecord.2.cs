@@ -104,7 +104,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _HoleMD, 1000);
+                return GetMeasured(() => _HoleMD, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -117,7 +117,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _HoleTVD, 1000);
+                return GetMeasured(() => _HoleTVD, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -130,7 +130,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _BitMD, 1000);
+                return GetMeasured(() => _BitMD, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -144,7 +144,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _BitTVD, 1000);
+                return GetMeasured(() => _BitTVD, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -160,7 +160,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _InletTemperature, 10000);
+                return GetMeasured(() => _InletTemperature, SimulatorContext.DomainIds.Temperature);
             }
         }
 
@@ -173,7 +173,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _OutletTemperature, 10000);
+                return GetMeasured(() => _OutletTemperature, SimulatorContext.DomainIds.Temperature);
             }
         }
 
@@ -186,7 +186,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _BottomTemperature, 10000);
+                return GetMeasured(() => _BottomTemperature, SimulatorContext.DomainIds.Temperature);
             }
         }
 

@@ -42,7 +42,7 @@ namespace SimulatorModel
         /// The field is created with its domain number and never replaced; the Values setter copies
         /// into it.
         /// </summary>
-        SetOfValues values = new SetOfValues(19000);
+        SetOfValues values = new SetOfValues(SimulatorContext.DomainIds.Velocity);
 
         public TrippingSpeed()
         {
@@ -108,7 +108,7 @@ namespace SimulatorModel
         /// Holds the ECD margins for this bit depth and trip type, under a different domain number
         /// from the speed sets.
         /// </summary>
-        SetOfValues ecdMargin = new SetOfValues(12000);
+        SetOfValues ecdMargin = new SetOfValues(SimulatorContext.DomainIds.Density);
 
         public TrippingData()
         {
@@ -154,11 +154,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _BitDepth, 1000);
+                return GetMeasured(() => _BitDepth, SimulatorContext.DomainIds.DepthAndLength);
             }
             set
             {
-                SetMeasured(BitDepth, value, v => { _BitDepth = v; }, 1000);
+                SetMeasured(BitDepth, value, v => { _BitDepth = v; }, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -170,11 +170,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _MudWeight, 12000);
+                return GetMeasured(() => _MudWeight, SimulatorContext.DomainIds.Density);
             }
             set
             {
-                SetMeasured(MudWeight, value, v => { _MudWeight = v; }, 12000);
+                SetMeasured(MudWeight, value, v => { _MudWeight = v; }, SimulatorContext.DomainIds.Density);
             }
         }
 
@@ -210,11 +210,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _BitDepth, 1000);
+                return GetMeasured(() => _BitDepth, SimulatorContext.DomainIds.DepthAndLength);
             }
             set
             {
-                SetMeasured(BitDepth, value, v => { _BitDepth = v; }, 1000);
+                SetMeasured(BitDepth, value, v => { _BitDepth = v; }, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -226,11 +226,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _MudWeight, 12000);
+                return GetMeasured(() => _MudWeight, SimulatorContext.DomainIds.Density);
             }
             set
             {
-                SetMeasured(MudWeight, value, v => { _MudWeight = v; }, 12000);
+                SetMeasured(MudWeight, value, v => { _MudWeight = v; }, SimulatorContext.DomainIds.Density);
             }
         }
 

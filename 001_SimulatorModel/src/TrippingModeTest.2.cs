@@ -38,11 +38,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_BitDepth, 1000);
+                return GetMeasured(_BitDepth, SimulatorContext.DomainIds.DepthAndLength);
             }
             set
             {
-                SetMeasured(() => BitDepth, value, v => _BitDepth = v, 1000);
+                SetMeasured(() => BitDepth, value, v => _BitDepth = v, SimulatorContext.DomainIds.DepthAndLength);
             }
         }
 
@@ -55,11 +55,11 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_RunningVelocity, 19000);
+                return GetMeasured(_RunningVelocity, SimulatorContext.DomainIds.Velocity);
             }
             set
             {
-                SetMeasured(() => RunningVelocity, value, v => _RunningVelocity = v, 19000);
+                SetMeasured(() => RunningVelocity, value, v => _RunningVelocity = v, SimulatorContext.DomainIds.Velocity);
             }
         }
 
@@ -72,13 +72,13 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _FlowRate, 17000);
+                return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate);
             }
             set
             {
                 // Negative flow rates are clamped to zero before being stored.
                 value = Math.Max(0, value);
-                SetMeasured(() => FlowRate, value, v => _FlowRate = v, 17000);
+                SetMeasured(() => FlowRate, value, v => _FlowRate = v, SimulatorContext.DomainIds.FlowRate);
             }
         }
 

@@ -172,12 +172,12 @@ namespace SimulatorModel
             {
                 // Calculations read _MaximumVelocity directly; this property converts through
                 // GetMeasured and SetMeasured with the given domain id.
-                return GetMeasured(_MaximumVelocity, 19000L);
+                return GetMeasured(_MaximumVelocity, SimulatorContext.DomainIds.Velocity);
             }
 
             set
             {
-                SetMeasured(MaximumVelocity, value, v => _MaximumVelocity = v, 19000L);
+                SetMeasured(MaximumVelocity, value, v => _MaximumVelocity = v, SimulatorContext.DomainIds.Velocity);
             }
         }
 
@@ -899,7 +899,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(() => _FlowRate, 17000L);
+                return GetMeasured(() => _FlowRate, SimulatorContext.DomainIds.FlowRate);
             }
 
             set
@@ -907,7 +907,7 @@ namespace SimulatorModel
                 // Negative input is stored as 0; a zero rate skips the circulation branch in
                 // BuildSet and the cap in CheckFlowRate.
                 value = Math.Max(0D, value);
-                SetMeasured(FlowRate, value, v => _FlowRate = v, 17000L);
+                SetMeasured(FlowRate, value, v => _FlowRate = v, SimulatorContext.DomainIds.FlowRate);
             }
         }
 

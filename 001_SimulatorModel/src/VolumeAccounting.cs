@@ -32,7 +32,7 @@ namespace SimulatorModel
 
         public double Volume
         {
-            get { return GetMeasured(() => _Volume, 5000L); }
+            get { return GetMeasured(() => _Volume, SimulatorContext.DomainIds.Volume); }
         }
 
         public int GetStrokes()

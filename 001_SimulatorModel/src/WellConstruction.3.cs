@@ -101,7 +101,7 @@ namespace SimulatorModel
         {
             // GetMeasured wraps the raw getter with the 1000L argument used by every depth
             // property here.
-            get { return GetMeasured(() => _HoleDepth, 1000L); }
+            get { return GetMeasured(() => _HoleDepth, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         [Browsable(false)]
@@ -121,7 +121,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "HoleTVD")]
         public double HoleTVD
         {
-            get { return GetMeasured(() => _HoleTVD, 1000L); }
+            get { return GetMeasured(() => _HoleTVD, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         [Browsable(false)]
@@ -142,7 +142,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "BitDepth")]
         public double BitDepth
         {
-            get { return GetMeasured(() => _BitDepth, 1000L); }
+            get { return GetMeasured(() => _BitDepth, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         [Browsable(false)]
@@ -161,7 +161,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "BitTVD")]
         public double BitTVD
         {
-            get { return GetMeasured(() => _BitTVD, 1000L); }
+            get { return GetMeasured(() => _BitTVD, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         public EFOwnership<SimulationProcess, WellConstruction> _SimulationProcess { get; private set; }
@@ -235,7 +235,7 @@ namespace SimulatorModel
         [DisplayNameRes(typeof(Properties.Resources), "StringDisplacement")]
         public double StringDisplacement
         {
-            get { return GetMeasured(() => _StringDisplacement, 5000); }
+            get { return GetMeasured(() => _StringDisplacement, SimulatorContext.DomainIds.Volume); }
         }
 
         public double GetHoleVolume()
@@ -309,7 +309,7 @@ namespace SimulatorModel
         public double? ShoeMD
         {
             // Passes the value, not a lambda, so _ShoeMD is evaluated once here.
-            get { return GetMeasured(_ShoeMD, 1000L); }
+            get { return GetMeasured(_ShoeMD, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         [Browsable(false)]

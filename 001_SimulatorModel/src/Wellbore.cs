@@ -149,7 +149,7 @@ namespace SimulatorModel
         public virtual double _Top => throw new NotSupportedException();
 
         [DisplayNameRes(typeof(Resources), nameof(Resources.TopMD))]
-        public double Top => GetMeasured(_Top, 1000L);
+        public double Top => GetMeasured(_Top, SimulatorContext.DomainIds.DepthAndLength);
 
         [Browsable(false)]
         public double _Bottom { get; set; }
@@ -159,8 +159,8 @@ namespace SimulatorModel
         [CustomValidation(typeof(Wellbore), nameof(BottomRange))]
         public double Bottom
         {
-            get => GetMeasured(_Bottom, 1000L);
-            set => SetMeasured(Bottom, value, v => _Bottom = v, 1000L);
+            get => GetMeasured(_Bottom, SimulatorContext.DomainIds.DepthAndLength);
+            set => SetMeasured(Bottom, value, v => _Bottom = v, SimulatorContext.DomainIds.DepthAndLength);
         }
 
         [Browsable(false), NotMapped]
@@ -168,14 +168,14 @@ namespace SimulatorModel
 
         [NotMapped]
         [DisplayNameRes(typeof(Resources), nameof(Resources.TopTVD))]
-        public double TopTVD => GetMeasured(_TopTVD, 1000L);
+        public double TopTVD => GetMeasured(_TopTVD, SimulatorContext.DomainIds.DepthAndLength);
 
         [Browsable(false), NotMapped]
         public double _BottomTVD => GetTVD(_Bottom);
 
         [NotMapped]
         [DisplayNameRes(typeof(Resources), nameof(Resources.BottomTVD))]
-        public double BottomTVD => GetMeasured(_BottomTVD, 1000L);
+        public double BottomTVD => GetMeasured(_BottomTVD, SimulatorContext.DomainIds.DepthAndLength);
 
         /// <summary>
         /// Public entry point: subclasses override this to add their own offsets or parent
@@ -499,8 +499,8 @@ namespace SimulatorModel
         [CustomValidation(typeof(SideTrack), nameof(KOPRange))]
         public double KOP
         {
-            get => GetMeasured(_KOP, 1000L);
-            set => SetMeasured(KOP, value, v => _KOP = v, 1000L);
+            get => GetMeasured(_KOP, SimulatorContext.DomainIds.DepthAndLength);
+            set => SetMeasured(KOP, value, v => _KOP = v, SimulatorContext.DomainIds.DepthAndLength);
         }
 
         [Browsable(false), NotMapped]
