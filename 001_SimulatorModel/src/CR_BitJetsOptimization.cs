@@ -31,7 +31,7 @@ namespace SimulatorModel
         /// Built in the flow rate domain; the FlowRateRange setter copies into this instance with
         /// ReadFrom instead of replacing it.
         /// </summary>
-        private IterationRange flowRateRange = new IterationRange() { domainId = (long)SimulatorContext.DomainIds.FlowRate };
+        private IterationRange flowRateRange = new IterationRange() { domainId = SimulatorContext.DomainIds.FlowRate };
 
         /// <summary>
         /// Expressions naming the backing collections, passed to the EF child containers built in
@@ -88,8 +88,8 @@ namespace SimulatorModel
         /// </summary>
         [NotMapped]
         [DisplayNameRes(typeof(Properties.Resources), "CentralNozzleSize")]
-        public double CentralNozzleSize { get { return GetMeasured(_CentralNozzleSize, (long)SimulatorContext.DomainIds.PipeSize); }
-            set { SetMeasured(CentralNozzleSize, value, v => _CentralNozzleSize = v, (long)SimulatorContext.DomainIds.PipeSize); }
+        public double CentralNozzleSize { get { return GetMeasured(_CentralNozzleSize, SimulatorContext.DomainIds.PipeSize); }
+            set { SetMeasured(CentralNozzleSize, value, v => _CentralNozzleSize = v, SimulatorContext.DomainIds.PipeSize); }
         }
 
         [Browsable(false)]
@@ -168,7 +168,7 @@ namespace SimulatorModel
         {
             get
             {
-                return GetMeasured(_ConstantFlowArea, (long)SimulatorContext.DomainIds.FlowArea);
+                return GetMeasured(_ConstantFlowArea, SimulatorContext.DomainIds.FlowArea);
             }
         }
 
@@ -216,7 +216,7 @@ namespace SimulatorModel
         /// </summary>
         private int CheckFlowRate(double aFlowRate)
         {
-            (Calculator.CurrentActivity as SampleDrilling)._FlowRate = UnitSystem.ToSource(aFlowRate, (long)SimulatorContext.DomainIds.FlowRate);
+            (Calculator.CurrentActivity as SampleDrilling)._FlowRate = UnitSystem.ToSource(aFlowRate, SimulatorContext.DomainIds.FlowRate);
             if (!Calculator.Recalculate(false))
             {
                 throw new ApplicationException(Properties.Resources.AbortedDueCriticalError);
@@ -243,7 +243,7 @@ namespace SimulatorModel
                 {
                     // The search starts at 10 in source flow rate units, converted to measured
                     // units, and aims at about 50 steps.
-                    FlowRateRange.Calculate(UnitSystem.FromSource(10, (long)SimulatorContext.DomainIds.FlowRate), CheckFlowRate, 50);
+                    FlowRateRange.Calculate(UnitSystem.FromSource(10, SimulatorContext.DomainIds.FlowRate), CheckFlowRate, 50);
                 }
                 // Old rows are removed only after the range is known, so an exception during the
                 // range search leaves them in place.
@@ -369,7 +369,7 @@ namespace SimulatorModel
                 // Shows the flow rate with the current unit symbol, then the nozzles as
                 // SizexQuantity joined by "; ", for example 12x3; 14x1.
                 return String.Format(Properties.Resources.UseFlowRate_F3 
-                    , Results.FlowRate, Domain.GetCurrentOUMSymbol(null, (long)SimulatorContext.DomainIds.FlowRate)
+                    , Results.FlowRate, Domain.GetCurrentOUMSymbol(null, SimulatorContext.DomainIds.FlowRate)
                     , String.Join("; ", Results.Nozzles.Select(t => String.Format("{0}x{1}", t.Size, t.Quantity)).ToArray()));
             }
         }
@@ -397,8 +397,8 @@ namespace SimulatorModel
         public double ROP
         {
             // ROP is stored raw and shown in ROP units; RPM below is not converted.
-            get { return GetMeasured(() => _ROP, (long)SimulatorContext.DomainIds.ROP); }
-            set { SetMeasured(ROP, value, v => _ROP = v, (long)SimulatorContext.DomainIds.ROP); }
+            get { return GetMeasured(() => _ROP, SimulatorContext.DomainIds.ROP); }
+            set { SetMeasured(ROP, value, v => _ROP = v, SimulatorContext.DomainIds.ROP); }
         }
 
         [Browsable(false)]

@@ -111,8 +111,8 @@ namespace SimulatorModel
         [EFCore.ValidationExt.GreaterThanAttribute(0d)]
         public double FlowRate
         {
-            get { return GetMeasured(_FlowRate, (long)SimulatorContext.DomainIds.FlowRate); }
-            set { SetMeasured(FlowRate, value, (double v) => { _FlowRate = v; }, (long)SimulatorContext.DomainIds.FlowRate); }
+            get { return GetMeasured(_FlowRate, SimulatorContext.DomainIds.FlowRate); }
+            set { SetMeasured(FlowRate, value, (double v) => { _FlowRate = v; }, SimulatorContext.DomainIds.FlowRate); }
         }
         [Browsable(false)]
         public double _PressureLoss { get; set; }
@@ -121,8 +121,8 @@ namespace SimulatorModel
         [EFCore.ValidationExt.GreaterThanAttribute(0d)]
         public double PressureLoss
         {
-            get { return GetMeasured(_PressureLoss, (long)SimulatorContext.DomainIds.Pressure); }
-            set { SetMeasured(PressureLoss, value, (double v) => { _PressureLoss = v; }, (long)SimulatorContext.DomainIds.Pressure); }
+            get { return GetMeasured(_PressureLoss, SimulatorContext.DomainIds.Pressure); }
+            set { SetMeasured(PressureLoss, value, (double v) => { _PressureLoss = v; }, SimulatorContext.DomainIds.Pressure); }
         }
 
         private static System.Linq.Expressions.Expression<Func<FlowRateCheckPoint, CheckPointsConverter>>
@@ -146,7 +146,7 @@ namespace SimulatorModel
         public override string ToString()
         {
             return string.Format(SimulatorModel.Properties.Resources.ValueAtValue_F4, PressureLoss,
-                Domain.GetCurrentOUMSymbol(null, (long)SimulatorContext.DomainIds.Pressure), FlowRate, Domain.GetCurrentOUMSymbol(null, (long)SimulatorContext.DomainIds.FlowRate));
+                Domain.GetCurrentOUMSymbol(null, SimulatorContext.DomainIds.Pressure), FlowRate, Domain.GetCurrentOUMSymbol(null, SimulatorContext.DomainIds.FlowRate));
         }
     }
 }

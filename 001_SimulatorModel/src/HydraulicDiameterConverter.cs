@@ -27,8 +27,8 @@ namespace SimulatorModel
         [EFCore.ValidationExt.GreaterThanAttribute(0d)]
         public double HydraulicDiameter
         {
-            get { return GetMeasured(_HydraulicDiameter, (long)SimulatorContext.DomainIds.PipeSize); }
-            set { SetMeasured(HydraulicDiameter, value, (double v) => { _HydraulicDiameter = v; }, (long)SimulatorContext.DomainIds.PipeSize); }
+            get { return GetMeasured(_HydraulicDiameter, SimulatorContext.DomainIds.PipeSize); }
+            set { SetMeasured(HydraulicDiameter, value, (double v) => { _HydraulicDiameter = v; }, SimulatorContext.DomainIds.PipeSize); }
         }
 
         [Browsable(false)]
@@ -38,16 +38,16 @@ namespace SimulatorModel
         [EFCore.ValidationExt.GreaterThanAttribute(0d)]
         public double Length
         {
-            get { return GetMeasured(_Length, (long)SimulatorContext.DomainIds.DepthAndLength); }
-            set { SetMeasured(Length, value, (double v) => { _Length = v; }, (long)SimulatorContext.DomainIds.DepthAndLength); }
+            get { return GetMeasured(_Length, SimulatorContext.DomainIds.DepthAndLength); }
+            set { SetMeasured(Length, value, (double v) => { _Length = v; }, SimulatorContext.DomainIds.DepthAndLength); }
         }
 
         public override string Description
         {
             get
             {
-                return $"Ø: {HydraulicDiameter} {Domain.GetCurrentOUMSymbol(null, (long)SimulatorContext.DomainIds.PipeSize)}, " +
-                        $"{SimulatorModel.Properties.Resources.Length}: {Length} {Domain.GetCurrentOUMSymbol(null, (long)SimulatorContext.DomainIds.DepthAndLength)}";
+                return $"Ø: {HydraulicDiameter} {Domain.GetCurrentOUMSymbol(null, SimulatorContext.DomainIds.PipeSize)}, " +
+                        $"{SimulatorModel.Properties.Resources.Length}: {Length} {Domain.GetCurrentOUMSymbol(null, SimulatorContext.DomainIds.DepthAndLength)}";
             }
         }
         public override void _PropertyChanged(PropertyChangedEventArgs aProperty)
