@@ -619,11 +619,10 @@ namespace SimulatorModel
                         // point and its casing shoe MD. A later match overrides an earlier one.
                         foreach (var item in Owner.DrilledIntervals)
                         {
+                            if (item == Interval)
+                                break;
                             if (item.Wellbore != null && item.CasingString != null)
                             {
-                                if (item == Interval)
-                                    break;
-
                                 double branchPoint = Wellbore.GetBranchPoint(Interval.Wellbore, item.Wellbore);
                                 if (item.CasingString._TopMD < branchPoint)
                                     lShoeMD = Math.Min(branchPoint, item.CasingString._ShoeMD);

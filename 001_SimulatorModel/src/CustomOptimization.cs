@@ -614,13 +614,13 @@ namespace SimulatorModel
                     {
                         foreach (DrillingInterval lDI in Owner.DrilledIntervals)
                         {
+                            // Stops at the current interval, so only intervals listed
+                            // before it are considered.
+                            if (lDI == Interval)
+                                break;
                             if (lDI.Wellbore != null)
                                 if (lDI.CasingString != null)
                                 {
-                                    // Stops at the current interval, so only intervals listed
-                                    // before it are considered.
-                                    if (lDI == Interval)
-                                        break;
                                     double lBP = Wellbore.GetBranchPoint(Interval.Wellbore, lDI.Wellbore);
                                     if (lDI.CasingString._TopMD < lBP)
                                     {

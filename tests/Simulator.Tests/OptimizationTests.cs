@@ -46,6 +46,15 @@ namespace Simulator.Tests
 				Assert.True(result._ECDAtBottom > 1200);
 				// The shoe of the 9 5/8" casing at 1000 m gives a shoe ECD inside its own window.
 				Assert.InRange(result._ECDAtShoe.Value, ecd.OWatShoe._Min, ecd.OWatShoe._Max);
+
+				// A cased interval listed after the optimized one, which has no casing, leaves the shoe where it is.
+				double shoeMin = ecd.OWatShoe._Min;
+				var later = ecd.Owner.DrilledIntervals.Add(true);
+				later._Wellbore = ecd.Interval.Wellbore;
+				later.CasingInstalled = true;
+				later.CasingString.Sections.Add(true)._Length = 2500;
+				later.CasingString._ShoeMD = 2500;
+				Assert.Equal(shoeMin, ecd.OWatShoe._Min);
 			}
 		}
 
