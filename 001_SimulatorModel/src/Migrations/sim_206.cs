@@ -55,12 +55,8 @@ GO
         
         public override void Down()
         {
-            // Unlike Up, Down uses plain EF calls without existence checks, so it fails if the
-            // columns are not in the expected state.
-            AddColumn("dbo.CustomOptimizations", "Settings__UseGeothermalTemperature", c => c.Boolean(nullable: false));
-            DropColumn("dbo.CustomOptimizations", "_InletTempDifference");
-            DropColumn("dbo.CustomOptimizations", "_InitialInletTemperature");
-            DropColumn("dbo.CustomOptimizations", "_TemperatureProfile");
+            // Up only makes sure that sim_203's change is there, and sim_203 is still applied
+            // after this Down: its own Down undoes that change, so nothing is undone here.
         }
     }
 }
